@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+public class ScrollWordDao
+{
+	private const string SCROLL_USED_WORDS = "_scroll_used_words";
+	private const string DATA_KEY = "_scroll_word_data";
+	public static ScrollWordDataEntity LoadData()
+	{
+		ScrollWordDataEntity scrollWordDataEntity = null;
+		try
+		{
+			bool flag = PlayerPrefs.HasKey("_scroll_word_data");
+			if (flag)
+			{
+				string json = PlayerPrefs.GetString("_scroll_word_data");
+				scrollWordDataEntity = JsonUtil.DeserializeObject<ScrollWordDataEntity>(json);
+			}
+		}
+		catch
+		{
+		}
+		return scrollWordDataEntity;
+	}
+	public static void SaveData()
+	{
+		string value = JsonUtil.SerializeObject(ScrollWordData.Data);
+		PlayerPrefs.SetString("_scroll_word_data", value);
+	}
+	public static HashSet<string> LoadUsedWords()
+	{
+		HashSet<string> hashSet = null;
+		try
+		{
+			bool flag = PlayerPrefs.HasKey("_scroll_used_words");
+			if (flag)
+			{
+				string json = PlayerPrefs.GetString("_scroll_used_words");
+				List<string> collection = JsonUtil.DeserializeObject<List<string>>(json);
+				hashSet = new HashSet<string>(collection);
+			}
+		}
+		catch
+		{
+		}
+		bool flag2 = hashSet == null;
+		if (flag2)
+		{
+			hashSet = new HashSet<string>();
+		}
+		return hashSet;
+	}
+	public static void SaveUsedWords(HashSet<string> words)
+	{
+		string value = JsonUtil.SerializeObject(words);
+		PlayerPrefs.SetString("_scroll_used_words", value);
+	}
+	public static void ClearUsedWords()
+	{
+		PlayerPrefs.DeleteKey("_scroll_used_words");
+	}
+	public static void FinishPlayOne()
+	{
+		DateTime now = DateTime.Now;
+		DateTime dt = DateUtil.ParseDateTimeOrNow(ScrollWordData.Data.lastRefreshDate);
+		TimeSpan timeSpan = now - dt;
+		bool flag = timeSpan.TotalHours > (double)ScrollWordConfig.Instance.refreshInterval;
+		if (flag)
+		{
+			ScrollWordData.Data.nowCount = ScrollWordConfig.Instance.countPerRefresh - 1;
+			ScrollWordData.Data.lastRefreshDate = DateUtil.FormateDateTime(now);
+		}
+		else
+		{
+			bool flag2 = timeSpan.TotalSeconds > 0.0 && ScrollWordData.Data.nowCount > 0;
+			if (flag2)
+			{
+				ScrollWordDataEntity data = ScrollWordData.Data;
+				int num = data.nowCount;
+				data.nowCount = num - 1;
+			}
+		}
+	}
+}

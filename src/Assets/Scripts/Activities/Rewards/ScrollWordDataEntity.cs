@@ -1,0 +1,5 @@
+public class ScrollWordDataEntity
+{
+	public string lastRefreshDate;
+	public int nowCount;
+}

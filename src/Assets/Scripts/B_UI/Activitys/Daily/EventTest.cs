@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+public class EventTest : MonoBehaviour
+{
+	public bool ban;
+	private EventSystem _eSystem;
+	private void Start()
+	{
+		this._eSystem = UnityEngine.Object.FindObjectOfType<EventSystem>();
+	}
+	private void Update()
+	{
+		bool flag = this._eSystem != null;
+		if (flag)
+		{
+			this._eSystem.enabled = !this.ban;
+		}
+	}
+}

@@ -1,0 +1,81 @@
+using System;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+public class Dic_Tags : MonoBehaviour
+{
+	[SerializeField]
+	protected RectTransform _rectTag;
+	[SerializeField]
+	protected Text _textHead;
+	[SerializeField]
+	protected Image _imageTag;
+	[SerializeField]
+	protected Color[] _colorTag;
+	[SerializeField]
+	protected Color[] _colorText;
+	private bool _isActive;
+	public void InitTag(string head, bool isActive, float moveInTime)
+	{
+		this._isActive = isActive;
+		int num = this._isActive ? 1 : 0;
+		base.transform.localScale = Vector3.one * (1f + 0.3f * (float)num);
+		this._textHead.text = head;
+		this._textHead.color = this._colorText[num];
+		this._imageTag.color = this._colorTag[num];
+		this._rectTag.anchoredPosition = new Vector2(-180f, this._rectTag.anchoredPosition.y);
+		Common_Expand.delayCall(this, delegate
+		{
+			this.MoveIn();
+		}, UnityEngine.Random.Range(0.6f * moveInTime, moveInTime));
+	}
+	private void MoveIn()
+	{
+		this._rectTag.DOAnchorPosX(-40f, 0.3f, false).SetEase(Ease.OutSine);
+	}
+	public void RefreshTag(string head, float moveInTime)
+	{
+		Common_Expand.delayCall(this, delegate
+		{
+			base.gameObject.SetActive(true);
+			this._rectTag.DOAnchorPosX(-180f, 0.3f, false).SetEase(Ease.InSine).OnComplete(delegate
+			{
+				bool flag = head == GameData.Dic_HeadNull;
+				if (flag)
+				{
+					base.gameObject.SetActive(false);
+				}
+				else
+				{
+					bool flag2 = head == GameData.Dic_CurrentTagHead;
+					if (flag2)
+					{
+						this._isActive = true;
+					}
+					else
+					{
+						this._isActive = false;
+					}
+					int num = this._isActive ? 1 : 0;
+					base.transform.localScale = Vector3.one * (1f + 0.3f * (float)num);
+					this._textHead.text = head;
+					this._textHead.color = this._colorText[num];
+					this._imageTag.color = this._colorTag[num];
+					this.MoveIn();
+				}
+			});
+		}, UnityEngine.Random.Range(0f, 0.3f * moveInTime));
+	}
+	public void changeState(bool isActive)
+	{
+		bool flag = isActive != this._isActive;
+		if (flag)
+		{
+			this._isActive = isActive;
+			int num = this._isActive ? 1 : 0;
+			base.transform.DOScale(Vector3.one * (1f + 0.3f * (float)num), 0.5f).SetEase(Ease.InOutBack);
+			this._textHead.DOColor(this._colorText[num], 0.5f);
+			this._imageTag.DOColor(this._colorTag[num], 0.5f);
+		}
+	}
+}

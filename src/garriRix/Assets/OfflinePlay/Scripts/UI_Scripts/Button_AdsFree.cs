@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AdsFree : MonoBehaviour 
+{
+    public void OnButtonClick()
+    {
+        LevelSounds.Instance.PlayAudio("btn_click");
+    }
+}
