@@ -7,8 +7,15 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
+    public class VertexHelper
+    {
+        public void Clear() { }
+    }
+
     public abstract class Graphic : UIBehaviour
     {
+        protected bool useLegacyMeshGeneration { get; set; }
+        protected virtual void OnPopulateMesh(VertexHelper vh) { }
         public Color color { get; set; } = Color.white;
         public Material material { get; set; }
         public bool raycastTarget { get; set; } = true;
@@ -29,6 +36,7 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         public string text { get; set; } = "";
+        public float preferredWidth { get { return text.Length * fontSize * 0.6f; } }
         public int fontSize { get; set; } = 14;
         public TextAnchor alignment { get; set; }
     }

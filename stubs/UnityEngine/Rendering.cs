@@ -79,16 +79,45 @@ namespace UnityEngine
 
     public sealed class ParticleSystem : Component
     {
+        public struct EmissionModule
+        {
+            internal ParticleSystem m_System;
+            public bool enabled { get { return m_System.m_Emitting; } set { m_System.m_Emitting = value; } }
+        }
+        internal bool m_Emitting = true;
+        public EmissionModule emission { get { return new EmissionModule { m_System = this }; } }
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
     }
 
+    public sealed class AnimationClip : Object { }
+
+    public sealed class AnimationState
+    {
+        public float time { get; set; }
+        public float speed { get; set; } = 1f;
+        public AnimationClip clip { get; internal set; }
+    }
+
+    // Legacy animation: holds its clips by name and what it plays; nothing moves.
     public sealed class Animation : Behaviour
     {
+        readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
+        public AnimationClip clip { get; set; }
         public bool isPlaying { get; private set; }
-        public bool Play() { isPlaying = true; return true; }
-        public bool Play(string animation) { isPlaying = true; return true; }
+        public string playing { get; private set; }
+        public AnimationState this[string name]
+        {
+            get
+            {
+                AnimationState s;
+                if (!m_States.TryGetValue(name, out s)) m_States[name] = s = new AnimationState { clip = new AnimationClip { name = name } };
+                return s;
+            }
+        }
+        public bool Play() { return Play(clip != null ? clip.name : ""); }
+        public bool Play(string animation) { isPlaying = true; playing = animation; return true; }
         public void Stop() { isPlaying = false; }
     }
 
@@ -102,7 +131,7 @@ namespace UnityEngine
         public bool isPlaying { get { return m_StartedAt >= 0 && (loop || clip != null && Time.time - m_StartedAt < clip.length); } }
         public void Play() { m_StartedAt = Time.time; }
         public void Stop() { m_StartedAt = -1f; }
-        public void PlayOneShot(AudioClip oneShot) { lastOneShot = oneShot; }
+        public void PlayOneShot(AudioClip oneShot, float volumeScale) { lastOneShot = oneShot; }
         internal AudioClip lastOneShot;
     }
 
