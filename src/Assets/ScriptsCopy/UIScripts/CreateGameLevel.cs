@@ -3568,7 +3568,7 @@ public class CreateGameLevel : MonoBehaviour
 
 					var psCoinPack = PoolMaster.GetInstance().SpawnItem(PoolType.PSGift, secImg.rectTransform.position, Quaternion.identity);
 					psCoinPack.transform.localScale = Vector3.one;
-					var renderPackList = psCoinPack.GetComponentsInChildren<Renderer>();
+					renderPackList = psCoinPack.GetComponentsInChildren<Renderer>();
 					foreach (Renderer renderObj in renderPackList)
 					{
 						renderObj.sortingOrder = 4;

@@ -231,7 +231,7 @@ public class PlayUIManager : MonoBehaviour
         this.ShuffleCenterPostion.SetActive(true);
         CrosswordAreaImage.transform.localScale = Vector3.one;
         CrosswordAreaImage.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, CreateGameLevel.Instance.CrosswordAreaImagePositionY);
-        SndMgr.Inst.changeBgm("map");
+        Glb<SndMgr>.Inst.changeBgm("map");
         SetTitleText();
         CommonUIManager.Instance.setBtt.SettingMode = SettingMode.startScene;
 

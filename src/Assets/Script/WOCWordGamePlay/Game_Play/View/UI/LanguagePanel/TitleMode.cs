@@ -1,0 +1,7 @@
+public enum TitleMode
+{
+    None,
+    Chapter,
+    Section,
+    Level
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class DailyRewardDomain
+{
+	public int gold;
+	public int adsMul;
+}

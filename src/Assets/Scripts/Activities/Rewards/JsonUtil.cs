@@ -1,0 +1,12 @@
+using Newtonsoft.Json;
+public static class JsonUtil
+{
+	public static string SerializeObject(object value)
+	{
+		return JsonConvert.SerializeObject(value);
+	}
+	public static T DeserializeObject<T>(string json)
+	{
+		return JsonConvert.DeserializeObject<T>(json);
+	}
+}

@@ -1,0 +1,6 @@
+public enum Dic_WordType
+{
+	Lock,
+	New,
+	Solved
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Themes : ScriptableObject
+{
+    public ThemesState ThemesState;
+}

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class WordBank : ScriptableObject
+{
+    public List<string> ValidWords;
+}

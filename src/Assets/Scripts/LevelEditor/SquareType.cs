@@ -1,0 +1,7 @@
+public enum SquareType
+{
+    Empty,
+    Word,
+    Word_Star,
+    Word_Star_Hint
+}

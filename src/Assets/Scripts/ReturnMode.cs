@@ -1,0 +1,5 @@
+public enum ReturnMode
+{
+	ChapterMode,
+	LevelMode
+}

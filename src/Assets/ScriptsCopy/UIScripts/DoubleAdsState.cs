@@ -1,0 +1,7 @@
+public enum DoubleAdsState
+{
+    Unknown,
+    Close,
+    Open,
+    Lag
+}

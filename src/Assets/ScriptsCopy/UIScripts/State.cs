@@ -1,0 +1,7 @@
+public enum State
+{
+    none,
+    notInit,
+    notSolved,
+    solved
+}

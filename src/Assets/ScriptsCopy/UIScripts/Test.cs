@@ -1,0 +1,4 @@
+public class Test : MonoSingleton<Test>
+{
+    public bool IsTest;
+}

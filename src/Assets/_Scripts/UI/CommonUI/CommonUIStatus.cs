@@ -1,0 +1,6 @@
+public enum CommonUIStatus
+{
+    Return,
+    Collection,
+    Setting
+}

@@ -1,0 +1,5 @@
+public enum ChangeValueType
+{
+    Add,
+    Remove
+}

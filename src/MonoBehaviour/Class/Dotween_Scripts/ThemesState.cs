@@ -1,0 +1,6 @@
+public enum ThemesState
+{
+    Default,
+    Cheese,
+    Easter
+}
