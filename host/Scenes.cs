@@ -1,6 +1,7 @@
 // The scenes are not written (Unity scene files are absent): each is the few lines that create its
 // root objects; SceneManager.LoadScene(name) in the game runs the same code.
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 
 public static class Scenes
@@ -11,8 +12,16 @@ public static class Scenes
         SceneManager.s_Scenes["LevelEditor"] = LevelEditor;
     }
 
+    // Cameras, the event system and the music player; then the start screen and the top bar.
     static void GamePlayScene()
     {
+        new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
+        new GameObject("UICamera", typeof(Camera));
+        new GameObject("EventSystem", typeof(EventSystem));
+        new GameObject("SndMgr", typeof(SndMgr));
+        MonoSingleton<SoundManger>.Instance.enabled = true;
+        StartUIManager.Instance.gameObject.SetActive(true);
+        CommonUIManager.Instance.gameObject.SetActive(true);
     }
 
     static void LevelEditor()

@@ -95,6 +95,8 @@ namespace UnityEngine.EventSystems
         static PointerEventData s_Data;
         static GameObject s_Hover;
 
+        internal static void Reset() { s_Data = null; s_Hover = null; }
+
         static bool Reaches(GameObject go)
         {
             if (go == null || !go.activeInHierarchy) return false;

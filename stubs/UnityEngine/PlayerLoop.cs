@@ -49,17 +49,19 @@ namespace UnityEngine
             return m;
         }
 
+        // The method SendMessage or a persistent call reaches: one taking the argument, else one taking none.
         internal static MethodInfo FindForArgument(Type type, string name, object arg)
         {
+            MethodInfo none = null;
             for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
                 foreach (MethodInfo m in t.GetMethods(Flags))
                 {
                     if (m.Name != name) continue;
                     ParameterInfo[] ps = m.GetParameters();
-                    if (arg == null && ps.Length == 0) return m;
-                    if (ps.Length == 1 && (arg == null || ps[0].ParameterType.IsInstanceOfType(arg) || arg is string)) return m;
+                    if (ps.Length == 0 && none == null) none = m;
+                    if (ps.Length == 1 && arg != null && (ps[0].ParameterType.IsInstanceOfType(arg) || arg is string)) return m;
                 }
-            return null;
+            return none;
         }
 
         internal static object ConvertArgument(object value, Type type)
@@ -351,6 +353,22 @@ namespace UnityEngine
             RunCoroutines(true);
             Input.EndFrame();
             PlayerPrefs.Flush();
+        }
+
+        // A new run of the program (tests): nothing of the last one is left.
+        internal static void Reset()
+        {
+            foreach (GameObject root in Scene.s_Roots.ToArray()) DestroyNow(root);
+            s_Behaviours.Clear(); s_Coroutines.Clear(); s_Invokes.Clear(); s_DestroyQueue.Clear();
+            s_PendingScene = null;
+            DG.Tweening.TweenManager.ClearAll();
+            Spine.Unity.SkeletonAnimation.ClearAll();
+            AdStandIn.AdLoop.ClearAll();
+            UnityEngine.EventSystems.Pointer.Reset();
+            Resources.ClearCache();
+            Input.EndFrame();
+            PlayerPrefs.Reload();
+            Application.s_QuitRequested = false;
         }
 
         // Unloads the scene: every root not kept by DontDestroyOnLoad is destroyed.

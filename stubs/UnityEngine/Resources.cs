@@ -67,7 +67,7 @@ namespace UnityEngine
             return new ResourceRequest { m_Asset = Load(path, type), m_DoneFrame = Time.frameCount + 1 };
         }
 
-        public static void UnloadUnusedAssets() { }
+        internal static void ClearCache() { s_Cache.Clear(); }
 
         static string FindFile(string path)
         {

@@ -48,6 +48,7 @@ namespace UnityEngine
         static void Write(LogType type, string message, string stack)
         {
             Console.WriteLine(type == LogType.Log ? message : "[" + type + "] " + message);
+            if (stack.Length > 0) Console.WriteLine(stack);
             Application.Report(message, stack, type);
         }
         public static void Log(object message) { Write(LogType.Log, message?.ToString() ?? "Null", ""); }

@@ -35,8 +35,8 @@ public class NoviceGuidance : MonoSingleton<NoviceGuidance>
     /// Star引导的关卡
     /// </summary>
     public int StartChapterIndex = 0;
-    public int StartSectionIndex = 0;
-    public int StartLevelIndex = 3;
+    public int StartSectionIndex = 1;
+    public int StartLevelIndex = 0;
 
     /// <summary>
     /// 蝴蝶引导单词的首字母位置, isVerOrHor:true 纵向单词 false 横向单词

@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+// Each test is a new run of the game: an empty PlayerPrefs store, no objects, the game's static
+// state as at start; then it loads a scene and plays it through the host's Player.
+public abstract class GameTest : IDisposable
+{
+    protected readonly Player Player;
+    protected readonly List<string> Logs = new List<string>();
+    protected readonly List<string> Errors = new List<string>();
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.Combine(AppContext.BaseDirectory, "test-prefs.json"));
+        PlayerLoop.Reset();
+        PlayerPrefs.DeleteAll();
+        foreach (Type t in typeof(GameData).Assembly.GetTypes())
+            if (!t.ContainsGenericParameters && t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+        Application.logMessageReceived += OnLog;
+        Player = new Player();
+    }
+
+    void OnLog(string message, string stack, LogType type)
+    {
+        Logs.Add(message);
+        if (type == LogType.Error || type == LogType.Exception) Errors.Add(message + Environment.NewLine + stack);
+    }
+
+    public void Dispose() { Application.logMessageReceived -= OnLog; }
+}
