@@ -3342,6 +3342,10 @@ public class CreateGameLevel : MonoBehaviour
         OnEnable();
         GetComponent<PlayUIManager>().RandomDisplay();
         GetComponent<Shuffle>().OnEnable();
+        ShadeUIManager.Instance.ShowNg();
+        ShadeUIManager.Instance.ShowExtraWord();
+        ShadeUIManager.Instance.ShowButterfly();
+        ShadeUIManager.Instance.ShowStar();
     }
 
     public void EnableAnimation()
