@@ -2968,7 +2968,7 @@ public class CreateGameLevel : MonoBehaviour
             PlayUIManager.Instance.gameObject.SetActive(false);
             CrosswordAreaImage.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, -458f);
             CommonUIManager.Instance.EnterStatus(CommonUIStatus.Return);
-            ChapterUIPanel.Instance.ReadyShowFinishChapter();
+            if (isSectionMax) ChapterUIPanel.Instance.ReadyShowFinishChapter();
         });
     }
 
