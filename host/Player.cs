@@ -41,10 +41,20 @@ public class Player
         {
             if (root.name != parts[0]) continue;
             Transform t = root.transform;
-            for (int i = 1; i < parts.Length && t != null; i++) t = t.FindExisting(parts[i]);
+            for (int i = 1; i < parts.Length && t != null; i++) t = Child(t, parts[i]);
             if (t != null) return t.gameObject;
         }
         return null;
+    }
+
+    // A child by name; "name[n]" picks the n-th (from 0) of children sharing that name.
+    static Transform Child(Transform t, string part)
+    {
+        Transform hit = t.FindExisting(part);
+        int open = part.LastIndexOf('[');
+        if (hit != null || open < 0 || !part.EndsWith("]") || !int.TryParse(part.Substring(open + 1, part.Length - open - 2), out int n)) return hit;
+        string name = part.Substring(0, open);
+        return t.m_Children.Where(c => c.gameObject.name == name && !c.m_Destroyed).ElementAtOrDefault(n);
     }
 
     GameObject Require(string path)
