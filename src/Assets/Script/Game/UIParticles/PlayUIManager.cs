@@ -373,6 +373,7 @@ public class PlayUIManager : MonoBehaviour
         WordsManager.Instance.StopCoroutine("WaitHintShine");
         WordsManager.Instance.StartCoroutine("WaitHintShine");
         isEsc = true;
+        mode = "Show";
         isWinStart = false; // 通关时 一秒内禁用esc                
         isWinEnd = false;
         CreateGameLevel.Instance.isButterflyShift = true;
