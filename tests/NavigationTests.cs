@@ -1,27 +1,57 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // Jobs 12-17: pause/settings, the chapter maps and level list, themes, collection, quit dialog.
 public class NavigationTests : GameTest
 {
-    // The start screen with today's daily reward already taken and the given progress saved.
-    void Start(int solvedChapter = 0, int solvedSection = 0)
+    const string Pause = "PausedCanvas(Clone)/Scaler/";
+    const string Levels = "LevelCanvas(Clone)/LevelScrollRect/content";
+    const string Return = "CommonCanvas(Clone)/returnBtt/btt";
+
+    // The start screen with this level reached, today's daily reward taken and the tutorials done.
+    void Start(int chapter, int section, int level)
     {
         PlayerPrefs.SetInt("year", DateTime.Today.Year);
         PlayerPrefs.SetInt("month", DateTime.Today.Month);
         PlayerPrefs.SetInt("day", DateTime.Today.Day);
-        PlayerPrefs.SetInt("SolvedChapterIndex", solvedChapter);
-        PlayerPrefs.SetInt("SolvedSectionIndex", solvedSection);
+        foreach (string guide in new[] { "isNG", "isExtraWord", "isButterfly", "isStar" }) PlayerPrefs.SetInt(guide, 1);
+        Chapter c = Resources.LoadAll<Chapter>("Chapters")[chapter];
+        PlayerPrefs.SetInt("SolvedChapterIndex", chapter);
+        PlayerPrefs.SetInt("SolvedSectionIndex", section);
+        PlayerPrefs.SetInt("SolvedLevelIndex", level);
+        PlayerPrefs.SetString("SolvedChapterName", c.ChapterName);
+        PlayerPrefs.SetString("SolvedSectionName", c.Sections[section]);
         Player.Load("GamePlayScene");
     }
 
+    // Play the reached level, then Esc and Quit level.
+    void PlayAndQuit()
+    {
+        Player.Click("StartCanvas(Clone)/PlayButton/PlayButton");
+        Player.Wait(3);
+        Player.Key("Escape");
+        Player.Wait(1);
+        Player.Click(Pause + "QuitButton");
+        Player.Wait(2);
+    }
+
     bool Active(string path) { GameObject go = Player.Find(path); return go != null && go.activeInHierarchy; }
+    string Sprite(string path) { return Player.Find(path).GetComponent<Image>().sprite.name; }
+    string Title() { return Player.Find("CommonCanvas(Clone)/titleText/Text").GetComponent<Text>().text; }
+    int LevelButtons() { return Player.Find(Levels).transform.childCount; }
+    static string Section(int chapter, int section)
+    {
+        return "ChapterUIPanel(Clone)/root/chapterRoot/ChapterUIItem(Clone)[" + chapter + "]/SectionBtt(Clone)[" + section + "]";
+    }
 
     [Fact]
     public void SettingsTogglesAreSavedAndObeyed()
     {
-        Start();
+        Start(0, 0, 0);
         AudioSource bgm = Player.Find("SndMgr/_bgm").GetComponent<AudioSource>();
         AudioSource snd = Player.Find("SndMgr/_snd").GetComponent<AudioSource>();
         Assert.True(bgm.isPlaying);
@@ -49,9 +79,157 @@ public class NavigationTests : GameTest
     }
 
     [Fact]
+    public void QuitLevelReachesTheLevelListAndAChosenLevelPlays()
+    {
+        Start(0, 1, 2);
+        PlayAndQuit();
+        Assert.False(Active("PlayCanvas(Clone)"));
+        Assert.True(Active(Levels));
+        Assert.Equal(3, LevelButtons());
+        Assert.Equal("Sugar", Title());
+        Assert.True(Active(Return));
+
+        Player.Click(Levels + "/LevelButton(Clone)[0]");
+        Player.Wait(3);
+        Assert.True(Active("PlayCanvas(Clone)"));
+        Assert.False(Active(Levels));
+        Assert.Equal(0, GameData.Instance.LevelIndex);
+        Assert.Equal("Sugar-1", Title());
+        Assert.True(Active("CommonCanvas(Clone)/setBtt/btt"));
+        Assert.False(Active(Return));
+
+        // One Esc opens the pause again; Help opens and closes; Close returns to play; the settings button pauses; Go home.
+        Player.Key("Escape");
+        Player.Wait(1);
+        Player.Click(Pause + "HelpButton");
+        Assert.True(Active("HelpCanvas(Clone)"));
+        Player.Click("HelpCanvas(Clone)/Scaler/CloseButton");
+        Player.Wait(1);
+        Assert.False(Active("HelpCanvas(Clone)"));
+        Player.Click(Pause + "CloseButton");
+        Player.Wait(1);
+        Assert.False(Active("PausedCanvas(Clone)"));
+        Assert.True(Active("PlayCanvas(Clone)"));
+        Player.Click("CommonCanvas(Clone)/setBtt/btt");
+        Player.Wait(1);
+        Player.Click(Pause + "GoHomeButton");
+        Player.Wait(2);
+        Assert.True(Active("StartCanvas(Clone)"));
+        Assert.False(Active("PlayCanvas(Clone)"));
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
+    public void ChapterMapShowsSavedProgressAndOpensOnlyUnlockedSections()
+    {
+        Start(0, 1, 0);
+        PlayAndQuit();
+        Player.Click(Return);
+        Player.Wait(1.5f);
+        Assert.True(Active("ChapterUIPanel(Clone)"));
+        Assert.Equal("Packages", Title());
+        Assert.Equal("sovledFlag", Sprite(Section(0, 0) + "/flagImg"));
+        Assert.Equal("noSovledFlag", Sprite(Section(0, 1) + "/flagImg"));
+        Assert.Equal("lockFlag", Sprite(Section(1, 0) + "/flagImg"));
+        Assert.Equal("lockFlag", Sprite(Section(1, 1) + "/flagImg"));
+
+        Player.Click(Section(1, 0));
+        Player.Wait(1.5f);
+        Assert.False(Active(Levels));
+        Assert.True(Active("ChapterUIPanel(Clone)"));
+
+        Player.Click(Section(0, 0));
+        Player.Wait(1.5f);
+        Assert.False(Active("ChapterUIPanel(Clone)"));
+        Assert.True(Active(Levels));
+        Assert.Equal(3, LevelButtons());
+        Assert.Equal("Flour", Title());
+
+        Player.Click(Return);
+        Player.Wait(1.5f);
+        Assert.True(Active("ChapterUIPanel(Clone)"));
+        Player.Click(Return);
+        Player.Wait(1.5f);
+        Assert.True(Active("StartCanvas(Clone)"));
+        Assert.False(Active("ChapterUIPanel(Clone)"));
+        Assert.True(Active("CommonCanvas(Clone)/setBtt/btt"));
+        Assert.False(Active(Return));
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
+    public void OlderChapterMapPicksAnUnlockedSection()
+    {
+        Start(1, 0, 0);
+        ChapterUIManager.Instance.gameObject.SetActive(true);
+        Player.Wait(1);
+        const string Grid = "ChapterCanvas(Clone)/ChapterScrollRect/ChapterImage(Clone)";
+        Assert.Equal("Solved", Sprite(Grid + "[0]/SectionButton(Clone)[1]/SectionImage"));
+        Assert.Equal("NoSolved", Sprite(Grid + "[1]/SectionButton(Clone)[0]/SectionImage"));
+        Assert.Equal("Lock", Sprite(Grid + "[1]/SectionButton(Clone)[1]/SectionImage"));
+
+        Player.Click(Grid + "[1]/SectionButton(Clone)[1]");
+        Player.Wait(1);
+        Assert.False(Active(Levels));
+
+        Player.Click(Grid + "[1]/SectionButton(Clone)[0]");
+        Player.Wait(1);
+        Assert.False(Active("ChapterCanvas(Clone)"));
+        Assert.True(Active(Levels));
+        Assert.Equal(1, GameData.Instance.ChapterIndex);
+        Assert.Equal("Apple", Title());
+        Assert.Equal(1, LevelButtons());
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
+    public void ThemeChoiceIsSavedAndAppliedToThePlayScreen()
+    {
+        Start(0, 1, 1);
+        Player.Click("StartCanvas(Clone)/PlayButton/PlayButton");
+        Player.Wait(3);
+        List<GameObject> letters = MonoSingleton<ThemesUIGamePlay>.Instance.Pictures.Where(p => p != null).ToList();
+        Assert.NotEmpty(letters);
+        Player.Click("CommonCanvas(Clone)/setBtt/btt");
+        Player.Wait(1);
+        Player.Click(Pause + "ThemesButton");
+        Player.Wait(1);
+        Player.Click("ThemesCanvas(Clone)/Scaler/ThemeItemBtt(Clone)[1]");
+        Assert.Equal("Easter", PlayerPrefs.GetString("ThemesState"));
+        Assert.Equal(ThemesState.Easter, GameData.Instance.Themes.ThemesState);
+        Assert.All(letters, p => Assert.StartsWith("Easter_", p.GetComponent<Image>().sprite.name));
+
+        Player.Click("ThemesCanvas(Clone)/Scaler/CloseButton");
+        Player.Wait(1);
+        Assert.False(Active("ThemesCanvas(Clone)"));
+        Assert.False(ThemesUIManager.Instance.isThemes);
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
+    public void CollectionShowsOnePicturePerChapterUnlockedByProgress()
+    {
+        Start(1, 0, 0);
+        PlayAndQuit();
+        Player.Click("CommonCanvas(Clone)/collectionBtt/btt");
+        Player.Wait(1);
+        const string Content = "CollectionCanvas(Clone)/Scaler/content/Collection(Clone)";
+        Assert.Equal("1/2", Player.Find("CollectionCanvas(Clone)/Scaler/resultTxt").GetComponent<Text>().text);
+        Assert.Equal("Collection1", Sprite(Content + "[0]"));
+        Assert.Equal(Color.white, Player.Find(Content + "[0]").GetComponent<Image>().color);
+        Assert.True(Player.Find(Content + "[1]").GetComponent<Image>().color.a < 1);
+
+        Player.Click("CollectionCanvas(Clone)/Scaler/CloseButton");
+        Player.Wait(1);
+        Assert.False(Active("CollectionCanvas(Clone)"));
+        Assert.False(CollectionUIManager.Instance.isCollection);
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
     public void QuitDialogOpensOnEscapeAndCancelCloses()
     {
-        Start();
+        Start(0, 0, 0);
         Player.Key("Escape");
         Player.Wait(0.5f);
         Assert.True(Active("QuitCanvas(Clone)/Scaler/OKButton"));
