@@ -41,10 +41,20 @@ public class Player
         {
             if (root.name != parts[0]) continue;
             Transform t = root.transform;
-            for (int i = 1; i < parts.Length && t != null; i++) t = t.FindExisting(parts[i]);
+            for (int i = 1; i < parts.Length && t != null; i++) t = Child(t, parts[i]);
             if (t != null) return t.gameObject;
         }
         return null;
+    }
+
+    // "Name" is the first child of that name; "Name[i]" the i-th (from 0), for objects a pool clones.
+    static Transform Child(Transform t, string part)
+    {
+        int open = part.LastIndexOf('[');
+        if (open < 0 || !part.EndsWith("]")) return t.FindExisting(part);
+        string name = part.Substring(0, open);
+        int index = int.Parse(part.Substring(open + 1, part.Length - open - 2), CultureInfo.InvariantCulture);
+        return t.m_Children.Where(c => c.gameObject.name == name && !c.m_Destroyed).ElementAtOrDefault(index);
     }
 
     GameObject Require(string path)
