@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Job 24: the scroll-word mini-game from the start screen's button, played by dragging along rows.
+public class ScrollWordTests : GameTest
+{
+    const string Canvas = "ScrollWordCanvas(Clone)";
+    const string Result = Canvas + "/resultPanel/scaler/";
+    const string Button = "StartCanvas(Clone)/ScrollWordButton/bttRoot";
+    static readonly Dictionary<int, int> Reward = new Dictionary<int, int> { { 3, 1 }, { 4, 2 }, { 5, 3 }, { 6, 5 } };
+
+    public ScrollWordTests() { ScrollWordData._data = null; }
+
+    UIScrollWordPanel Panel { get { return UIScrollWordPanel.Instance; } }
+
+    void Boot(int hoursAgo = -1, int count = 0)
+    {
+        if (hoursAgo >= 0)
+            PlayerPrefs.SetString("_scroll_word_data", "{\"lastRefreshDate\":\"" + DateUtil.FormateDateTime(DateTime.Now.AddHours(-hoursAgo).AddMinutes(-1)) + "\",\"nowCount\":" + count + "}");
+        Player.Load("GamePlayScene");
+        Errors.Clear(); // the start screen's own boot is not this area's
+    }
+
+    void Open()
+    {
+        Player.Click(Button);
+        Player.Wait(5); // 0.5 s to open, the 3-2-1 count, then rows
+    }
+
+    int NowCount() { return ScrollWordDao.LoadData().nowCount; }
+
+    List<UIScrollLineWord> Rows() { return Panel.contentRoot.GetComponentsInChildren<UIScrollLineWord>().ToList(); }
+
+    string PathOf(UIScrollLineAbc abc)
+    {
+        Transform row = abc.transform.parent;
+        int r = Rows().IndexOf(row.GetComponent<UIScrollLineWord>());
+        int i = row.GetComponentsInChildren<UIScrollLineAbc>().ToList().IndexOf(abc);
+        return Canvas + "/contentRoot/lineWordPre(Clone)[" + r + "]/abcPre(Clone)[" + i + "]";
+    }
+
+    // Presses letter `from` and drags on into the letter after `to`: a letter is taken once the
+    // pointer passes its middle. Null when those letters are no longer all in the row.
+    string Drag(UIScrollLineWord row, int from, int to)
+    {
+        if (to + 1 >= row.NowAbcs.Count || row.NowAbcs.Skip(from).Take(to - from + 2).Any(a => a == null)) return null;
+        Player.Swipe(Enumerable.Range(from, to - from + 2).Select(i => PathOf(row.NowAbcs[i])).ToArray());
+        Player.Wait(2);
+        return string.Concat(row.NowAbcs.Skip(from).Take(to - from + 1).Select(a => a == null ? "" : a.Abc));
+    }
+
+    string DragPlantedWord()
+    {
+        foreach (UIScrollLineWord row in Rows().AsEnumerable().Reverse())
+            if (Drag(row, row.designWordBeginIndex, row.designWordBeginIndex + row.designWord.Length - 1) != null) return row.designWord;
+        Player.Wait(1);
+        return DragPlantedWord();
+    }
+
+    [Fact]
+    public void DraggedDictionaryWordIsAcceptedAndNonWordIsNot()
+    {
+        Boot();
+        Open();
+        string word = DragPlantedWord();
+        Assert.Equal(new[] { word }, Panel.selectedPanel.AllSelectedWords);
+
+        var words = new HashSet<string>(Resources.Load<DictionaryAssets>("Dictionary/DictionaryAsset")._DictionaryAssets.SelectMany(d => d._Words).Select(w => w.ToUpper()));
+        UIScrollLineWord row = Rows().Last(r => r.NowAbcs.All(a => a != null));
+        int at = Enumerable.Range(0, 6).First(i => !words.Contains(row.NowAbcs[i].Abc + row.NowAbcs[i + 1].Abc + row.NowAbcs[i + 2].Abc));
+        string letters = row.NowAbcs[at].Abc + row.NowAbcs[at + 1].Abc + row.NowAbcs[at + 2].Abc;
+        Player.Swipe(PathOf(row.NowAbcs[at]), PathOf(row.NowAbcs[at + 1]), PathOf(row.NowAbcs[at + 2]), PathOf(row.NowAbcs[at + 3]));
+        Player.Wait(2);
+        Assert.Equal(new[] { word }, Panel.selectedPanel.AllSelectedWords);
+        Assert.Equal(letters, string.Concat(row.NowAbcs.Skip(at).Take(3).Select(a => a.Abc)));
+        // The flown letters went back to the pool (they are released twice): none is now in two places.
+        List<UIScrollLineAbc> held = Rows().SelectMany(r => r.NowAbcs).Where(a => a != null).ToList();
+        Assert.Equal(held.Count, held.Distinct().Count());
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
+    public void RoundEndPaysTheRewardOfEachWordByLength()
+    {
+        Boot();
+        Open();
+        string first = DragPlantedWord(), second = DragPlantedWord();
+        int gold = PlayerPrefs.GetInt("Coin", SDKInfo.Inst.StartGold);
+        Player.Wait(45);
+        int reward = Reward[first.Length] + Reward[second.Length];
+        Assert.Equal("+" + reward, Player.Find(Canvas + "/resultPanel/scaler/addGoldTxt").GetComponent<UnityEngine.UI.Text>().text);
+        Player.Click(Result + "claimBtt");
+        Player.Wait(2);
+        Assert.Equal(gold + reward, PlayerPrefs.GetInt("Coin"));
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
+    public void PlaysDropOneARoundAndRefillAfterTheInterval()
+    {
+        Boot(5, 0);
+        Assert.True(Player.Find(Button).activeSelf);
+        Open();
+        Assert.Equal(2, NowCount());
+        Player.Wait(45);
+        Assert.Equal("2/3", Player.Find(Result + "playBtt/Text").GetComponent<UnityEngine.UI.Text>().text);
+        Player.Click(Result + "playBtt");
+        Player.Wait(1);
+        Assert.Equal(1, NowCount());
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
+    public void WithNoPlaysLeftPlayAgainAndTheStartButtonAreHidden()
+    {
+        Boot(0, 1);
+        Open();
+        Assert.Equal(0, NowCount());
+        Player.Wait(45);
+        Assert.False(Player.Find(Result + "playBtt").activeSelf);
+        Player.Click(Result + "quitBtt");
+        Player.Wait(1);
+        Assert.False(Panel.gameObject.activeSelf);
+        Assert.True(Player.Find("StartCanvas(Clone)").activeSelf);
+        Assert.False(Player.Find(Button).activeSelf);
+    }
+
+    [Fact]
+    public void EscapePausesAndQuitFromThePauseReturnsToTheStartScreen()
+    {
+        Boot();
+        Open();
+        Player.Key("Escape");
+        Player.Wait(1);
+        Assert.True(PausedPanel.Instance.Scaler.activeInHierarchy);
+        Assert.Equal(SettingMode.playScene, PausedPanel.Instance.UIManager.mode);
+        Assert.Empty(Errors);
+        Player.Click("PausedCanvas(Clone)/Scaler/QuitButton");
+        Player.Wait(1);
+        Assert.False(Panel.gameObject.activeSelf);
+        Assert.True(Player.Find("StartCanvas(Clone)").activeSelf);
+        Assert.Null(PausedPanel.Instance.UIManager.exitBttProxy);
+    }
+}
