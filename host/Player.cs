@@ -47,14 +47,14 @@ public class Player
         return null;
     }
 
-    // "Name" is the first child of that name; "Name[i]" the i-th (from 0), for objects a pool clones.
+    // A child by name; "name[n]" picks the n-th (from 0) of children sharing that name.
     static Transform Child(Transform t, string part)
     {
+        Transform hit = t.FindExisting(part);
         int open = part.LastIndexOf('[');
-        if (open < 0 || !part.EndsWith("]")) return t.FindExisting(part);
+        if (hit != null || open < 0 || !part.EndsWith("]") || !int.TryParse(part.Substring(open + 1, part.Length - open - 2), out int n)) return hit;
         string name = part.Substring(0, open);
-        int index = int.Parse(part.Substring(open + 1, part.Length - open - 2), CultureInfo.InvariantCulture);
-        return t.m_Children.Where(c => c.gameObject.name == name && !c.m_Destroyed).ElementAtOrDefault(index);
+        return t.m_Children.Where(c => c.gameObject.name == name && !c.m_Destroyed).ElementAtOrDefault(n);
     }
 
     GameObject Require(string path)
