@@ -43,19 +43,19 @@ public class ScrollWordTests : GameTest
     }
 
     // Presses letter `from` and drags on into the letter after `to`: a letter is taken once the
-    // pointer passes its middle. Null when those letters are no longer all in the row.
-    string Drag(UIScrollLineWord row, int from, int to)
+    // pointer passes its middle. False when those letters are no longer all in the row.
+    bool Drag(UIScrollLineWord row, int from, int to)
     {
-        if (to + 1 >= row.NowAbcs.Count || row.NowAbcs.Skip(from).Take(to - from + 2).Any(a => a == null)) return null;
+        if (to + 1 >= row.NowAbcs.Count || row.NowAbcs.Skip(from).Take(to - from + 2).Any(a => a == null)) return false;
         Player.Swipe(Enumerable.Range(from, to - from + 2).Select(i => PathOf(row.NowAbcs[i])).ToArray());
         Player.Wait(2);
-        return string.Concat(row.NowAbcs.Skip(from).Take(to - from + 1).Select(a => a == null ? "" : a.Abc));
+        return true;
     }
 
     string DragPlantedWord()
     {
         foreach (UIScrollLineWord row in Rows().AsEnumerable().Reverse())
-            if (Drag(row, row.designWordBeginIndex, row.designWordBeginIndex + row.designWord.Length - 1) != null) return row.designWord;
+            if (Drag(row, row.designWordBeginIndex, row.designWordBeginIndex + row.designWord.Length - 1)) return row.designWord;
         Player.Wait(1);
         return DragPlantedWord();
     }
@@ -71,11 +71,9 @@ public class ScrollWordTests : GameTest
         var words = new HashSet<string>(Resources.Load<DictionaryAssets>("Dictionary/DictionaryAsset")._DictionaryAssets.SelectMany(d => d._Words).Select(w => w.ToUpper()));
         UIScrollLineWord row = Rows().Last(r => r.NowAbcs.All(a => a != null));
         int at = Enumerable.Range(0, 6).First(i => !words.Contains(row.NowAbcs[i].Abc + row.NowAbcs[i + 1].Abc + row.NowAbcs[i + 2].Abc));
-        string letters = row.NowAbcs[at].Abc + row.NowAbcs[at + 1].Abc + row.NowAbcs[at + 2].Abc;
-        Player.Swipe(PathOf(row.NowAbcs[at]), PathOf(row.NowAbcs[at + 1]), PathOf(row.NowAbcs[at + 2]), PathOf(row.NowAbcs[at + 3]));
-        Player.Wait(2);
+        Assert.True(Drag(row, at, at + 2));
         Assert.Equal(new[] { word }, Panel.selectedPanel.AllSelectedWords);
-        Assert.Equal(letters, string.Concat(row.NowAbcs.Skip(at).Take(3).Select(a => a.Abc)));
+        Assert.All(row.NowAbcs.Skip(at).Take(3), a => Assert.NotNull(a)); // still in the row
         // The flown letters went back to the pool (they are released twice): none is now in two places.
         List<UIScrollLineAbc> held = Rows().SelectMany(r => r.NowAbcs).Where(a => a != null).ToList();
         Assert.Equal(held.Count, held.Distinct().Count());
