@@ -16,9 +16,9 @@ public class SettingsButton : ABaseBttController {
 			PlayUIManager.Instance.mode="Close";
 			PlayUIManager.Instance.timer=0;
 			PlayUIManager.Instance.isFlag=true;
+			PausedPanel.Instance.UIManager.mode=SettingMode.playScene;
 			UIMovement.GetInstance().UI_MyMoveIn(PausedPanel.Instance.Scaler);
 			Aux_BtnAni.grpIn("PausedButton");
-			PausedPanel.Instance.UIManager.mode=SettingMode.playScene;
 		}
 		else if (SettingMode == SettingMode.startScene) {
 			UIMovement.GetInstance().UI_MyMoveIn(SettingUIPanel.Instance.Scaler);

@@ -262,9 +262,9 @@ public class PlayUIManager : MonoBehaviour
         CGDoKill(PausedPanel.Instance.Scaler);
         CGDoKill(bg);
 
+        PausedPanel.Instance.UIManager.mode = SettingMode.playScene;
         UIMovement.GetInstance().UI_MyMoveIn(PausedPanel.Instance.Scaler);
         Aux_BtnAni.grpIn("PausedButton");
-        PausedPanel.Instance.UIManager.mode = SettingMode.playScene;
         
     }
 
