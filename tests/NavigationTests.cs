@@ -120,6 +120,25 @@ public class NavigationTests : GameTest
     }
 
     [Fact]
+    public void PauseAfterTheScrollWordGameOpensWithThePauseButtons()
+    {
+        Start(0, 1, 1);
+        Player.Click("StartCanvas(Clone)/ScrollWordButton/bttRoot");
+        Player.Wait(2);
+        Player.Click("CommonCanvas(Clone)/setBtt/btt");
+        Player.Wait(1);
+        Player.Click(Pause + "QuitButton");
+        Player.Wait(3);
+        Player.Click("StartCanvas(Clone)/PlayButton/PlayButton");
+        Player.Wait(3);
+        Player.Click("CommonCanvas(Clone)/setBtt/btt");
+        Player.Wait(1);
+        Assert.True(Active(Pause + "QuitButton"));
+        Assert.Null(Player.Find(Pause + "RateButton"));
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
     public void ChapterMapShowsSavedProgressAndOpensOnlyUnlockedSections()
     {
         Start(0, 1, 0);
