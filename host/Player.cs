@@ -33,13 +33,14 @@ public class Player
         for (int i = Mathf.Max(1, Mathf.RoundToInt(seconds / FrameTime)); i > 0; i--) Frame();
     }
 
-    // A path is names from a scene root joined by "/"; null when nothing is there.
+    // A path is names from a scene root joined by "/"; null when nothing is there. Objects hidden
+    // from the hierarchy (HideFlags.HideInHierarchy, e.g. SDKManager) are not reached, as in Unity.
     public GameObject Find(string path)
     {
         string[] parts = path.Trim().Trim('/').Split('/');
         foreach (GameObject root in UnityEngine.Scene.s_Roots.ToArray().OrderBy(r => r.activeInHierarchy ? 0 : 1))
         {
-            if (root.name != parts[0]) continue;
+            if (root.name != parts[0] || (root.hideFlags & HideFlags.HideInHierarchy) != 0) continue;
             Transform t = root.transform;
             for (int i = 1; i < parts.Length && t != null; i++) t = t.FindExisting(parts[i]);
             if (t != null) return t.gameObject;
@@ -84,7 +85,7 @@ public class Player
     public string Tree(string path = null)
     {
         var sb = new StringBuilder();
-        IEnumerable<GameObject> roots = path == null ? UnityEngine.Scene.s_Roots.ToArray() : new[] { Require(path) };
+        IEnumerable<GameObject> roots = path == null ? UnityEngine.Scene.s_Roots.Where(r => (r.hideFlags & HideFlags.HideInHierarchy) == 0).ToArray() : new[] { Require(path) };
         foreach (GameObject root in roots) Tree(root, 0, sb);
         return sb.ToString();
     }

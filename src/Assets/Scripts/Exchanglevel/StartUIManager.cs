@@ -68,12 +68,20 @@ public class StartUIManager : MonoBehaviour
         if (MonoSingleton<GameData>.Instance.isShowDaily())
         {
             isDaily = false;
-            DailyReward.Instance.Show(true);
+            StartCoroutine(ShowDaily());
         }
         else
         {
             isDaily = true;
         }
+    }
+
+    //先异步预加载商店（商店启动广告SDK）和每日奖励面板，再弹出每日奖励
+    System.Collections.IEnumerator ShowDaily()
+    {
+        yield return CoinShop.AsyPreLoad();
+        yield return DailyReward.AsyPreLoad();
+        DailyReward.Instance.Show(true);
     }
 
     void Update()
