@@ -2968,7 +2968,7 @@ public class CreateGameLevel : MonoBehaviour
             PlayUIManager.Instance.gameObject.SetActive(false);
             CrosswordAreaImage.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, -458f);
             CommonUIManager.Instance.EnterStatus(CommonUIStatus.Return);
-            ChapterUIPanel.Instance.ReadyShowFinishChapter();
+            if (isSectionMax) ChapterUIPanel.Instance.ReadyShowFinishChapter();
         });
     }
 
@@ -3342,6 +3342,10 @@ public class CreateGameLevel : MonoBehaviour
         OnEnable();
         GetComponent<PlayUIManager>().RandomDisplay();
         GetComponent<Shuffle>().OnEnable();
+        ShadeUIManager.Instance.ShowNg();
+        ShadeUIManager.Instance.ShowExtraWord();
+        ShadeUIManager.Instance.ShowButterfly();
+        ShadeUIManager.Instance.ShowStar();
     }
 
     public void EnableAnimation()
