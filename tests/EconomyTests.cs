@@ -145,10 +145,10 @@ public class EconomyTests : GameTest
         Word(1, 0, 3, 4, 2);
         Player.Wait(10);
         Assert.True(Active(Play + "AdsButton"));
-        Assert.Empty(Errors);
         Player.Click(Play + "AdsButton");
-        Player.Wait(6); // then the section's end leaves for the level list
+        Player.Wait(6);
         Assert.Equal(100 + 2 * 25, Coins);
+        Assert.Empty(Errors);
     }
 
     [Fact]

@@ -19,7 +19,12 @@ public abstract class GameTest : IDisposable
         PlayerLoop.Reset();
         PlayerPrefs.DeleteAll();
         foreach (Type t in typeof(GameData).Assembly.GetTypes())
-            if (!t.ContainsGenericParameters && t.TypeInitializer != null) Rerun(t.TypeInitializer);
+        {
+            if (t.ContainsGenericParameters) continue;
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            if (t.TypeInitializer != null) Rerun(t.TypeInitializer);
+        }
         Application.logMessageReceived += OnLog;
         Player = new Player();
     }
