@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 
 // Each test is a new run of the game: an empty PlayerPrefs store, no objects, the game's static
@@ -18,9 +19,19 @@ public abstract class GameTest : IDisposable
         PlayerLoop.Reset();
         PlayerPrefs.DeleteAll();
         foreach (Type t in typeof(GameData).Assembly.GetTypes())
-            if (!t.ContainsGenericParameters && t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+            if (!t.ContainsGenericParameters && t.TypeInitializer != null) Rerun(t.TypeInitializer);
         Application.logMessageReceived += OnLog;
         Player = new Player();
+    }
+
+    // ConstructorInfo.Invoke does not run a type initializer a second time; a call from IL does.
+    static void Rerun(ConstructorInfo typeInitializer)
+    {
+        var method = new DynamicMethod("cctor", null, Type.EmptyTypes, typeInitializer.Module, true);
+        ILGenerator il = method.GetILGenerator();
+        il.Emit(OpCodes.Call, typeInitializer);
+        il.Emit(OpCodes.Ret);
+        ((Action)method.CreateDelegate(typeof(Action)))();
     }
 
     void OnLog(string message, string stack, LogType type)

@@ -23,7 +23,7 @@ namespace AdStandIn
             catch (Exception e) { PlayerLoop.Log(e); }
         }
 
-        internal static void ClearAll() { s_Pending.Clear(); }
+        internal static void ClearAll() { s_Pending.Clear(); GoogleMobileAds.Api.RewardBasedVideoAd.Reset(); }
 
         static void Step(float dt)
         {

@@ -110,6 +110,7 @@ namespace GoogleMobileAds.Api
         RewardBasedVideoAd() { }
 
         public static RewardBasedVideoAd Instance { get { return s_Instance ?? (s_Instance = new RewardBasedVideoAd()); } }
+        internal static void Reset() { s_Instance = null; }
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
