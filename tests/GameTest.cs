@@ -19,7 +19,13 @@ public abstract class GameTest : IDisposable
         PlayerLoop.Reset();
         PlayerPrefs.DeleteAll();
         foreach (Type t in typeof(GameData).Assembly.GetTypes())
-            if (!t.ContainsGenericParameters && t.TypeInitializer != null) Rerun(t.TypeInitializer);
+        {
+            if (t.ContainsGenericParameters) continue;
+            // Statics without an initializer too (e.g. a cached asset) start blank, as in a new run.
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            if (t.TypeInitializer != null) Rerun(t.TypeInitializer);
+        }
         Application.logMessageReceived += OnLog;
         Player = new Player();
     }
