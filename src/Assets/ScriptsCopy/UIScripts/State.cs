@@ -1,7 +1,7 @@
 public enum State
 {
     none,
-    notInit = none, // ChapterImage gives a locked section none and tests it as notInit
+    notInit,
     notSolved,
     solved
 }

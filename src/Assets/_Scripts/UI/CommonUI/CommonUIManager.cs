@@ -140,7 +140,7 @@ public class CommonUIManager : MonoBehaviour
     {
         this._status = status;
 
-        if (status == CommonUIStatus.Collection)
+        if (status == CommonUIStatus.Setting)
         {
             returnBtt.ShowBttWithAni(false, () =>
             {

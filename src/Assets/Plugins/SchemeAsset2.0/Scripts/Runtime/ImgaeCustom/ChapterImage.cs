@@ -256,7 +256,7 @@ public class ChapterImage : MonoBehaviour
     }
     private State GetNoSolvedState(int ChapterIndex, int SectionIndex)
     {
-        State state=State.none;
+        State state=State.notInit;
         if (ChapterIndex < MonoSingleton<GameData>.Instance.solvedLevel.ChapterIndex)
         {
             state = State.solved;
