@@ -75,6 +75,16 @@ public class Player
         Frame();
     }
 
+    // What a player types into the InputField at path (onValueChanged as the text changes, then
+    // onEndEdit), or the number the Slider at path is dragged to.
+    public void Type(string path, string text)
+    {
+        GameObject go = Require(path);
+        foreach (Slider slider in go.GetComponents<Slider>()) slider.value = float.Parse(text, CultureInfo.InvariantCulture);
+        foreach (InputField field in go.GetComponents<InputField>()) { field.text = text; field.onEndEdit.Invoke(text); }
+        Frame();
+    }
+
     public void Key(string name)
     {
         Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), name, true));
@@ -128,11 +138,12 @@ public class Player
             case "up": Up(rest); break;
             case "swipe": Swipe(words.Skip(1).ToArray()); break;
             case "send": Send(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null); break;
+            case "type": Type(words[1], string.Join(" ", words.Skip(2))); break;
             case "key": Key(words[1]); break;
             case "wait": Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
             case "prefs": Console.WriteLine(Prefs()); break;
             case "quit": m_Quit = true; break;
-            default: Console.WriteLine("? commands: tree [path] | click path | down path | enter path | up path | swipe path path ... | send path Method [arg] | key Name | wait seconds | prefs | quit"); break;
+            default: Console.WriteLine("? commands: tree [path] | click path | down path | enter path | up path | swipe path path ... | send path Method [arg] | type path text | key Name | wait seconds | prefs | quit"); break;
         }
     }
 }

@@ -24,7 +24,10 @@ public static class Scenes
         CommonUIManager.Instance.gameObject.SetActive(true);
     }
 
+    // The event system and the editor's canvas (LevelEditorManager, its controls and the cell grid).
     static void LevelEditor()
     {
+        new GameObject("EventSystem", typeof(EventSystem));
+        Object.Instantiate(Resources.Load<LevelEditorManager>("Prefab/LevelEditor/LevelEditorCanvas"));
     }
 }

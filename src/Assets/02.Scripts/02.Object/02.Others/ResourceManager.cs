@@ -5,13 +5,11 @@ public class ResourceManager {
         if (GameData_LevelEditor.m_Levels.ContainsKey(chapterName + sectionName + levelName)) {
             return GameData_LevelEditor.m_Levels[chapterName + sectionName + levelName];
         }
-        chapterName = "Chapter001";
-        sectionName = "Section001";
-        levelName = "Level005";
         string key = string.Format("{0}/{1}/{2}/{3}", ConstConfig.MapFloder, chapterName, sectionName, levelName);
         return Object.Instantiate(Resources.Load(key)) as GameLevel;
     }
     public static GameLevel LoadAndSaveGameLevel(string chapterName, string sectionName, string levelName) {
+        if (GameData_LevelEditor.m_Levels.ContainsKey(chapterName + sectionName + levelName)) return GameData_LevelEditor.m_Levels[chapterName + sectionName + levelName];
         string key = string.Format("{0}/{1}/{2}/{3}", ConstConfig.MapFloder, chapterName, sectionName, levelName);
         return Resources.Load(key) as GameLevel;
     }
