@@ -262,9 +262,9 @@ public class PlayUIManager : MonoBehaviour
         CGDoKill(PausedPanel.Instance.Scaler);
         CGDoKill(bg);
 
+        PausedPanel.Instance.UIManager.mode = SettingMode.playScene;
         UIMovement.GetInstance().UI_MyMoveIn(PausedPanel.Instance.Scaler);
         Aux_BtnAni.grpIn("PausedButton");
-        PausedPanel.Instance.UIManager.mode = SettingMode.playScene;
         
     }
 
@@ -373,6 +373,7 @@ public class PlayUIManager : MonoBehaviour
         WordsManager.Instance.StopCoroutine("WaitHintShine");
         WordsManager.Instance.StartCoroutine("WaitHintShine");
         isEsc = true;
+        mode = "Show";
         isWinStart = false; // 通关时 一秒内禁用esc                
         isWinEnd = false;
         CreateGameLevel.Instance.isButterflyShift = true;
