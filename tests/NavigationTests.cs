@@ -217,6 +217,7 @@ public class NavigationTests : GameTest
         Assert.Equal("Easter", PlayerPrefs.GetString("ThemesState"));
         Assert.Equal(ThemesState.Easter, GameData.Instance.Themes.ThemesState);
         Assert.All(letters, p => Assert.StartsWith("Easter_", p.GetComponent<Image>().sprite.name));
+        Assert.Equal(new Color32(112, 64, 160, 255), (Color32)Player.Find("CommonCanvas(Clone)/titleText/Text").GetComponent<Text>().color);
 
         Player.Click("ThemesCanvas(Clone)/Scaler/CloseButton");
         Player.Wait(1);

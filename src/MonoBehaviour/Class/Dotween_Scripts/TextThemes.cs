@@ -8,6 +8,7 @@ public class TextThemes : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		MonoSingleton<ThemesUIGamePlay>.Instance.TextImages.Add (gameObject);
 		ExcuteThemes ();
 	}
 	
