@@ -1,6 +1,6 @@
 // Stand-in for Google Mobile Ads (GoogleMobileAds.Api, GoogleMobileAds.Common; the SDK is absent
 // here), in its classic pre-v6 shape: ads load on the next frame (OnAdLoaded); an interstitial shown
-// opens and closes at once; a rewarded video shown opens, starts, rewards (OnAdRewarded) and closes at once.
+// closes at once; a rewarded video shown rewards (OnAdRewarded) and closes at once.
 using System;
 using AdStandIn;
 using UnityEngine;
@@ -23,11 +23,7 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        public static readonly AdSize Banner = new AdSize(320, 50);
-        public static readonly AdSize SmartBanner = new AdSize(-1, -2);
-        public AdSize(int width, int height) { Width = width; Height = height; }
-        public int Width { get; }
-        public int Height { get; }
+        public static readonly AdSize Banner = new AdSize();
     }
 
     public enum AdPosition { Top, Bottom }
@@ -37,11 +33,7 @@ namespace GoogleMobileAds.Api
         public string Message { get; set; }
     }
 
-    public class Reward : EventArgs
-    {
-        public string Type { get; set; }
-        public double Amount { get; set; }
-    }
+    public class Reward : EventArgs { }
 
     // The load/show bookkeeping the three ad kinds share.
     internal sealed class AdSlot
@@ -70,7 +62,6 @@ namespace GoogleMobileAds.Api
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
 
         public void LoadAd(AdRequest request) { m_Slot.Load(() => AdSlot.Raise(OnAdLoaded, this, EventArgs.Empty)); }
@@ -86,7 +77,6 @@ namespace GoogleMobileAds.Api
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
 
         public void LoadAd(AdRequest request) { m_Slot.Load(() => AdSlot.Raise(OnAdLoaded, this, EventArgs.Empty)); }
@@ -96,7 +86,6 @@ namespace GoogleMobileAds.Api
         {
             if (!m_Slot.loaded || m_Slot.destroyed) return;
             m_Slot.loaded = false;
-            AdSlot.Raise(OnAdOpening, this, EventArgs.Empty);
             AdSlot.Raise(OnAdClosed, this, EventArgs.Empty);
         }
 
@@ -114,8 +103,6 @@ namespace GoogleMobileAds.Api
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
-        public event EventHandler<EventArgs> OnAdStarted;
         public event EventHandler<Reward> OnAdRewarded;
         public event EventHandler<EventArgs> OnAdClosed;
 
@@ -126,9 +113,7 @@ namespace GoogleMobileAds.Api
         {
             if (!m_Slot.loaded) return;
             m_Slot.loaded = false;
-            AdSlot.Raise(OnAdOpening, this, EventArgs.Empty);
-            AdSlot.Raise(OnAdStarted, this, EventArgs.Empty);
-            AdSlot.Raise(OnAdRewarded, this, new Reward { Type = "Reward", Amount = 1 });
+            AdSlot.Raise(OnAdRewarded, this, new Reward());
             AdSlot.Raise(OnAdClosed, this, EventArgs.Empty);
         }
     }

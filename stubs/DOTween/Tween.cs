@@ -1,5 +1,5 @@
 // Stand-in for DOTween (DG.Tweening; the plugin is absent here): time-based tweens on the player loop.
-// Each tween reads its start value when it starts (after its delay), moves its target towards the
+// Each tween reads its start value when it starts, moves its target towards the
 // end value by its ease each frame, repeats for its loops, then calls OnComplete once and is dropped.
 // A tween whose target is a destroyed Object is killed silently, as DOTween's safe mode does.
 using System;
@@ -30,13 +30,11 @@ namespace DG.Tweening
     {
         internal object target;
         internal float duration;
-        internal float delay;
         internal float elapsed;
         internal int loops = 1;
         internal Ease ease = Ease.OutQuad;
         internal AnimationCurve easeCurve;
         internal TweenCallback onComplete;
-        internal TweenCallback onUpdate;
         internal bool active = true;
         internal bool started;
 
@@ -161,13 +159,11 @@ namespace DG.Tweening
         {
             if (TargetGone(t)) { t.active = false; return; }
             t.elapsed += dt;
-            if (t.elapsed < t.delay) return;
             if (!t.started && !Start(t)) return;
-            float time = t.elapsed - t.delay;
+            float time = t.elapsed;
             bool done = t.loops >= 0 && time + Epsilon >= t.duration * Math.Max(t.loops, 1);
             float position = done || t.duration <= 0f ? 1f : (time % t.duration) / t.duration;
             if (!ApplyAt(t, position)) return;
-            Call(t.onUpdate);
             if (done) Finish(t);
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for DOTween's chaining and control extensions (DG.Tweening; the plugin is absent here).
 // Every one accepts a null tween and returns it, so calls chained on a missing tween do nothing.
-// OnComplete/OnUpdate replace an earlier callback, as DOTween does.
+// OnComplete replaces an earlier callback, as DOTween does.
 using UnityEngine;
 
 namespace DG.Tweening
@@ -28,21 +28,9 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetDelay<T>(this T t, float delay) where T : Tween
-        {
-            if (t != null && !t.started) t.delay = delay;
-            return t;
-        }
-
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
         {
             if (t != null) t.onComplete = action;
-            return t;
-        }
-
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween
-        {
-            if (t != null) t.onUpdate = action;
             return t;
         }
 
@@ -53,19 +41,6 @@ namespace DG.Tweening
             try { t.MakeFrom(); }
             catch (System.Exception e) { t.active = false; PlayerLoop.Log(e); }
             return t;
-        }
-    }
-
-    public static class TweenExtensions
-    {
-        public static void Kill(this Tween t, bool complete = false)
-        {
-            if (t != null) TweenManager.Kill(t, complete);
-        }
-
-        public static void Complete(this Tween t)
-        {
-            if (t != null) TweenManager.Complete(t);
         }
     }
 }

@@ -6,25 +6,17 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     public static class SceneManager
     {
         internal static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
-        static string s_Active = "";
 
         public static void LoadScene(string sceneName) { PlayerLoop.s_PendingScene = sceneName; }
-        public static Scene GetActiveScene() { return new Scene { name = s_Active }; }
 
         internal static void LoadNow(string sceneName)
         {
             if (!s_Scenes.TryGetValue(sceneName, out Action build))
                 throw new ArgumentException("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings");
             PlayerLoop.UnloadScene();
-            s_Active = sceneName;
             build();
         }
     }

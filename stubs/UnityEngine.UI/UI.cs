@@ -26,10 +26,8 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite { get; set; }
         public float fillAmount { get; set; } = 1f;
-        public Type type { get; set; }
         public void SetNativeSize() { }
     }
 
@@ -38,26 +36,15 @@ namespace UnityEngine.UI
         public string text { get; set; } = "";
         public float preferredWidth { get { return text.Length * fontSize * 0.6f; } }
         public int fontSize { get; set; } = 14;
-        public TextAnchor alignment { get; set; }
     }
 
-    public class Selectable : UIBehaviour
-    {
-        public bool interactable { get; set; } = true;
-        internal bool IsInteractable()
-        {
-            if (!interactable || !isActiveAndEnabled) return false;
-            for (Transform t = transform; t != null; t = t.parent)
-                foreach (CanvasGroup g in t.gameObject.GetComponents<CanvasGroup>()) if (!g.interactable) return false;
-            return true;
-        }
-    }
+    public class Selectable : UIBehaviour { }
 
     public class Button : Selectable, IPointerClickHandler
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-        public void OnPointerClick(PointerEventData eventData) { if (IsInteractable()) onClick.Invoke(); }
+        public void OnPointerClick(PointerEventData eventData) { onClick.Invoke(); }
     }
 
     public class Toggle : Selectable, IPointerClickHandler
@@ -66,7 +53,7 @@ namespace UnityEngine.UI
         bool m_IsOn = true;
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
         public bool isOn { get { return m_IsOn; } set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); } }
-        public void OnPointerClick(PointerEventData eventData) { if (IsInteractable()) isOn = !isOn; }
+        public void OnPointerClick(PointerEventData eventData) { isOn = !isOn; }
     }
 
     public class Slider : Selectable

@@ -1,5 +1,5 @@
 // Stand-in for Unity's asset types (the engine is absent here): Sprite, textures, AudioClip,
-// Material, Shader, Font and TextAsset are blank placeholders that keep their names and values.
+// Material and RenderTexture are blank placeholders that keep their names and values.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -32,7 +32,6 @@ namespace UnityEngine
     public class Sprite : Object
     {
         internal Sprite() { }
-        public Texture2D texture { get; internal set; }
         public Rect rect { get { return new Rect(0, 0, 100, 100); } }
     }
 
@@ -42,31 +41,13 @@ namespace UnityEngine
         public float length { get; set; } = 1f;
     }
 
-    public class Shader : Object
-    {
-        internal Shader() { }
-        public static Shader Find(string name) { return new Shader { name = name }; }
-    }
-
     public class Material : Object
     {
         readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
         internal Material() { }
-        public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; color = source.color; foreach (var kv in source.m_Floats) m_Floats[kv.Key] = kv.Value; name = source.name; }
-        public Shader shader { get; set; }
         public Color color { get; set; } = Color.white;
         public void SetFloat(string property, float value) { m_Floats[property] = value; }
         public float GetFloat(string property) { float v; return m_Floats.TryGetValue(property, out v) ? v : 0f; }
-        public bool HasProperty(string property) { return true; }
     }
 
-    public class Font : Object { internal Font() { } }
-
-    public class TextAsset : Object
-    {
-        internal TextAsset() { }
-        public TextAsset(string text) { this.text = text; }
-        public string text { get; private set; }
-    }
 }

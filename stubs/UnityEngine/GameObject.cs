@@ -42,7 +42,6 @@ namespace UnityEngine
             }
         }
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
@@ -113,13 +112,6 @@ namespace UnityEngine
             foreach (Transform child in t.m_Children.ToArray()) Collect(child, includeInactive, list);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-                foreach (Component c in t.gameObject.m_Components) if (c is T x && !c.m_Destroyed) return x;
-            return default(T);
-        }
-
         public static GameObject Find(string name)
         {
             if (string.IsNullOrEmpty(name)) return null;
@@ -150,16 +142,8 @@ namespace UnityEngine
             for (int i = 1; i < parts.Length && t != null; i++) t = t.FindExisting(parts[i]);
             return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
         }
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (Object o in Scene.ActiveObjectsOfType(typeof(Transform)))
-                if (((Transform)o).gameObject.tag == tag) return ((Transform)o).gameObject;
-            return null;
-        }
-
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool found = false;

@@ -21,7 +21,6 @@ namespace UnityEngine
         internal virtual string GetName() { return m_Name; }
         internal virtual void SetName(string value) { m_Name = value ?? ""; }
 
-        public int GetInstanceID() { return m_InstanceId; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
         public override int GetHashCode() { return m_InstanceId; }
         public override bool Equals(object other) { return other is Object o ? this == o : (other == null && m_Destroyed); }
@@ -53,7 +52,6 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             PlayerLoop.QueueDestroy(obj, Time.time + t);
         }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) PlayerLoop.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -66,12 +64,6 @@ namespace UnityEngine
         {
             foreach (Object o in Scene.ActiveObjectsOfType(type)) return o;
             return null;
-        }
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            var list = new List<T>();
-            foreach (Object o in Scene.ActiveObjectsOfType(typeof(T))) list.Add((T)o);
-            return list.ToArray();
         }
     }
 

@@ -85,7 +85,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, float>> s_DestroyQueue = new List<KeyValuePair<Object, float>>();
         internal static string s_PendingScene;
 
-        sealed class InvokeEntry { public MonoBehaviour owner; public string name; public float at; public float repeat; }
+        sealed class InvokeEntry { public MonoBehaviour owner; public string name; public float at; }
 
         internal static void Log(Exception e)
         {
@@ -193,7 +193,6 @@ namespace UnityEngine
                 co.m_Waiting = y ?? co;
                 co.m_YieldFrame = Time.frameCount;
                 if (y is WaitForSeconds w) co.m_WaitUntil = Time.time + w.m_Seconds;
-                else if (y is WaitForSecondsRealtime r) co.m_WaitUntil = Time.realtimeSinceStartup + r.m_Seconds;
                 return;
             }
             if (co.m_Stack.Count == 0) Finish(co);
@@ -206,7 +205,6 @@ namespace UnityEngine
             if (endOfFrame) return false;
             if (co.m_YieldFrame >= Time.frameCount) return false;
             if (w is WaitForSeconds) return Time.time >= co.m_WaitUntil;
-            if (w is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= co.m_WaitUntil;
             if (w is Coroutine other && other != co) return other.m_Done;
             if (w is AsyncOperation op) return op.isDone;
             return true;
@@ -223,17 +221,13 @@ namespace UnityEngine
         }
 
         // ---- Invoke ----
-        internal static void AddInvoke(MonoBehaviour owner, string name, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string name, float time)
         {
-            s_Invokes.Add(new InvokeEntry { owner = owner, name = name, at = Time.time + time, repeat = repeat });
+            s_Invokes.Add(new InvokeEntry { owner = owner, name = name, at = Time.time + time });
         }
         internal static void CancelInvoke(MonoBehaviour owner, string name)
         {
             s_Invokes.RemoveAll(e => e.owner == (object)owner && (name == null || e.name == name));
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string name)
-        {
-            return s_Invokes.Exists(e => e.owner == (object)owner && e.name == name);
         }
         static void RunInvokes()
         {
@@ -241,7 +235,7 @@ namespace UnityEngine
             {
                 if (e.owner.m_Destroyed) { s_Invokes.Remove(e); continue; }
                 if (Time.time < e.at || !s_Invokes.Contains(e)) continue;
-                if (e.repeat > 0) e.at += e.repeat; else s_Invokes.Remove(e);
+                s_Invokes.Remove(e);
                 MethodInfo m = Messages.Find(e.owner.GetType(), e.name);
                 if (m == null) Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.name + " couldn't be called.");
                 else Invoke(e.owner, m, null);

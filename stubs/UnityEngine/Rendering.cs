@@ -16,7 +16,7 @@ namespace UnityEngine
                 {
                     var c = (Camera)o;
                     if (!c.enabled) continue;
-                    if (c.CompareTag("MainCamera")) return c;
+                    if (c.gameObject.CompareTag("MainCamera")) return c;
                     if (first == null) first = c;
                 }
                 return first;
@@ -33,24 +33,18 @@ namespace UnityEngine
         }
         public RenderTexture targetTexture { get; set; }
         public void Render() { }
-        public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
-        public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
     }
-
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
     public sealed class Canvas : Behaviour
     {
         public Camera worldCamera { get; set; }
         public bool overrideSorting { get; set; }
         public int sortingOrder { get; set; }
-        public RenderMode renderMode { get; set; }
     }
 
     public sealed class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
         public bool blocksRaycasts { get; set; } = true;
     }
 
@@ -74,7 +68,6 @@ namespace UnityEngine
             set { while (m_Positions.Count > value) m_Positions.RemoveAt(m_Positions.Count - 1); while (m_Positions.Count < value) m_Positions.Add(Vector3.zero); }
         }
         public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
-        public Vector3 GetPosition(int index) { return m_Positions[index]; }
     }
 
     public sealed class ParticleSystem : Component
@@ -106,7 +99,6 @@ namespace UnityEngine
         readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
         public AnimationClip clip { get; set; }
         public bool isPlaying { get; private set; }
-        public string playing { get; private set; }
         public AnimationState this[string name]
         {
             get
@@ -117,7 +109,7 @@ namespace UnityEngine
             }
         }
         public bool Play() { return Play(clip != null ? clip.name : ""); }
-        public bool Play(string animation) { isPlaying = true; playing = animation; return true; }
+        public bool Play(string animation) { isPlaying = true; return true; }
         public void Stop() { isPlaying = false; }
     }
 

@@ -14,8 +14,6 @@ namespace UnityEngine
     {
         internal int m_DoneFrame;
         public bool isDone { get { return Time.frameCount >= m_DoneFrame; } }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     public class ResourceRequest : AsyncOperation
@@ -28,7 +26,7 @@ namespace UnityEngine
     {
         internal static int s_LoadingAsset;
         static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
-        static readonly string[] s_Extensions = { ".json", ".prefab", ".png", ".jpg", ".wav", ".ogg", ".mp3", ".mat", ".txt" };
+        static readonly string[] s_Extensions = { ".json", ".prefab", ".png", ".jpg", ".wav", ".ogg", ".mp3", ".mat" };
 
         internal static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
@@ -89,9 +87,8 @@ namespace UnityEngine
             {
                 case ".json": asset = AssetJson.LoadData(File.ReadAllText(file), name); break;
                 case ".prefab": asset = AssetJson.LoadPrefab(File.ReadAllText(file), name); break;
-                case ".txt": asset = new TextAsset(File.ReadAllText(file)); break;
                 case ".wav": case ".ogg": case ".mp3": asset = new AudioClip(); break;
-                case ".mat": asset = new Material((Shader)null); break;
+                case ".mat": asset = new Material(); break;
                 default: asset = texture ? (Object)new Texture2D(1, 1) : new Sprite(); break;
             }
             asset.name = name;
@@ -103,7 +100,7 @@ namespace UnityEngine
         internal static bool IsArt(Type t)
         {
             return typeof(Sprite).IsAssignableFrom(t) || typeof(Texture).IsAssignableFrom(t) || t == typeof(AudioClip)
-                || t == typeof(Material) || t == typeof(Font) || t == typeof(Shader);
+                || t == typeof(Material);
         }
         internal static Object Blank(Type t, string name)
         {
