@@ -24,21 +24,16 @@ public class EconomyTests : GameTest
         PlayerPrefs.SetInt("runningDays", runningDays);
     }
 
-    // The start screen with this progress (the day's reward taken unless said), guides already seen.
-    void Start(int chapter = 0, int section = 0, int level = 0, bool dailyDone = true)
+    // The start screen with this progress, a frame on.
+    void Begin(int chapter = 0, int section = 0, int level = 0, bool dailyDone = true)
     {
-        PlayerPrefs.SetInt("SolvedChapterIndex", chapter);
-        PlayerPrefs.SetInt("SolvedSectionIndex", section);
-        PlayerPrefs.SetInt("SolvedLevelIndex", level);
-        foreach (string guide in new[] { "isNG", "isStar", "isExtraWord", "isButterfly" }) PlayerPrefs.SetInt(guide, 1);
-        if (dailyDone) SaveDailyDate(DateTime.Today, 0);
-        Player.Load("GamePlayScene");
+        Start(chapter, section, level, dailyDone);
         Player.Wait(1);
     }
 
     void PlayLevel(int chapter, int section, int level)
     {
-        Start(chapter, section, level);
+        Begin(chapter, section, level);
         Player.Click("StartCanvas(Clone)/PlayButton/PlayButton");
         Player.Wait(3);
     }
@@ -60,7 +55,7 @@ public class EconomyTests : GameTest
     [Fact]
     public void CoinPackGrantsNothingWithoutTheStoreReplyAndItsCoinsWithIt()
     {
-        Start();
+        Begin();
         OpenShop();
         Player.Click(Shop + "CoinPacks/Pack1/btt");
         Player.Wait(2);
@@ -81,12 +76,12 @@ public class EconomyTests : GameTest
     [Fact]
     public void DoublePacksAreLockedBeforeTheirChapterAndABoughtOneStartsDoubleCoins()
     {
-        Start();
+        Begin();
         OpenShop();
         Assert.False(Active(Shop + "DoublePacks/ActivePart"));
         Assert.True(Active(Shop + "DoublePacks/LockPart"));
 
-        Start(chapter: 1);
+        Begin(chapter: 1);
         OpenShop();
         Player.Click(Shop + "DoublePacks/ActivePart/Double0/Image_Button");
         Assert.False(GameData.isGoldDouble);
@@ -123,7 +118,7 @@ public class EconomyTests : GameTest
     [Fact]
     public void RemoveAdsButtonsHideOnceAdsAreRemoved()
     {
-        Start();
+        Begin();
         Player.Click("StartCanvas(Clone)/RemoveAdsButton/bttRoot");
         Player.Wait(1);
         Assert.True(Active("StartCanvas(Clone)/RemoveAdsButton/bttRoot"));
@@ -224,7 +219,7 @@ public class EconomyTests : GameTest
     public void DailyRewardPaysOnceADayAndCountsTheDays()
     {
         SaveDailyDate(DateTime.Today.AddDays(-1), 3);
-        Start(dailyDone: false);
+        Begin(dailyDone: false);
         Assert.Equal("+50", Player.Find(Daily + "CoinText").GetComponent<Text>().text);
         Player.Click(Daily + "ClaimButton");
         Player.Wait(3);
@@ -243,7 +238,7 @@ public class EconomyTests : GameTest
     [Fact]
     public void DailyRewardVideoDoublesTheCoinsOnce()
     {
-        Start(dailyDone: false);
+        Begin(dailyDone: false);
         Player.Click(Daily + "AdsButton");
         Player.Wait(5);
         Assert.Equal(100 + 2 * 20, Coins);

@@ -11,19 +11,6 @@ public class ExtraWordsDictionarySoundTests : GameTest
     const string Ew = "ExtraWordsCanvas(Clone)/";
     const string Wheel = "PlayCanvas(Clone)/ShuffleCenterPostion";
 
-    // The start screen with this level reached, today's daily reward taken and the tutorials done.
-    void Start(int chapter, int section, int level)
-    {
-        PlayerPrefs.SetInt("year", DateTime.Today.Year);
-        PlayerPrefs.SetInt("month", DateTime.Today.Month);
-        PlayerPrefs.SetInt("day", DateTime.Today.Day);
-        foreach (string guide in new[] { "isNG", "isExtraWord", "isButterfly", "isStar" }) PlayerPrefs.SetInt(guide, 1);
-        PlayerPrefs.SetInt("SolvedChapterIndex", chapter);
-        PlayerPrefs.SetInt("SolvedSectionIndex", section);
-        PlayerPrefs.SetInt("SolvedLevelIndex", level);
-        Player.Load("GamePlayScene");
-    }
-
     void Play(int chapter, int section, int level)
     {
         Start(chapter, section, level);
@@ -32,18 +19,7 @@ public class ExtraWordsDictionarySoundTests : GameTest
     }
 
     // Swipes each word's letters on the wheel, as a finger does.
-    void Swipe(params string[] words)
-    {
-        Transform wheel = Player.Find(Wheel).transform;
-        foreach (string word in words)
-        {
-            var used = new List<int>();
-            foreach (char c in word)
-                used.Add(Enumerable.Range(0, wheel.childCount).First(i => !used.Contains(i) && wheel.GetChild(i).GetComponent<Picture>().ImageName == c.ToString()));
-            Player.Swipe(used.Select(i => Wheel + "/Picture(Clone)[" + i + "]").ToArray());
-            Player.Wait(1);
-        }
-    }
+    void Swipe(params string[] words) { foreach (string word in words) base.Swipe(word); }
 
     string Text(string path) { return Player.Find(path).GetComponent<Text>().text; }
     bool Active(string path) { GameObject go = Player.Find(path); return go != null && go.activeInHierarchy; }

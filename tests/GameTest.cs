@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
 using UnityEngine;
@@ -38,6 +39,40 @@ public abstract class GameTest : IDisposable
         il.Emit(OpCodes.Call, typeInitializer);
         il.Emit(OpCodes.Ret);
         ((Action)method.CreateDelegate(typeof(Action)))();
+    }
+
+    // The start screen with this level reached (0-based), today's daily reward taken and the four
+    // tutorials done unless asked otherwise.
+    protected void Start(int chapter = 0, int section = 0, int level = 0, bool dailyDone = true, bool guidesDone = true)
+    {
+        if (dailyDone)
+        {
+            PlayerPrefs.SetInt("year", DateTime.Today.Year);
+            PlayerPrefs.SetInt("month", DateTime.Today.Month);
+            PlayerPrefs.SetInt("day", DateTime.Today.Day);
+        }
+        if (guidesDone)
+            foreach (string guide in new[] { "isNG", "isExtraWord", "isButterfly", "isStar" }) PlayerPrefs.SetInt(guide, 1);
+        Chapter c = Resources.LoadAll<Chapter>("Chapters")[chapter];
+        PlayerPrefs.SetInt("SolvedChapterIndex", chapter);
+        PlayerPrefs.SetInt("SolvedSectionIndex", section);
+        PlayerPrefs.SetInt("SolvedLevelIndex", level);
+        PlayerPrefs.SetString("SolvedChapterName", c.ChapterName);
+        PlayerPrefs.SetString("SolvedSectionName", c.Sections[section]);
+        Player.Load("GamePlayScene");
+    }
+
+    // Swipes the word's letters on the wheel, in order, as a finger does.
+    protected SelectedResult Swipe(string word)
+    {
+        const string Wheel = "PlayCanvas(Clone)/ShuffleCenterPostion";
+        Transform wheel = Player.Find(Wheel).transform;
+        var used = new List<int>();
+        foreach (char c in word)
+            used.Add(Enumerable.Range(0, wheel.childCount).First(i => !used.Contains(i) && wheel.GetChild(i).GetComponent<Picture>().ImageName == c.ToString()));
+        Player.Swipe(used.Select(i => Wheel + "/Picture(Clone)[" + i + "]").ToArray());
+        Player.Wait(1);
+        return CreateGameLevel.Instance.SelectedResult;
     }
 
     void OnLog(string message, string stack, LogType type)

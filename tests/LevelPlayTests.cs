@@ -9,33 +9,12 @@ public class LevelPlayTests : GameTest
     const string Canvas = "PlayCanvas(Clone)";
     const string Wheel = Canvas + "/ShuffleCenterPostion";
 
-    // Progress at chapter/section/level (0-based); the four tutorials done unless asked otherwise;
-    // today's daily reward taken (its popup stays away).
+    // Progress at chapter/section/level (0-based), then Play.
     void Play(int chapter, int section, int level, bool guidesDone = true)
     {
-        PlayerPrefs.SetInt("year", System.DateTime.Today.Year);
-        PlayerPrefs.SetInt("month", System.DateTime.Today.Month);
-        PlayerPrefs.SetInt("day", System.DateTime.Today.Day);
-        PlayerPrefs.SetInt("SolvedChapterIndex", chapter);
-        PlayerPrefs.SetInt("SolvedSectionIndex", section);
-        PlayerPrefs.SetInt("SolvedLevelIndex", level);
-        if (guidesDone)
-            foreach (string guide in new[] { "isNG", "isExtraWord", "isButterfly", "isStar" }) PlayerPrefs.SetInt(guide, 1);
-        Player.Load("GamePlayScene");
+        Start(chapter, section, level, true, guidesDone);
         Player.Click("StartCanvas(Clone)/PlayButton/PlayButton");
         Player.Wait(2);
-    }
-
-    // Swipes the word's letters on the wheel, in order, as a finger does.
-    SelectedResult Swipe(string word)
-    {
-        Transform wheel = Player.Find(Wheel).transform;
-        var used = new List<int>();
-        foreach (char c in word)
-            used.Add(Enumerable.Range(0, wheel.childCount).First(i => !used.Contains(i) && wheel.GetChild(i).GetComponent<Picture>().ImageName == c.ToString()));
-        Player.Swipe(used.Select(i => Wheel + "/Picture(Clone)[" + i + "]").ToArray());
-        Player.Wait(1);
-        return CreateGameLevel.Instance.SelectedResult;
     }
 
     // Solves the level's words, then waits for its win screen's Next (or Claim) button.

@@ -12,22 +12,6 @@ public class NavigationTests : GameTest
     const string Levels = "LevelCanvas(Clone)/LevelScrollRect/content";
     const string Return = "CommonCanvas(Clone)/returnBtt/btt";
 
-    // The start screen with this level reached, today's daily reward taken and the tutorials done.
-    void Start(int chapter, int section, int level)
-    {
-        PlayerPrefs.SetInt("year", DateTime.Today.Year);
-        PlayerPrefs.SetInt("month", DateTime.Today.Month);
-        PlayerPrefs.SetInt("day", DateTime.Today.Day);
-        foreach (string guide in new[] { "isNG", "isExtraWord", "isButterfly", "isStar" }) PlayerPrefs.SetInt(guide, 1);
-        Chapter c = Resources.LoadAll<Chapter>("Chapters")[chapter];
-        PlayerPrefs.SetInt("SolvedChapterIndex", chapter);
-        PlayerPrefs.SetInt("SolvedSectionIndex", section);
-        PlayerPrefs.SetInt("SolvedLevelIndex", level);
-        PlayerPrefs.SetString("SolvedChapterName", c.ChapterName);
-        PlayerPrefs.SetString("SolvedSectionName", c.Sections[section]);
-        Player.Load("GamePlayScene");
-    }
-
     // Play the reached level, then Esc and Quit level.
     void PlayAndQuit()
     {

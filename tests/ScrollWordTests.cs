@@ -12,8 +12,6 @@ public class ScrollWordTests : GameTest
     const string Button = "StartCanvas(Clone)/ScrollWordButton/bttRoot";
     static readonly Dictionary<int, int> Reward = new Dictionary<int, int> { { 3, 1 }, { 4, 2 }, { 5, 3 }, { 6, 5 } };
 
-    public ScrollWordTests() { ScrollWordData._data = null; }
-
     UIScrollWordPanel Panel { get { return UIScrollWordPanel.Instance; } }
 
     void Boot(int hoursAgo = -1, int count = 0)
@@ -21,7 +19,6 @@ public class ScrollWordTests : GameTest
         if (hoursAgo >= 0)
             PlayerPrefs.SetString("_scroll_word_data", "{\"lastRefreshDate\":\"" + DateUtil.FormateDateTime(DateTime.Now.AddHours(-hoursAgo).AddMinutes(-1)) + "\",\"nowCount\":" + count + "}");
         Player.Load("GamePlayScene");
-        Errors.Clear(); // the start screen's own boot is not this area's
     }
 
     void Open()
