@@ -32,7 +32,6 @@ namespace UnityEngine
     public class Sprite : Object
     {
         internal Sprite() { }
-        public Rect rect { get { return new Rect(0, 0, 100, 100); } }
     }
 
     public class AudioClip : Object
