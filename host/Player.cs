@@ -5,11 +5,13 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Pointer = UnityEngine.EventSystems.Pointer;
 
 public class Player
 {
@@ -96,6 +98,22 @@ public class Player
         Frame();
     }
 
+    // Unity's inspector: the game's component of that type name added to the object at path, and a
+    // field of it set to the value, converted to the field's type (text, number, true/false).
+    public void Add(string path, string type)
+    {
+        Require(path).AddComponent(typeof(GameData).Assembly.GetType(type, true));
+        Frame();
+    }
+
+    public void Set(string path, string type, string field, string value)
+    {
+        Component c = Require(path).GetComponent(type) ?? throw new ArgumentException("no " + type + " at " + path);
+        FieldInfo f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) ?? throw new ArgumentException("no field " + field);
+        f.SetValue(c, Convert.ChangeType(value, f.FieldType, CultureInfo.InvariantCulture));
+        Frame();
+    }
+
     public void Key(string name)
     {
         Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), name, true));
@@ -126,6 +144,7 @@ public class Player
         if (c is Behaviour b && !b.enabled) name += " (off)";
         if (c is Text t && t.text.Length > 0) name += " \"" + t.text + "\"";
         if (c is Image i && i.sprite != null) name += " " + i.sprite.name;
+        if (c is AudioSource a) name += (a.isPlaying ? " playing" : " stopped") + (a.clip != null ? " " + a.clip.name : "") + (a.lastOneShot != null ? ", last effect " + a.lastOneShot.name : "");
         return name;
     }
 
@@ -150,11 +169,13 @@ public class Player
             case "swipe": Swipe(words.Skip(1).ToArray()); break;
             case "send": Send(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null); break;
             case "type": Type(words[1], string.Join(" ", words.Skip(2))); break;
+            case "add": Add(words[1], words[2]); break;
+            case "set": Set(words[1], words[2], words[3], string.Join(" ", words.Skip(4))); break;
             case "key": Key(words[1]); break;
             case "wait": Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
             case "prefs": Console.WriteLine(Prefs()); break;
             case "quit": m_Quit = true; break;
-            default: Console.WriteLine("? commands: tree [path] | click path | down path | enter path | up path | swipe path path ... | send path Method [arg] | type path text | key Name | wait seconds | prefs | quit"); break;
+            default: Console.WriteLine("? commands: tree [path] | click path | down path | enter path | up path | swipe path path ... | send path Method [arg] | type path text | add path Component | set path Component field value | key Name | wait seconds | prefs | quit"); break;
         }
     }
 }

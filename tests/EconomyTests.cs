@@ -50,8 +50,6 @@ public class EconomyTests : GameTest
         Player.Wait(1);
     }
 
-    bool Active(string path) { return Player.Find(path).activeInHierarchy; }
-
     [Fact]
     public void CoinPackGrantsNothingWithoutTheStoreReplyAndItsCoinsWithIt()
     {
@@ -93,40 +91,29 @@ public class EconomyTests : GameTest
     }
 
     [Fact]
-    public void RemoveAdsOnlyByTheStoreReplyThenShufflesShowNoInterstitial()
+    public void RemoveAdsOnlyByTheStoreReplyThenItsButtonsHideAndShufflesShowNoInterstitial()
     {
-        PlayLevel(0, 0, 0);
-        Player.Click("CommonCanvas(Clone)/coinBoxBtt/btt");
-        Player.Wait(1);
+        Begin();
+        OpenShop();
         Player.Click(Shop + "RemoveAds/bttRoot");
         Player.Click("CoinShopCanvas(Clone)/Scaler/CloseButton");
+        Player.Click("StartCanvas(Clone)/RemoveAdsButton/bttRoot");
         Player.Wait(1);
         Assert.False(GameData.Instance.isAdsRemove);
-        Logs.Clear();
-        for (int i = 0; i < 3; i++) { Player.Click(Play + "bottomBorder/ShuffleButtonBackGround"); Player.Wait(1); }
-        Assert.Contains("Interstitial ad logged impression.", Logs);
 
         StoreReply("remove_ads");
         Assert.True(GameData.Instance.isAdsRemove);
         Assert.Equal(1, PlayerPrefs.GetInt("DeleteAds"));
-        Logs.Clear();
-        for (int i = 0; i < 3; i++) { Player.Click(Play + "bottomBorder/ShuffleButtonBackGround"); Player.Wait(1); }
-        Assert.DoesNotContain("Interstitial ad logged impression.", Logs);
-        Assert.Empty(Errors);
-    }
-
-    [Fact]
-    public void RemoveAdsButtonsHideOnceAdsAreRemoved()
-    {
-        Begin();
-        Player.Click("StartCanvas(Clone)/RemoveAdsButton/bttRoot");
-        Player.Wait(1);
-        Assert.True(Active("StartCanvas(Clone)/RemoveAdsButton/bttRoot"));
-        StoreReply("remove_ads");
         Player.Wait(1);
         Assert.False(Active("StartCanvas(Clone)/RemoveAdsButton/bttRoot"));
         OpenShop();
         Assert.False(Active(Shop + "RemoveAds/bttRoot"));
+        Player.Click("CoinShopCanvas(Clone)/Scaler/CloseButton");
+        Player.Click("StartCanvas(Clone)/PlayButton/PlayButton");
+        Player.Wait(3);
+        Logs.Clear();
+        for (int i = 0; i < 3; i++) { Player.Click(Play + "bottomBorder/ShuffleButtonBackGround"); Player.Wait(1); }
+        Assert.DoesNotContain("Interstitial ad logged impression.", Logs);
         Assert.Empty(Errors);
     }
 

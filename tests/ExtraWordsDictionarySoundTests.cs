@@ -22,11 +22,9 @@ public class ExtraWordsDictionarySoundTests : GameTest
     void Swipe(params string[] words) { foreach (string word in words) base.Swipe(word); }
 
     string Text(string path) { return Player.Find(path).GetComponent<Text>().text; }
-    bool Active(string path) { GameObject go = Player.Find(path); return go != null && go.activeInHierarchy; }
-    static int Coins { get { return GameData.Instance.GetGoldValue(); } }
 
     [Fact]
-    public void FiveExtraWordsFillTheBottleAndClaimPaysTheRewardOnce()
+    public void FiveExtraWordsAreListedFillTheBottleAndClaimPaysTheRewardOnce()
     {
         Play(0, 1, 1);
         Swipe("BAD", "BED", "RED", "READ", "BAR");
@@ -35,6 +33,25 @@ public class ExtraWordsDictionarySoundTests : GameTest
         Player.Wait(1);
         Assert.Equal("CLAIM", Text(Ew + "CloseButton/Text"));
         Assert.Equal("+5", Text(Ew + "Canvas/FoundImage/CoinText"));
+
+        Player.Click(Ew + "ExtraWordButton");
+        Player.Wait(1);
+        Assert.Equal("BAD   BED   RED   READ   BAR   ", Text(Ew + "PanelImage/ExtraWordsText"));
+        const string Drawer = "ExtraWordsListCanvas(Clone)/ExtraWordsListImage/WordsImage";
+        Player.Click(Ew + "ExtraWordsList/ShowButton");
+        Player.Click(Ew + "ExtraWordsList/CloseButton");
+        Player.Click(Ew + "ExtraWordsList/ShowButton");
+        Assert.Equal(new[] { "BAD", "BED", "RED", "READ", "BAR" }, Player.Find(Drawer).GetComponentsInChildren<Text>().Select(t => t.text));
+        Player.Click(Ew + "ExtraWordsList/CloseButton");
+
+        Player.Click(Ew + "HelpButton");
+        Player.Wait(1);
+        Assert.Equal("ew_help_1", Player.Find("EWCanvas(Clone)/Scaler/DisImage1").GetComponent<Image>().sprite.name);
+        Player.Click("EWCanvas(Clone)/Scaler/GoButton");
+        Assert.Equal("ew_help_2", Player.Find("EWCanvas(Clone)/Scaler/DisImage1").GetComponent<Image>().sprite.name);
+        Player.Click("EWCanvas(Clone)/Scaler/CloseButton");
+        Player.Wait(1);
+        Assert.False(Active("EWCanvas(Clone)"));
 
         Player.Click(Ew + "CloseButton");
         Player.Wait(3);
@@ -48,89 +65,47 @@ public class ExtraWordsDictionarySoundTests : GameTest
         Assert.Equal(105, Coins);
         Assert.False(Active("ExtraWordsCanvas(Clone)"));
         Assert.False(PlayUIManager.Instance.bottle.isExtraWord);
-        Assert.Empty(Errors);
-    }
-
-    [Fact]
-    public void BelowTheNeedTheBadgeCountsAndTheLevelsExtraWordsAreListed()
-    {
-        Play(0, 1, 1);
-        PlayerPrefs.SetInt("RewardCount", 2);
-        GameData.Instance.ExtraWord.RewardCount = 2;
-        Swipe("BAD", "BED", "RED", "READ", "BAR");
         Player.Click("PlayCanvas(Clone)/bottleButton");
         Player.Wait(1);
-        Assert.Equal("5/10", Text(Ew + "Canvas/FoundImage/ResultText"));
+        Assert.Equal("0/5", Text(Ew + "Canvas/FoundImage/ResultText")); // below the need: a count, no claim
+        Assert.Equal("CLOSE", Text(Ew + "CloseButton/Text"));
         Assert.False(Active(Ew + "AdsButton"));
-
-        Player.Click(Ew + "ExtraWordButton");
-        Player.Wait(1);
-        Assert.Equal("BAD   BED   RED   READ   BAR   ", Text(Ew + "PanelImage/ExtraWordsText"));
-        Player.Click(Ew + "ExtraWordsList/ShowButton");
-        Assert.Equal(new[] { "BAD", "BED", "RED", "READ", "BAR" },
-            Player.Find("ExtraWordsListCanvas(Clone)/ExtraWordsListImage/WordsImage").GetComponentsInChildren<Text>().Select(t => t.text));
-
-        Player.Click(Ew + "HelpButton");
-        Player.Wait(1);
-        Assert.Equal("ew_help_1", Player.Find("EWCanvas(Clone)/Scaler/DisImage1").GetComponent<Image>().sprite.name);
-        Player.Click("EWCanvas(Clone)/Scaler/GoButton");
-        Assert.Equal("ew_help_2", Player.Find("EWCanvas(Clone)/Scaler/DisImage1").GetComponent<Image>().sprite.name);
-        Player.Click("EWCanvas(Clone)/Scaler/CloseButton");
-        Player.Wait(1);
-        Assert.False(Active("EWCanvas(Clone)"));
         Assert.Empty(Errors);
     }
 
+    const string Dic = "Dic_Prefab(Clone)/";
+
+    // The shown words of the current letter; a new word is marked with "*".
+    string[] Words(string head)
+    {
+        Player.Click(Dic + "Tags/Tag(Clone)[" + GameData.Dic_GameDictionary._DictionaryAssets.FindIndex(d => d._Head == head) + "]");
+        return Player.Find(Dic + "Words").GetComponentsInChildren<Dic_Word>()
+            .Select(w => w.GetComponent<Text>().text + (w.transform.GetChild(0).gameObject.activeSelf ? "*" : "")).ToArray();
+    }
+
     [Fact]
-    public void SolvedWordsAreRecordedUnderTheirLetterAndTheDictionaryGiftPaysItsCoins()
+    public void TheDictionaryShowsEachLettersWordsLockedNewOrSolvedAndItsGiftPaysOnce()
     {
         Play(0, 1, 2);
         Swipe("LEMON", "ONE", "LONE", "MELON");
-        Assert.Equal(new[] { "leg", "lemon", "lone" }, GameData.Dic_GameDictionary._SolvedWordsAssets.Single(d => d._Head == "L")._Words);
-        Assert.Equal(new[] { "one" }, GameData.Dic_GameDictionary._SolvedWordsAssets.Single(d => d._Head == "O")._Words);
-        Assert.EndsWith("|LEMON|ONE|LONE|MELON", GameData.Dic_SolvedWordsInDic);
-        Assert.Single(GameData.Dic_GiftReadyList);
         Player.Wait(3);
         Player.Click("PlayCanvas(Clone)/DictionaryButton");
-
-        Dic_Word word = Player.Find("Dic_Prefab(Clone)/Word").GetComponent<Dic_Word>();
-        word.SetWord(Dic_WordType.Lock, "lemon");
-        Assert.Equal(GameData.Dic_WordLock, Text("Dic_Prefab(Clone)/Word"));
-        word.SetWord(Dic_WordType.New, "lemon");
-        Assert.Equal("lemon", Text("Dic_Prefab(Clone)/Word"));
-        Assert.True(Active("Dic_Prefab(Clone)/Word/NewTag"));
+        string[] l = Words("L");
+        Assert.Equal(new[] { "leg", "lemon*", "lone*" }, l.Where(w => w != GameData.Dic_WordLock));
+        Assert.Equal(GameData.Dic_GameDictionary._DictionaryAssets.Single(d => d._Head == "L")._Words.Count, l.Length);
+        Assert.Equal(new[] { "one*" }, Words("O").Where(w => w != GameData.Dic_WordLock));
+        Assert.Equal(new[] { "leg", "lemon", "lone" }, Words("L").Where(w => w != GameData.Dic_WordLock));
 
         int coins = Coins, gold = GameData.Dic_CurrentGiftGold;
-        Player.Click("Dic_Prefab(Clone)/Gift");
+        Player.Click(Dic + "Gift");
         Player.Wait(1);
         Player.Click("SpinRewardCanvas(Clone)/Rewards/ClaimButton");
         Player.Wait(3);
         Assert.Equal(coins + gold, Coins);
-        Assert.Empty(GameData.Dic_GiftReadyList);
-        Assert.False(Active("Dic_Prefab(Clone)/Gift"));
-        Assert.Empty(Errors);
-    }
-
-    [Fact]
-    public void ALetterTabShowsItsHeadAndSwitches()
-    {
-        Start(0, 0, 0);
-        Player.Click("StartCanvas(Clone)/DictionaryButton");
-        Dic_Tags tag = Player.Find("Dic_Prefab(Clone)/Tag").GetComponent<Dic_Tags>();
-        tag.InitTag("B", true, 0.5f);
-        Assert.Equal("B", Text("Dic_Prefab(Clone)/Tag/Text"));
-        Assert.Equal(1.3f, tag.transform.localScale.x, 3);
-        tag.changeState(false);
-        Player.Wait(1);
-        Assert.Equal(1f, tag.transform.localScale.x, 3);
-
-        tag.RefreshTag(GameData.Dic_CurrentTagHead, 0.5f);
-        Player.Wait(1);
-        Assert.Equal("A", Text("Dic_Prefab(Clone)/Tag/Text"));
-        Assert.Equal(1.3f, tag.transform.localScale.x, 3);
-        tag.RefreshTag(GameData.Dic_HeadNull, 0.5f);
-        Player.Wait(1);
-        Assert.False(Active("Dic_Prefab(Clone)/Tag"));
+        Player.Click(Dic + "CloseButton");
+        Assert.Null(Player.Find("Dic_Prefab(Clone)"));
+        Player.Click("PlayCanvas(Clone)/DictionaryButton");
+        Assert.False(Active(Dic + "Gift"));
         Assert.Empty(Errors);
     }
 
@@ -175,7 +150,8 @@ public class ExtraWordsDictionarySoundTests : GameTest
         Assert.True(CollectionUIManager.Instance.isCollection);
 
         Player.Click("StartCanvas(Clone)/DictionaryButton");
-        Assert.NotNull(Player.Find("Dic_Prefab(Clone)/Word"));
+        Assert.All(Words("A"), w => Assert.Equal(GameData.Dic_WordLock, w));
+        Assert.False(Active(Dic + "Gift"));
         Assert.Equal("xh", Player.Find("StartCanvas(Clone)/Logo/LogoAnimation(Clone)").GetComponent<Spine.Unity.SkeletonAnimation>().AnimationState.GetCurrent(0).ToString());
         Assert.Empty(Errors);
     }

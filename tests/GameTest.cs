@@ -62,9 +62,11 @@ public abstract class GameTest : IDisposable
         Player.Load("GamePlayScene");
     }
 
-    // Swipes the word's letters on the wheel, in order, as a finger does.
+    // Swipes the word's letters on the wheel, in order, as a finger does; the result starts as
+    // Invalid, which the game never gives, so a swipe that submits nothing shows.
     protected SelectedResult Swipe(string word)
     {
+        CreateGameLevel.Instance.SelectedResult = SelectedResult.Invalid;
         const string Wheel = "PlayCanvas(Clone)/ShuffleCenterPostion";
         Transform wheel = Player.Find(Wheel).transform;
         var used = new List<int>();
@@ -74,6 +76,9 @@ public abstract class GameTest : IDisposable
         Player.Wait(1);
         return CreateGameLevel.Instance.SelectedResult;
     }
+
+    protected bool Active(string path) { GameObject go = Player.Find(path); return go != null && go.activeInHierarchy; }
+    protected static int Coins { get { return GameData.Instance.GetGoldValue(); } }
 
     void OnLog(string message, string stack, LogType type)
     {

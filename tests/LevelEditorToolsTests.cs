@@ -1,6 +1,4 @@
 using System.Linq;
-using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -75,23 +73,21 @@ public class LevelEditorToolsTests : GameTest
     }
 
     [Fact]
-    public void RefreshKeyWordShufflesTheLongestWord()
+    public void RefreshKeyWordShufflesTheLongestWordOfTheEditedGrid()
     {
-        Open("1", "2", "2");
-        Player.Click(Editor + "Button_ResetKeyWord");
-        string longest = Shown("Text_Word");
+        Open("1", "2", "2"); // BREAD along the top, BEARD and DEAR down the sides
+        Player.Type(Cell(0) + "Text_Input", "");
         Player.Click(Editor + "Button_RefreshKeyWord");
-        Assert.Equal(longest.OrderBy(c => c), Shown("Text_Word").OrderBy(c => c));
+        Assert.Equal("ADER", string.Concat(Shown("Text_Word").OrderBy(c => c))); // READ
     }
 
     [Fact]
-    public void DailyPanelTestOpensTheDailyReward()
+    public void DailyPanelTestOpensTheDailyRewardAgain()
     {
-        Player.Load("GamePlayScene");
-        var test = new GameObject("DailyPanelTest").AddComponent<DailyPanelTest>();
-        test.debug = true;
-        Player.Frame();
-        Assert.False(test.debug);
+        Start();
+        Assert.False(DailyReward.Instance.gameObject.activeInHierarchy);
+        Player.Run("add EventSystem DailyPanelTest");
+        Player.Run("set EventSystem DailyPanelTest debug true");
         Assert.True(DailyReward.Instance.gameObject.activeInHierarchy);
         Assert.Empty(Errors);
     }
@@ -99,16 +95,15 @@ public class LevelEditorToolsTests : GameTest
     [Fact]
     public void EventTestBansTheEventSystemUntilUnticked()
     {
-        Player.Load("GamePlayScene");
-        var test = new GameObject("EventTest").AddComponent<EventTest>();
-        test.ban = true;
-        Player.Frame();
-        Assert.False(Object.FindObjectOfType<EventSystem>().enabled);
+        Start();
+        Player.Run("add EventSystem EventTest");
+        Player.Run("set EventSystem EventTest ban true");
         Player.Click("StartCanvas(Clone)/PlayButton/PlayButton");
         Player.Wait(2);
         Assert.Null(Player.Find("PlayCanvas(Clone)"));
-        test.ban = false;
-        Player.Frame();
-        Assert.True(Object.FindObjectOfType<EventSystem>().enabled);
+        Player.Run("set EventSystem EventTest ban false");
+        Player.Click("StartCanvas(Clone)/PlayButton/PlayButton");
+        Player.Wait(2);
+        Assert.NotNull(Player.Find("PlayCanvas(Clone)"));
     }
 }

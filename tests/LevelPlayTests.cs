@@ -27,7 +27,6 @@ public class LevelPlayTests : GameTest
     }
 
     Square Cell(int index) { return CreateGameLevel.Instance.map[index].GetComponent<Square>(); }
-    static int Coins { get { return GameData.Instance.GetGoldValue(); } }
     Dictionary<string, string> Prefs() { return PlayerPrefs.All.ToDictionary(kv => kv.Key, kv => kv.Value.ToString()); }
 
     [Fact]
@@ -202,7 +201,9 @@ public class LevelPlayTests : GameTest
     {
         Play(0, 0, 0, false);
         Assert.True(Player.Find("ShadeCanvas(Clone)/HintImage/LegText").activeInHierarchy);
-        Assert.Equal(SelectedResult.Error, Swipe("GEL")); // the guide takes only its word
+        for (int click = 0; click < 3; click++) Player.Click(Canvas + "/bottomBorder/ShuffleButtonBackGround"); // the guide blocks it
+        Assert.DoesNotContain(Logs, l => l.Contains("插页广告"));
+        Assert.Equal(SelectedResult.Invalid, Swipe("GEL")); // the guide takes only its word: GEL is not submitted
         Solve("LEG", "GEL");
         Assert.Equal(1, PlayerPrefs.GetInt("isNG"));
 

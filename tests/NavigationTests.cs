@@ -23,7 +23,6 @@ public class NavigationTests : GameTest
         Player.Wait(2);
     }
 
-    bool Active(string path) { GameObject go = Player.Find(path); return go != null && go.activeInHierarchy; }
     string Sprite(string path) { return Player.Find(path).GetComponent<Image>().sprite.name; }
     string Title() { return Player.Find("CommonCanvas(Clone)/titleText/Text").GetComponent<Text>().text; }
     int LevelButtons() { return Player.Find(Levels).transform.childCount; }
@@ -79,19 +78,25 @@ public class NavigationTests : GameTest
         Assert.False(Active(Levels));
         Assert.Equal(0, GameData.Instance.LevelIndex);
         Assert.Equal("Sugar-1", Title());
-        Assert.True(Active("CommonCanvas(Clone)/setBtt/btt"));
         Assert.False(Active(Return));
+        Assert.Empty(Errors);
+    }
 
-        // One Esc opens the pause again; Help opens and closes; Close returns to play; the settings button pauses; Go home.
-        Player.Key("Escape");
+    [Fact]
+    public void PauseOpensHelpClosesBackToPlayAndGoesHome()
+    {
+        Start(0, 1, 2);
+        PlayAndQuit();
+        Player.Click(Levels + "/LevelButton(Clone)[0]");
+        Player.Wait(3);
+        Player.Key("Escape"); // the first Esc after Quit level pauses again
         Player.Wait(1);
         Player.Click(Pause + "HelpButton");
         Assert.True(Active("HelpCanvas(Clone)"));
         Player.Click("HelpCanvas(Clone)/Scaler/CloseButton");
-        Player.Wait(1);
-        Assert.False(Active("HelpCanvas(Clone)"));
         Player.Click(Pause + "CloseButton");
         Player.Wait(1);
+        Assert.False(Active("HelpCanvas(Clone)"));
         Assert.False(Active("PausedCanvas(Clone)"));
         Assert.True(Active("PlayCanvas(Clone)"));
         Player.Click("CommonCanvas(Clone)/setBtt/btt");
@@ -202,6 +207,8 @@ public class NavigationTests : GameTest
         Assert.Equal(ThemesState.Easter, GameData.Instance.Themes.ThemesState);
         Assert.All(letters, p => Assert.StartsWith("Easter_", p.GetComponent<Image>().sprite.name));
         Assert.Equal(new Color32(112, 64, 160, 255), (Color32)Player.Find("CommonCanvas(Clone)/titleText/Text").GetComponent<Text>().color);
+        Assert.Equal("Easter", Player.Find("StartCanvas(Clone)/Logo/LogoAnimation(Clone)").GetComponent<Spine.Unity.SkeletonAnimation>().skeleton.skinName);
+        Assert.Equal("easter", PlayUIManager.Instance.bottle.GetComponent<Spine.Unity.SkeletonAnimation>().skeleton.skinName);
 
         Player.Click("ThemesCanvas(Clone)/Scaler/CloseButton");
         Player.Wait(1);
@@ -211,22 +218,33 @@ public class NavigationTests : GameTest
     }
 
     [Fact]
-    public void CollectionShowsOnePicturePerChapterUnlockedByProgress()
+    public void CollectionShowsOnePicturePerChapterLitOnceTheChapterIsCleared()
     {
-        Start(1, 0, 0);
-        PlayAndQuit();
-        Player.Click("CommonCanvas(Clone)/collectionBtt/btt");
-        Player.Wait(1);
         const string Content = "CollectionCanvas(Clone)/Scaler/content/Collection(Clone)";
-        Assert.Equal("1/2", Player.Find("CollectionCanvas(Clone)/Scaler/resultTxt").GetComponent<Text>().text);
-        Assert.Equal("Collection1", Sprite(Content + "[0]"));
-        Assert.Equal(Color.white, Player.Find(Content + "[0]").GetComponent<Image>().color);
-        Assert.True(Player.Find(Content + "[1]").GetComponent<Image>().color.a < 1);
-
+        Start(0, 1, 2);
+        Player.Click("StartCanvas(Clone)/Collection/CollectionButton");
+        Player.Wait(1);
+        Assert.Equal("0/2", Player.Find("CollectionCanvas(Clone)/Scaler/resultTxt").GetComponent<Text>().text);
+        Assert.True(Player.Find(Content + "[0]").GetComponent<Image>().color.a < 1);
         Player.Click("CollectionCanvas(Clone)/Scaler/CloseButton");
         Player.Wait(1);
         Assert.False(Active("CollectionCanvas(Clone)"));
         Assert.False(CollectionUIManager.Instance.isCollection);
+
+        Player.Click("StartCanvas(Clone)/PlayButton/PlayButton"); // clear Newcomer
+        Player.Wait(2);
+        foreach (string word in new[] { "LEMON", "ONE", "LONE", "MELON" }) Swipe(word);
+        Player.Wait(5);
+        Player.Click("PlayCanvas(Clone)/NextButton");
+        Player.Wait(5);
+        Player.Click("ThemeClearCanvas(Clone)/Scaler/CloseButton");
+        Player.Wait(2);
+        Player.Click("CommonCanvas(Clone)/collectionBtt/btt");
+        Player.Wait(1);
+        Assert.Equal("1/2", Player.Find("CollectionCanvas(Clone)/Scaler/resultTxt").GetComponent<Text>().text);
+        Assert.Equal("Collection1", Sprite(Content + "[0]"));
+        Assert.Equal(Color.white, Player.Find(Content + "[0]").GetComponent<Image>().color);
+        Assert.True(Player.Find(Content + "[1]").GetComponent<Image>().color.a < 1);
         Assert.Empty(Errors);
     }
 

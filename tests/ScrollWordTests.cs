@@ -49,12 +49,16 @@ public class ScrollWordTests : GameTest
         return true;
     }
 
+    // Drags the word planted in a row, waiting for one to scroll fully into view (at most 20 s).
     string DragPlantedWord()
     {
-        foreach (UIScrollLineWord row in Rows().AsEnumerable().Reverse())
-            if (Drag(row, row.designWordBeginIndex, row.designWordBeginIndex + row.designWord.Length - 1)) return row.designWord;
-        Player.Wait(1);
-        return DragPlantedWord();
+        for (int second = 0; second < 20; second++)
+        {
+            foreach (UIScrollLineWord row in Rows().AsEnumerable().Reverse())
+                if (Drag(row, row.designWordBeginIndex, row.designWordBeginIndex + row.designWord.Length - 1)) return row.designWord;
+            Player.Wait(1);
+        }
+        throw new InvalidOperationException("no planted word could be dragged in 20 s");
     }
 
     [Fact]
@@ -94,25 +98,19 @@ public class ScrollWordTests : GameTest
     }
 
     [Fact]
-    public void PlaysDropOneARoundAndRefillAfterTheInterval()
+    public void PlaysRefillAfterTheIntervalDropOneARoundAndWithNoneLeftPlayAgainAndTheStartButtonHide()
     {
         Boot(5, 0);
         Assert.True(Player.Find(Button).activeSelf);
         Open();
-        Assert.Equal(2, NowCount());
-        Player.Wait(45);
-        Assert.Equal("2/3", Player.Find(Result + "playBtt/Text").GetComponent<UnityEngine.UI.Text>().text);
-        Player.Click(Result + "playBtt");
-        Player.Wait(1);
-        Assert.Equal(1, NowCount());
-        Assert.Empty(Errors);
-    }
-
-    [Fact]
-    public void WithNoPlaysLeftPlayAgainAndTheStartButtonAreHidden()
-    {
-        Boot(0, 1);
-        Open();
+        foreach (int left in new[] { 2, 1 })
+        {
+            Assert.Equal(left, NowCount());
+            Player.Wait(45);
+            Assert.Equal(left + "/3", Player.Find(Result + "playBtt/Text").GetComponent<UnityEngine.UI.Text>().text);
+            Player.Click(Result + "playBtt");
+            Player.Wait(5);
+        }
         Assert.Equal(0, NowCount());
         Player.Wait(45);
         Assert.False(Player.Find(Result + "playBtt").activeSelf);
@@ -121,6 +119,7 @@ public class ScrollWordTests : GameTest
         Assert.False(Panel.gameObject.activeSelf);
         Assert.True(Player.Find("StartCanvas(Clone)").activeSelf);
         Assert.False(Player.Find(Button).activeSelf);
+        Assert.Empty(Errors);
     }
 
     [Fact]

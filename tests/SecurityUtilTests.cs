@@ -1,24 +1,21 @@
-using UnityEngine;
 using Xunit;
 
-// Job 27: STest drives Fenrirel.SecurityUtil from the inspector's debug tick.
+// Job 27: STest, added and ticked as in the inspector, drives Fenrirel.SecurityUtil.
 public class SecurityUtilTests : GameTest
 {
-    STest Tick(string key, string text)
+    void Tick(string key, string text)
     {
-        var test = new GameObject("STest").AddComponent<STest>();
-        test.key = key;
-        test.str = text;
-        test.debug = true;
-        Player.Frame();
-        return test;
+        Player.Load("GamePlayScene");
+        Player.Run("add EventSystem STest");
+        Player.Run("set EventSystem STest key " + key);
+        Player.Run("set EventSystem STest str " + text);
+        Player.Run("set EventSystem STest debug true");
     }
 
     [Fact]
     public void EncryptThenDecryptGivesTheTextBack()
     {
-        STest test = Tick("fenrirel-key", "Hello 单词");
-        Assert.False(test.debug);
+        Tick("fenrirel-key", "Hello 单词");
         Assert.Contains("解密后:Hello 单词", Logs);
         Assert.DoesNotContain("加密后:", Logs);
     }

@@ -40,8 +40,8 @@ public class StartTests : GameTest
     public void LoadTestInstantiatesTheCommonCanvasAsynchronously()
     {
         Player.Load("GamePlayScene");
-        var test = new GameObject("LoadTest").AddComponent<LoadTest>();
-        test.debug = true;
+        Player.Run("add EventSystem LoadTest");
+        Player.Run("set EventSystem LoadTest debug true");
         Player.Wait(0.2f);
         Assert.Equal(2, UnityEngine.Scene.s_Roots.Count(r => r.name == "CommonCanvas(Clone)"));
         Assert.Empty(Errors);

@@ -62,7 +62,6 @@ namespace GoogleMobileAds.Api
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdClosed;
 
         public void LoadAd(AdRequest request) { m_Slot.Load(() => AdSlot.Raise(OnAdLoaded, this, EventArgs.Empty)); }
         public void Show() { }

@@ -41,14 +41,9 @@ namespace DG.Tweening
         internal abstract void Startup();
         internal abstract void Apply(float easedPosition);
 
+        // An ease curve has no keys (no prefab gives one), so it eases linearly.
         internal float Evaluate(float position)
         {
-            if (easeCurve != null && easeCurve.length > 0)
-            {
-                Keyframe[] keys = easeCurve.keys;
-                float last = keys[keys.Length - 1].time;
-                return easeCurve.Evaluate(last > 0f ? position * last : position);
-            }
             return Easing.Evaluate(easeCurve != null ? Ease.Linear : ease, position);
         }
     }

@@ -2,7 +2,8 @@
 // handler interfaces, EventTrigger, and the dispatch of the host's pointer commands (down, enter,
 // up, click, swipe) to the handlers of the object under the pointer and its parents, as Unity's
 // input module does. A disabled EventSystem, or a disabled raycaster on the object's canvas, lets
-// no pointer event through.
+// no pointer event through; an object whose graphics are all disabled or not raycast targets is
+// not hit.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -13,10 +14,7 @@ namespace UnityEngine.EventSystems
     {
     }
 
-    public class EventSystem : UIBehaviour
-    {
-        public static EventSystem current { get; set; }
-    }
+    public class EventSystem : UIBehaviour { }
 
     public abstract class BaseRaycaster : UIBehaviour { }
 
@@ -27,9 +25,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public Vector2 position { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public Vector2 delta { get; set; }
-        public int clickCount { get; set; }
         public bool dragging { get; set; }
         public GameObject pointerEnter { get; set; }
         public GameObject pointerPress { get; set; }
@@ -93,6 +88,8 @@ namespace UnityEngine.EventSystems
         static bool Reaches(GameObject go)
         {
             if (go == null || !go.activeInHierarchy) return false;
+            UI.Graphic[] graphics = go.GetComponents<UI.Graphic>();
+            if (graphics.Length > 0 && !Array.Exists(graphics, g => g.enabled && g.raycastTarget)) return false;
             foreach (Object o in Scene.ActiveObjectsOfType(typeof(EventSystem)))
                 if (!((EventSystem)o).enabled) return false;
             for (Transform t = go.transform; t != null; t = t.parent)
@@ -125,14 +122,14 @@ namespace UnityEngine.EventSystems
         static void MoveTo(GameObject go)
         {
             Vector3 p = go.transform.position;
-            if (s_Data != null) { s_Data.delta = (Vector2)p - s_Data.position; s_Data.position = p; }
+            if (s_Data != null) s_Data.position = p;
             Input.mousePosition = p;
         }
 
         static PointerEventData Data(GameObject go)
         {
             Vector3 p = go.transform.position;
-            return new PointerEventData { position = p, pressPosition = p, clickCount = 1 };
+            return new PointerEventData { position = p };
         }
 
         internal static void Enter(GameObject go)

@@ -852,6 +852,7 @@ public class GameData : MonoSingleton<GameData>
             Dic_GameDictionary._SolvedWordsAssets.Add(item);
             Dic_GameDictionary._NewSolvedWordsAssets.Add(item);
         }
+        addNewWordToAssets(Dic_GameDictionary._NewSolvedWordsAssets, newWord);
 
         Dic_GameDictionary._SolvedWordsAssets = Dic_GameDictionary._SolvedWordsAssets.OrderBy(x => x._Head).ToList();
         Dic_GameDictionary._NewSolvedWordsAssets = Dic_GameDictionary._NewSolvedWordsAssets.OrderBy(x => x._Head).ToList();

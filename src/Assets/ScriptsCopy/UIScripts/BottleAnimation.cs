@@ -19,6 +19,8 @@ public class BottleAnimation : MonoBehaviour
     {
         skeletonAnimation = GetComponent<SkeletonAnimation>();
         GetComponent<Button>().onClick.AddListener(OnBottleClick);
+        ThemesUIGamePlay.Instance.bottle = gameObject;
+        ThemesUIGamePlay.Instance.SwitchingAniThemes();
     }
 
     public void Show()

@@ -6,6 +6,11 @@ public class CollectionImage : MonoBehaviour
 {
     public int ChapterIndex;
 
+    void OnEnable()
+    {
+        ExcuteThemes();
+    }
+
     public void ExcuteThemes()
     {
         var image = GetComponent<Image>();

@@ -9,7 +9,7 @@ public class ExtraWordsList : MonoBehaviour {
     {
         ExtraWordsListUIManager.Instance.gameObject.SetActive(false);
         Transform wordsImage = ExtraWordsListUIManager.Instance.ExtraWordsListImage.transform.Find("WordsImage");
-        Text[] wordsText = wordsImage.GetComponentsInChildren<Text>();
+        Text[] wordsText = wordsImage.GetComponentsInChildren<Text>(true);
         foreach(Text w in wordsText)
         {
             Destroy(w.gameObject);

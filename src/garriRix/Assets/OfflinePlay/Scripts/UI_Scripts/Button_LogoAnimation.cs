@@ -15,6 +15,8 @@ public class LogoAnimation : MonoBehaviour
         logoAnimation.transform.SetParent(transform);
         logoAnimation.transform.localScale = Vector3.one;
         logoAnimation.transform.localPosition = Vector3.zero;
+        ThemesUIGamePlay.Instance.logo = logoAnimation;
+        ThemesUIGamePlay.Instance.SwitchingAniThemes();
 
         SkeletonAnimation mSkeletonAnimation = logoAnimation.GetComponent<SkeletonAnimation>();
         mSkeletonAnimation.AnimationState.SetAnimation(0, "cr", false);
