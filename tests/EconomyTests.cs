@@ -11,8 +11,6 @@ public class EconomyTests : GameTest
     const string Daily = "DailyRewardCanvas(Clone)/Scaler/";
     const string Play = "PlayCanvas(Clone)/";
 
-    static int Coins { get { return PlayerPrefs.GetInt("Coin", SDKInfo.Inst.StartGold); } }
-
     // What the phone's store sends when a purchase is paid (UnitySendMessage("SDKManager", "Message", id)).
     static void StoreReply(string productId) { SDKManager.GetInstance().gameObject.SendMessage("Message", productId); }
 
