@@ -98,6 +98,7 @@ public class EconomyTests : GameTest
         Player.Click("StartCanvas(Clone)/RemoveAdsButton/bttRoot");
         Player.Wait(1);
         Assert.False(GameData.Instance.isAdsRemove);
+        Assert.True(Active("StartCanvas(Clone)/RemoveAdsButton/bttRoot"));
 
         StoreReply("remove_ads");
         Assert.True(GameData.Instance.isAdsRemove);

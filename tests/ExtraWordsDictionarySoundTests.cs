@@ -102,6 +102,7 @@ public class ExtraWordsDictionarySoundTests : GameTest
         Player.Click("SpinRewardCanvas(Clone)/Rewards/ClaimButton");
         Player.Wait(3);
         Assert.Equal(coins + gold, Coins);
+        Assert.Empty(GameData.Dic_GiftReadyList);
         Player.Click(Dic + "CloseButton");
         Assert.Null(Player.Find("Dic_Prefab(Clone)"));
         Player.Click("PlayCanvas(Clone)/DictionaryButton");

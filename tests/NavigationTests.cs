@@ -78,6 +78,7 @@ public class NavigationTests : GameTest
         Assert.False(Active(Levels));
         Assert.Equal(0, GameData.Instance.LevelIndex);
         Assert.Equal("Sugar-1", Title());
+        Assert.True(Active("CommonCanvas(Clone)/setBtt/btt"));
         Assert.False(Active(Return));
         Assert.Empty(Errors);
     }
