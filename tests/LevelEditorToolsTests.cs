@@ -55,8 +55,9 @@ public class LevelEditorToolsTests : GameTest
     [Fact]
     public void ResizedGridAndCellTypesAreSaved()
     {
-        Open("1", "1", "2");
-        Player.Type(Editor + "Slider_Col", "4");
+        Open("1", "1", "2"); // TEA / _A_ / _T_
+        Player.Type(Cell(3) + "Text_Input", "S");
+        Player.Type(Editor + "Slider_Col", "4"); // edits kept, each letter in its row and column
         Assert.Equal(12, Player.Find(Editor + "GridCellGroup").transform.childCount);
         Player.Click(Cell(0) + "Image_ChangeButton");
         Player.Click(Cell(1) + "Image_ChangeButton");
@@ -68,7 +69,7 @@ public class LevelEditorToolsTests : GameTest
         Assert.Equal(new[] { 0 }, saved.WordStar);
         Assert.True(saved.IsStar);
         Assert.Equal(new[] { 1 }, saved.WordMapStar);
-        Assert.Equal("", saved.Map[2]);
+        Assert.Equal(new[] { "T", "E", "", "", "S", "A", "", "", "", "T", "", "" }, saved.Map);
         Assert.Empty(Errors);
     }
 

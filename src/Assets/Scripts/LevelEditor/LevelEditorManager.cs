@@ -111,6 +111,8 @@ public class LevelEditorManager : MonoBehaviour
     /// <param name="isRow"></param>
     public void ChangeSquareScale(bool isRow)
     {
+        int oldRow = Scale_Row;
+        int oldCol = Scale_Col;
         if (isRow)
         {
             Scale_Row = (int)Slider_Row.value;
@@ -122,6 +124,29 @@ public class LevelEditorManager : MonoBehaviour
             Scale_Col = (int)Slider_Col.value;
             Text_Col.text = Scale_Col + "列";
             dataInfo.X = Scale_Col;
+        }
+        //行列变了 先把格子里的编辑按原来的行列位置存回数据
+        if (oldRow != Scale_Row || oldCol != Scale_Col)
+        {
+            dataInfo.Map = new List<string>();
+            dataInfo.WordStar = new List<int>();
+            dataInfo.WordMapStar = new List<int>();
+            for (int y = 0; y < Scale_Row; y++)
+            {
+                for (int x = 0; x < Scale_Col; x++)
+                {
+                    WordCell cell = (y < oldRow && x < oldCol) ? m_Cells[y * oldCol + x] : null;
+                    dataInfo.Map.Add(cell == null ? string.Empty : cell.GetLetter());
+                    if (cell != null && cell.GetSquareType() == SquareType.Word_Star)
+                    {
+                        dataInfo.WordStar.Add(y * Scale_Col + x);
+                    }
+                    else if (cell != null && cell.GetSquareType() == SquareType.Word_Star_Hint)
+                    {
+                        dataInfo.WordMapStar.Add(y * Scale_Col + x);
+                    }
+                }
+            }
         }
         refreshCells();
     }

@@ -31,12 +31,13 @@ namespace Fenrirel
                 byte[] IV = byKey;
                 byte[] byEnStr = Encoding.UTF8.GetBytes(strEncryptString);
 
-                DESCryptoServiceProvider DES = new DESCryptoServiceProvider();
+                using DESCryptoServiceProvider DES = new DESCryptoServiceProvider();
                 DES.Mode = CipherMode.ECB;
                 DES.Padding = PaddingMode.PKCS7;
 
-                MemoryStream ms = new MemoryStream();
-                CryptoStream cryStream = new CryptoStream(ms, DES.CreateEncryptor(byKey, IV),
+                using MemoryStream ms = new MemoryStream();
+                using ICryptoTransform transform = DES.CreateEncryptor(byKey, IV);
+                using CryptoStream cryStream = new CryptoStream(ms, transform,
                                                                CryptoStreamMode.Write);
                 cryStream.Write(byEnStr, 0, byEnStr.Length);
                 cryStream.FlushFinalBlock();
@@ -71,12 +72,13 @@ namespace Fenrirel
                     byEnStr[x] = (byte)temp;
                 }
 
-                DESCryptoServiceProvider DES = new DESCryptoServiceProvider();
+                using DESCryptoServiceProvider DES = new DESCryptoServiceProvider();
                 DES.Mode = CipherMode.ECB;
                 DES.Padding = PaddingMode.PKCS7;
 
-                MemoryStream ms = new MemoryStream();
-                CryptoStream cryStream = new CryptoStream(ms, DES.CreateDecryptor(byKey, IV),
+                using MemoryStream ms = new MemoryStream();
+                using ICryptoTransform transform = DES.CreateDecryptor(byKey, IV);
+                using CryptoStream cryStream = new CryptoStream(ms, transform,
                                                                CryptoStreamMode.Write);
                 cryStream.Write(byEnStr, 0, byEnStr.Length);
                 cryStream.FlushFinalBlock();

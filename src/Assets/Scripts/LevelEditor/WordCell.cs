@@ -31,13 +31,12 @@ public class WordCell : MonoBehaviour
         if (m_Word == string.Empty)
         {
             m_type = SquareType.Empty;
-            Refresh();
         }
         else if (m_type == SquareType.Empty)
         {
             m_type = SquareType.Word;
-            Refresh();
         }
+        Refresh();
     }
 
     /// <summary>
