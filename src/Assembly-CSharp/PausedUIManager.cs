@@ -158,7 +158,7 @@ public class PausedUIManager : MonoBehaviour
 
     IEnumerator RandomShowButton(List<GameObject> buttons)
     {
-        
+        buttons = new List<GameObject>(buttons);
         for (int i = 0; i < buttons.Count; )
         {
             int index = UnityEngine.Random.Range(0, buttons.Count);

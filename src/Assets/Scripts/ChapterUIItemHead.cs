@@ -88,7 +88,7 @@ public class ChapterUIItemHead : MonoBehaviour {
 		rt.DOAnchorPosY(m_pos.y+32, 0.6f, false).SetEase(clearAniCurve);
 		rt.DOScale (1.3f, 0.15f).SetEase(Ease.OutSine);
 
-		yield return null;
+		yield return new WaitForSeconds (0.15f);
 
 		rt.DOScale (0.8f, 0.18f).SetEase(Ease.InSine);
 	}

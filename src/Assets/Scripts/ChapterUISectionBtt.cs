@@ -118,6 +118,7 @@ public class ChapterUISectionBtt : MonoBehaviour, IPointerClickHandler {
 		Color colorF1 = nameTxt.color;
 
 		bg.color = colorS1;
+		nameTxt.color = colorS;
 
 		bg.DOColor (colorF, 3);
 		nameTxt.DOColor(colorF1, 3);

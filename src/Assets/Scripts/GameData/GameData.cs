@@ -762,7 +762,7 @@ public class GameData : MonoSingleton<GameData>
         int sum = 0;
         StringBuilder sb = new StringBuilder();
         sb.Append(Dic_SolvedWordsInDic);
-        WordsAssets = WordsAssets.OrderBy(x => x._Head).ToList();
+        WordsAssets.Sort((x, y) => x._Head.CompareTo(y._Head));
         for (int i = 0, iMax = WordsAssets.Count; i < iMax; i++)
         {
             WordsAssets[i]._Words = WordsAssets[i]._Words.OrderBy(x => x).ToList();
@@ -857,10 +857,10 @@ public class GameData : MonoSingleton<GameData>
         Dic_GameDictionary._SolvedWordsAssets = Dic_GameDictionary._SolvedWordsAssets.OrderBy(x => x._Head).ToList();
         Dic_GameDictionary._NewSolvedWordsAssets = Dic_GameDictionary._NewSolvedWordsAssets.OrderBy(x => x._Head).ToList();
         Dic_SolvedWordsInDic = Dic_SolvedWordsInDic + "|" + newWord;
-        Dic_TotalSolvedWords++;
+        Dic_TotalSolvedWords = -1;
 
         Dic_NewSolvedWordsInDic = Dic_NewSolvedWordsInDic + "|" + newWord;
-        Dic_TotalNewSolvedWords++;
+        Dic_TotalNewSolvedWords = -1;
     }
 
 

@@ -156,7 +156,7 @@ public class Aux_BtnAni : MonoBehaviour, IPointerClickHandler {
             };
             foreach (var tween in _in) {
                 tween.replay();
-                tween._onEnd.RemoveListener(csEnd);
+                tween._onEnd.RemoveAllListeners();
                 tween._onEnd.AddListener(csEnd);
             }
         } else {
@@ -207,6 +207,7 @@ public class Aux_BtnAni : MonoBehaviour, IPointerClickHandler {
                 }
             };
             foreach (var tween in _click) {
+                tween._onEnd.RemoveAllListeners();
                 tween._onEnd.AddListener(csEnd);
                 tween.replay();
             }

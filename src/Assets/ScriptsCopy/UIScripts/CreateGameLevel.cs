@@ -2844,7 +2844,7 @@ public class CreateGameLevel : MonoBehaviour
     {
         Tween twns = null;
         float temp = 0f;
-        int index = 1;
+        int index = 0;
         int flyGoldCount = 10;
         if(CoinCount < flyGoldCount)
         {
@@ -3287,7 +3287,7 @@ public class CreateGameLevel : MonoBehaviour
             {
                 index++;
                 var tween = playUIManager.onDisableAniMap(temp);
-                if (index == aniMap.Count - 1 && tween != null && flag)
+                if (index == aniMap.Count && tween != null && flag)
                 {
                     tween.OnComplete(() => { endCall(); });
                 }
@@ -3406,7 +3406,8 @@ public class CreateGameLevel : MonoBehaviour
 
 		if (runningTime.TotalMinutes <= SDKInfo.Inst.FiveLevelCD)
 		{
-			countDownTxt.text = string.Format("{0:D2}:{1:D2}", SDKInfo.Inst.FiveLevelCD - runningTime.Minutes - 1, 60 - runningTime.Seconds);
+			int leftSeconds = SDKInfo.Inst.FiveLevelCD * 60 - (int)runningTime.TotalSeconds;
+			countDownTxt.text = string.Format("{0:D2}:{1:D2}", leftSeconds / 60, leftSeconds % 60);
 		}
 		else
 		{

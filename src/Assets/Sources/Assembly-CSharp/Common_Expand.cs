@@ -95,7 +95,7 @@ public static class Common_Expand
     {
         for (int i = 0; i < list.Length; i++)
         {
-            if (val.Equals(list[i]))
+            if (object.Equals(val, list[i]))
                 return true;
         }
         return false;

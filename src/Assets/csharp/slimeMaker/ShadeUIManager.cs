@@ -471,9 +471,10 @@ public class ShadeUIManager : MonoBehaviour
 
                         foreach (var l in CreateGameLevel.Instance.words)
                         {
-                            if (c.ToString().ToUpper() == l.GetComponent<Picture>().ImageName.ToUpper())
+                            if (c.ToString().ToUpper() == l.GetComponent<Picture>().ImageName.ToUpper() && !selectWords.Contains(l.transform.position))
                             {
                                 selectWords.Add(l.transform.position);
+                                break;
                             }
                         }
                     }
@@ -493,9 +494,10 @@ public class ShadeUIManager : MonoBehaviour
 
                         foreach (var l in CreateGameLevel.Instance.words)
                         {
-                            if (c.ToString().ToUpper() == l.GetComponent<Picture>().ImageName.ToUpper())
+                            if (c.ToString().ToUpper() == l.GetComponent<Picture>().ImageName.ToUpper() && !selectWords.Contains(l.transform.position))
                             {
                                 selectWords.Add(l.transform.position);
+                                break;
                             }
                         }
                     }

@@ -530,6 +530,7 @@ public class PlayUIManager : MonoBehaviour
     private IEnumerator RandomDisplay(List<GameObject> Collection)
     {
         List<GameObject> temp = new List<GameObject>(Collection);
+        Collection = new List<GameObject>(Collection);
         int i = 0;
         while (i < Collection.Count)
         {
@@ -597,6 +598,7 @@ public class PlayUIManager : MonoBehaviour
     {
         float size = 1.0f - (Collection.Count - 3) * 0.05f;
         List<GameObject> temp = new List<GameObject>(Collection);
+        Collection = new List<GameObject>(Collection);
         int i = 0;
         while (i < Collection.Count)
         {

@@ -92,7 +92,7 @@ public class ChapterGrid : MonoSingleton<ChapterGrid>
         {
             int chapter = MonoSingleton<GameData>.Instance.solvedLevel.ChapterIndex - 1 < 0 ? 0 : MonoSingleton<GameData>.Instance.solvedLevel.ChapterIndex - 1;
             this.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, ScrollHeight * (1.0f - srValue[chapter]));
-            isFlag = true;
+            this.isFlag = true;
         }
     }
 

@@ -383,6 +383,7 @@ public class SDKManager : MonoBehaviour
         GameObject.Destroy(mRender);
         //ps: 最后将这些纹理数据，成一个png图片文件
         byte[] bytes = mTexture.EncodeToPNG();
+        GameObject.Destroy(mTexture);
         System.IO.File.WriteAllBytes(mFileName, bytes);
 
         GetInstance().call(Java_Method.Share, content, path, name);

@@ -282,7 +282,7 @@ public class ExtraWords : MonoBehaviour {
 
                 GameData.Instance.AddGold(value);
                 index++;
-                if (index == count - 1 && endCall != null)
+                if (index == count && endCall != null)
                 {
                     endCall();
                 }

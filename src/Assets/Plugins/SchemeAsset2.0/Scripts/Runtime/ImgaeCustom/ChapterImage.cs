@@ -98,9 +98,9 @@ public class ChapterImage : MonoBehaviour
         for (int i = 0; i < SectionCount; i++)
         {
             GameObject go = ((GameObject) ResourceManager.LoadObject("Prefab", "SectionName"));
-            go.GetComponent<SectionName>().ChapterIndex = ChapterIndex;
-            go.GetComponent<SectionName>().SectionIndex = i;
             GameObject SectionName = (GameObject) MonoBehaviour.Instantiate(go);
+            SectionName.GetComponent<SectionName>().ChapterIndex = ChapterIndex;
+            SectionName.GetComponent<SectionName>().SectionIndex = i;
             SectionName.transform.SetParent(transform.parent);
             SectionName.transform.localScale = Vector3.one;
         
