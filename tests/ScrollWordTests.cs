@@ -29,6 +29,11 @@ public class ScrollWordTests : GameTest
 
     int NowCount() { return ScrollWordDao.LoadData().nowCount; }
 
+    static IEnumerable<string> Words() { return Resources.Load<DictionaryAssets>("Dictionary/DictionaryAsset")._DictionaryAssets.SelectMany(d => d._Words).Select(w => w.ToUpper()); }
+
+    // As an earlier session saves them: every word but those of this length was planted already.
+    static void UsedEarlierAllBut(int length) { PlayerPrefs.SetString("_scroll_used_words", "[\"" + string.Join("\",\"", Words().Where(w => w.Length != length)) + "\"]"); }
+
     List<UIScrollLineWord> Rows() { return Panel.contentRoot.GetComponentsInChildren<UIScrollLineWord>().ToList(); }
 
     string PathOf(UIScrollLineAbc abc)
@@ -49,13 +54,14 @@ public class ScrollWordTests : GameTest
         return true;
     }
 
-    // Drags the word planted in a row, waiting for one to scroll fully into view (at most 20 s).
-    string DragPlantedWord()
+    // Drags the word planted in a row (of that length, if one is given), waiting for one to scroll
+    // fully into view (at most 20 s).
+    string DragPlantedWord(int length = 0)
     {
         for (int second = 0; second < 20; second++)
         {
             foreach (UIScrollLineWord row in Rows().AsEnumerable().Reverse())
-                if (Drag(row, row.designWordBeginIndex, row.designWordBeginIndex + row.designWord.Length - 1)) return row.designWord;
+                if ((length == 0 || row.designWord.Length == length) && Drag(row, row.designWordBeginIndex, row.designWordBeginIndex + row.designWord.Length - 1)) return row.designWord;
             Player.Wait(1);
         }
         throw new InvalidOperationException("no planted word could be dragged in 20 s");
@@ -69,7 +75,7 @@ public class ScrollWordTests : GameTest
         string word = DragPlantedWord();
         Assert.Equal(new[] { word }, Panel.selectedPanel.AllSelectedWords);
 
-        var words = new HashSet<string>(Resources.Load<DictionaryAssets>("Dictionary/DictionaryAsset")._DictionaryAssets.SelectMany(d => d._Words).Select(w => w.ToUpper()));
+        var words = new HashSet<string>(Words());
         UIScrollLineWord row = Rows().Last(r => r.NowAbcs.All(a => a != null));
         int at = Enumerable.Range(0, 6).First(i => !words.Contains(row.NowAbcs[i].Abc + row.NowAbcs[i + 1].Abc + row.NowAbcs[i + 2].Abc));
         Assert.True(Drag(row, at, at + 2));
@@ -94,6 +100,47 @@ public class ScrollWordTests : GameTest
         Player.Click(Result + "claimBtt");
         Player.Wait(2);
         Assert.Equal(gold + reward, PlayerPrefs.GetInt("Coin"));
+        Assert.Empty(Errors);
+    }
+
+    // Words planted in an earlier session (saved upper case) are not planted again, yet still count when
+    // dragged; a row the inspector's debug fields make with a blank lights its planted word and takes a
+    // word after the blank whole.
+    [Fact]
+    public void WordsUsedEarlierAreNotPlantedAgainAndARowWithABlankHintsAndTakesItsWord()
+    {
+        UsedEarlierAllBut(5);
+        Boot();
+        Open();
+        Player.Wait(4);
+        Assert.All(Rows(), r => Assert.Equal(5, r.designWord.Length));
+
+        string path = Canvas + "/contentRoot/lineWordPre(Clone)[" + (Rows().Count - 1) + "]";
+        UIScrollLineWord row = Rows().Last();
+        foreach (string[] field in new[] { new[] { "debugStr", "XY CAT Z" }, new[] { "debugDesignWord", "CAT" }, new[] { "debugDesignBeginIndex", "3" }, new[] { "debug", "true" }, new[] { "debugShowShine", "true" } })
+            Player.Set(path, "UIScrollLineWord", field[0], field[1]);
+        Assert.Equal("CAT", string.Concat(row.NowAbcs.Where(a => a != null && a.abcImg.material != null).Select(a => a.Abc)));
+        Player.Swipe(Enumerable.Range(2, 4).Select(i => path + "/abcPre(Clone)[" + i + "]").ToArray()); // C A T, then Z past the blank
+        Player.Wait(2);
+        Assert.Equal(new[] { "CAT" }, Panel.selectedPanel.AllSelectedWords);
+        Assert.Equal("XYZ", string.Concat(row.NowAbcs.Where(a => a != null).Select(a => a.Abc)));
+        Assert.Empty(Errors);
+    }
+
+    // A reward of one gold flies one coin; once it lands the buttons answer again.
+    [Fact]
+    public void ClaimingOneGoldGivesTheInputBack()
+    {
+        UsedEarlierAllBut(3);
+        Boot();
+        Open();
+        DragPlantedWord(3);
+        Player.Wait(45);
+        Player.Click(Result + "claimBtt");
+        Player.Wait(2);
+        Player.Click(Result + "quitBtt");
+        Player.Wait(1);
+        Assert.False(Panel.gameObject.activeSelf);
         Assert.Empty(Errors);
     }
 

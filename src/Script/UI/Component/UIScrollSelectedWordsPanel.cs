@@ -205,7 +205,7 @@ public class UIScrollSelectedWordsPanel : MonoBehaviour
             }
             
         }
-        if (_waitScroll)
+        if (_waitScroll && !waitFlyWord)
         {
             _waitScroll = false;
             this.RefreshContentPos();

@@ -36,17 +36,14 @@ public class UIScrollWordCreator
             var words = item._Words;
             foreach(var word in words)
             {
-                if(!_usedWords.Contains(word)) 
+                var wordLength = word.Length;
+                if(wordLength <= panel.setting.maxWordLength && wordLength >= panel.setting.minWordLength)
                 {
-                    var wordLength = word.Length;
-                    if(wordLength <= panel.setting.maxWordLength && wordLength >= panel.setting.minWordLength)
-                    {
-                        _allWords.Add(word.ToUpper());
-                    }
+                    _allWords.Add(word.ToUpper());
                 }
             }
         }
-        _nowSelectWords.AddRange(_allWords);
+        _nowSelectWords.AddRange(_allWords.Where(word => !_usedWords.Contains(word)));
     }
 
     public string GetOneWord()

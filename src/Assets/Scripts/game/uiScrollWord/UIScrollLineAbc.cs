@@ -53,6 +53,14 @@ public class UIScrollLineAbc : UIScrollBaseAbc, IPoolObj<UIScrollLineAbc>
         _allImages = GetComponentsInChildren<Image>(true);
     }
 
+    void OnDestroy()
+    {
+        if (_shineMaterial != null)
+        {
+            Destroy(_shineMaterial);
+        }
+    }
+
     public void Release()
     {
         if (onReleaseEvent != null)

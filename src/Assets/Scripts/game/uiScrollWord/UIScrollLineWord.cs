@@ -53,7 +53,10 @@ public class UIScrollLineWord : MonoBehaviour, IPoolObj<UIScrollLineWord>
     {
         for (int i = 0; i < _nowAbcs.Count; i++)
         {
-            Destroy(_nowAbcs[i].gameObject);
+            if (_nowAbcs[i] != null)
+            {
+                Destroy(_nowAbcs[i].gameObject);
+            }
         }
         _nowAbcs.Clear();
 
@@ -69,6 +72,7 @@ public class UIScrollLineWord : MonoBehaviour, IPoolObj<UIScrollLineWord>
             {
                 //表示空白,留50%空间空白
                 left += set.size * 0.5f;
+                _nowAbcs.Add(null);
                 continue;
             }
 
@@ -249,7 +253,7 @@ public class UIScrollLineWord : MonoBehaviour, IPoolObj<UIScrollLineWord>
     {
         if (designWord != null)
         {
-            for (int i = designWordBeginIndex; i < designWord.Length; i++)
+            for (int i = designWordBeginIndex; i < designWordBeginIndex + designWord.Length; i++)
             {
                 if (i < _nowAbcs.Count && _nowAbcs[i] != null)
                 {

@@ -367,7 +367,7 @@ public class UIScrollWordResultPanel : MonoBehaviour {
         GameObject goldPrefab = (GameObject)ResourceManager.LoadObject("Prefab", "CoinImage");
         Tween goldTween = null;
         float colorValue;
-        int index = 1;
+        int index = 0;
 
         //动画数量
         int flyGoldCount = 10;
