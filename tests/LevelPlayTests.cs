@@ -200,6 +200,7 @@ public class LevelPlayTests : GameTest
     public void TheSwipeTutorialShowsOnceAndIsNotShownAgain()
     {
         Play(0, 0, 0, false);
+        Assert.True(GameData.Instance.IsNewPlay);
         Assert.True(Player.Find("ShadeCanvas(Clone)/HintImage/LegText").activeInHierarchy);
         for (int click = 0; click < 3; click++) Player.Click(Canvas + "/bottomBorder/ShuffleButtonBackGround"); // the guide blocks it
         Assert.DoesNotContain(Logs, l => l.Contains("插页广告"));
@@ -227,6 +228,23 @@ public class LevelPlayTests : GameTest
         Assert.True(CreateGameLevel.Instance.IsExtraWord());
         Assert.True(Player.Find("ShadeCanvas(Clone)/TopImage").activeInHierarchy);
         Assert.Equal(SelectedResult.Extra, Swipe(ShadeUIManager.Instance.ExtraWordAnswer));
+        Assert.Empty(Errors);
+    }
+
+    // The extra-word guide set, as the inspector does, on a six-letter level: its word CLIP is
+    // found after longer dead ends under the head CL.
+    [Fact]
+    public void TheExtraWordGuideFindsItsWordPastLongerDeadEnds()
+    {
+        Start(1, 1, 2, true, false);
+        Player.Add("EventSystem", "NoviceGuidance");
+        foreach (var field in new[] { ("EwChapterIndex", "1"), ("EwSectionIndex", "1"), ("EwLevelIndex", "2") })
+            Player.Set("EventSystem", "NoviceGuidance", field.Item1, field.Item2);
+        Player.Click("StartCanvas(Clone)/PlayButton/PlayButton");
+        Player.Wait(2);
+        Assert.True(Player.Find("ShadeCanvas(Clone)/TopImage").activeInHierarchy);
+        Assert.Equal(SelectedResult.Extra, Swipe("CLIP"));
+        Assert.Equal("CLIP", PlayerPrefs.GetString("112Extra"));
         Assert.Empty(Errors);
     }
 }

@@ -210,6 +210,11 @@ public class NavigationTests : GameTest
         Assert.Equal(new Color32(112, 64, 160, 255), (Color32)Player.Find("CommonCanvas(Clone)/titleText/Text").GetComponent<Text>().color);
         Assert.Equal("Easter", Player.Find("StartCanvas(Clone)/Logo/LogoAnimation(Clone)").GetComponent<Spine.Unity.SkeletonAnimation>().skeleton.skinName);
         Assert.Equal("easter", PlayUIManager.Instance.bottle.GetComponent<Spine.Unity.SkeletonAnimation>().skeleton.skinName);
+        Player.Add("EventSystem", "ThemesSquare"); // a square set to the chosen theme, as the inspector does
+        ThemesSquare square = Player.Find("EventSystem").GetComponent<ThemesSquare>();
+        square.state = GameData.Instance.Themes.ThemesState;
+        Player.Send("EventSystem", "ExcuteThemes");
+        Assert.Equal("EasterBg", square.GetComponent<Image>().sprite.name);
 
         Player.Click("ThemesCanvas(Clone)/Scaler/CloseButton");
         Player.Wait(1);

@@ -142,7 +142,7 @@ public class GameData : MonoSingleton<GameData>
         solvedLevel.LevelName = lvName;
 
         isAdsRemove = PlayerPrefs.GetInt("DeleteAds", 0).IntToBool();
-        IsNewPlay = PlayerPrefs.GetInt("IsNewPlay", 0).IntToBool();
+        IsNewPlay = PlayerPrefs.GetInt("IsNewPlay", 1).IntToBool();
         isNotification = PlayerPrefs.GetInt("isNotification", 1).IntToBool();
         year = PlayerPrefs.GetInt("year", 0);
         month = PlayerPrefs.GetInt("month", 0);

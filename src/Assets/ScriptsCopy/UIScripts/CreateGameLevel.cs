@@ -609,7 +609,7 @@ public class CreateGameLevel : MonoBehaviour
             if (gameLevel != null)
             {
                 gameLevel.State = State.notSolved;
-                string text = string.Format("{0}{1}{2}", chapterIndex.ToString(), sectionIndex.ToString(), levelIndex.ToString());
+                string text = string.Format(chapterIndex < 10 && sectionIndex < 10 && levelIndex < 10 ? "{0}{1}{2}" : "{0}_{1}_{2}", chapterIndex.ToString(), sectionIndex.ToString(), levelIndex.ToString());
                 string tempState = string.Format("{0}{1}", text, "State");
                 PlayerPrefs.SetString(tempState, State.notSolved.ToString());
             }
@@ -1284,7 +1284,7 @@ public class CreateGameLevel : MonoBehaviour
         var temp = MonoSingleton<GameData>.Instance.GetCurrentSectionDomain();
         levelMaxIndex = temp.lvs.Count - 1;
         SectionMaxIndex = MonoSingleton<GameData>.Instance.SectionCount - 1;
-        text = string.Format("{0}{1}{2}", chapterIndex.ToString(), sectionIndex.ToString(), levelIndex.ToString());
+        text = string.Format(chapterIndex < 10 && sectionIndex < 10 && levelIndex < 10 ? "{0}{1}{2}" : "{0}_{1}_{2}", chapterIndex.ToString(), sectionIndex.ToString(), levelIndex.ToString());
         mapH = string.Format("{0}{1}", text, "H");
         mapV = string.Format("{0}{1}", text, "V");
         hintWords = string.Format("{0}{1}", text, "Hint");
@@ -3582,7 +3582,10 @@ public class CreateGameLevel : MonoBehaviour
 				//记录第五关时间
 				TripleCoinTimeSet();
 			}
-			PlayerPrefs.SetInt("runningFiveLevels", finalStar);
+			else
+			{
+				PlayerPrefs.SetInt("runningFiveLevels", finalStar);
+			}
 		}
 	}
 

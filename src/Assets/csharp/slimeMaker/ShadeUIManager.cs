@@ -356,7 +356,7 @@ public class ShadeUIManager : MonoBehaviour
                 return flag;
             }
             record.Remove(i);
-            v = head;
+            v = value;
         }
         return flag;
     }

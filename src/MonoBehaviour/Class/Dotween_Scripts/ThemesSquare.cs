@@ -26,7 +26,7 @@ public class ThemesSquare : MonoBehaviour {
 	{
 		if (state == ThemesState.Easter) {
 			var color = new Color32 (237, 217, 50, 255);
-			ExcuteBg (CheeseBg, color);
+			ExcuteBg (EasterBg, color);
 		} else {
 			var color = new Color32 (122, 187, 74, 255);
 			ExcuteBg (CheeseBg, color);

@@ -137,6 +137,10 @@ public class ExtraWords : MonoBehaviour {
         {
             CollectionBgImage = transform.Find("CollectionBgImage").gameObject;
         }
+        if (ChildBgImage == null)
+        {
+            ChildBgImage = transform.Find("ChildBgImage").gameObject;
+        }
 
         if (JackText == null)
         {
