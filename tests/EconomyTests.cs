@@ -89,6 +89,22 @@ public class EconomyTests : GameTest
     }
 
     [Fact]
+    public void DoubleCoinTimerRunsOnAfterTheCoinBoxIsHiddenAndShownAndHidesWhenItEnds()
+    {
+        PlayerPrefs.SetString("CoinRewardStartTime", GameData.GetTimeStamp());
+        PlayerPrefs.SetInt("CoinRewardTotalSeconds", 86400);
+        Begin();
+        const string Box = "CommonCanvas(Clone)/coinBoxBtt";
+        Assert.True(Active(Box + "/coinAdvance"));
+        Player.Send(Box, "Show", "false");
+        Player.Send(Box, "Show", "true");
+        PlayerPrefs.SetInt("CoinRewardTotalSeconds", 0); // the double time runs out
+        Player.Wait(1);
+        Assert.False(Active(Box + "/coinAdvance"));
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
     public void RemoveAdsOnlyByTheStoreReplyThenItsButtonsHideAndShufflesShowNoInterstitial()
     {
         Begin();

@@ -139,6 +139,35 @@ public class ExtraWordsDictionarySoundTests : GameTest
     }
 
     [Fact]
+    public void MapMusicPlaysOnAndAChangedGroupStartsAfterTheTrackEndsAndItsPause()
+    {
+        Start(0, 0, 0);
+        AudioSource bgm = Player.Find("SndMgr/_bgm").GetComponent<AudioSource>();
+        Player.Wait(1.5f);
+        Assert.True(bgm.isPlaying);
+        Glb<SndMgr>.Inst.changeBgm("game", false, true);
+        Assert.Equal("bgm_map_loop", bgm.clip.name);
+        Player.Wait(1);
+        Assert.False(bgm.isPlaying);
+        Player.Wait(10);
+        Assert.True(bgm.isPlaying);
+        Assert.Equal("bgm_fight_loop", bgm.clip.name);
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
+    public void SoundPlayerKeepsItsMuteAfterTheSceneReloads()
+    {
+        Start(0, 0, 0);
+        Player.Run("add EventSystem SoundPlayer");
+        SoundPlayer.Mute = true;
+        Player.Load("GamePlayScene");
+        Player.Run("add EventSystem SoundPlayer");
+        Assert.True(Player.Find("EventSystem").GetComponent<AudioSource>().mute);
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
     public void StartScreenMenuButtonsDoWhatTheirHandlersSay()
     {
         Start(0, 0, 0);

@@ -133,10 +133,7 @@ public class SndMgr : MonoBehaviour {
             if (null != _coBgmfade)
                 return;
 
-            if (_loop)
-            {
-                playBgm(_bgm.clip);
-            }
+            randBgm();
             _blankTimeLeft = _bgmBlankTime;
         }
     }

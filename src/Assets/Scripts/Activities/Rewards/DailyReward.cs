@@ -19,6 +19,7 @@ public class DailyReward : MonoBehaviour
 	public DailyDayBtt[] dayBtts = new DailyDayBtt[7];
 	private int CoinNum = 20;
 	private int adsMul = 2;
+	private int flyCount;
 	public static DailyReward Instance
 	{
 		get
@@ -224,6 +225,7 @@ public class DailyReward : MonoBehaviour
 	}
 	private void flyGold(int index, bool isAds)
 	{
+		this.flyCount++;
 		GameObject coin = UnityEngine.Object.Instantiate<GameObject>((GameObject)ResourceManager.LoadObject("Prefab", "CoinImage"));
 		coin.transform.SetParent(this.Scaler.transform.parent);
 		coin.transform.position = this.CoinImage.transform.position;
@@ -242,8 +244,8 @@ public class DailyReward : MonoBehaviour
 		{
 			Common_Expand.delayCall(this, delegate
 			{
-				index++;
-				bool flag = index == 4;
+				this.flyCount--;
+				bool flag = this.flyCount == 0;
 				if (flag)
 				{
 					this.isLock = false;

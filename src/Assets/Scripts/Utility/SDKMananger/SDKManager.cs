@@ -320,7 +320,10 @@ public class SDKManager : MonoBehaviour
     public void ShowAds_Video(Action endFun)
     {
         if (SDKInfo.Inst._AdsInfos.IsRewardImmediate && endFun != null)
+        {
             endFun();
+            endFun = null;
+        }
 
         try
         {

@@ -21,6 +21,8 @@ public class CoinBoxButton : ABaseBttController
 
         var value = GameData.Instance.GetGoldValue();
         coinText.text = value + string.Empty;
+        if (coinAdvance.activeSelf)
+            ((MonoBehaviour)this).StartCoroutine("CountDownDoubleCoin");
     }
 
     void OnDisable()

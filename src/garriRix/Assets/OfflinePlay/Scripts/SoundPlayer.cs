@@ -16,6 +16,7 @@ public class SoundPlayer : MonoBehaviour
 		if (_audio == null) {
 			_audio = gameObject.AddComponent<AudioSource>();
 		}
+		_audio.mute = Mute;
 	}
 
 
