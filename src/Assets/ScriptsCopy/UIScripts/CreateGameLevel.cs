@@ -860,7 +860,7 @@ public class CreateGameLevel : MonoBehaviour
         if (isButterflyfall)
         {
             var skeletonAnimation = butterflyAni.GetComponent<SkeletonAnimation>();
-            skeletonAnimation.AnimationState.SetAnimation(0, "cf", false).Complete += CreateGameLevel_Complete1;
+            skeletonAnimation.AnimationState.SetAnimation(0, "cf", false).Complete += ButterflyTrigger_Complete;
             lastbutterflyAni = butterflyAni;
             var prefab = (GameObject)ResourceManager.LoadObject(ResDir.PREFAB, "ButterflyAnimation");
             bool isnew = true;
@@ -917,7 +917,7 @@ public class CreateGameLevel : MonoBehaviour
 
     }
 
-    private void CreateGameLevel_Complete1(Spine.TrackEntry trackEntry)
+    private void ButterflyTrigger_Complete(Spine.TrackEntry trackEntry)
     {
         CommonUIManager.Instance.AniCoin(map[lastbutterflySeat]);
         if (lastbutterflyAni != null)
@@ -931,7 +931,7 @@ public class CreateGameLevel : MonoBehaviour
         if (isButterflyfall)
         {
             var skeletonAnimation = butterflyAni.GetComponent<SkeletonAnimation>();
-            skeletonAnimation.AnimationState.SetAnimation(0, "cf", false).Complete += CreateGameLevel_Complete2;
+            skeletonAnimation.AnimationState.SetAnimation(0, "cf", false).Complete += ButterflyDie_Complete;
         }
         else
         {
@@ -965,7 +965,7 @@ public class CreateGameLevel : MonoBehaviour
         }
     }
 
-    private void CreateGameLevel_Complete2(Spine.TrackEntry trackEntry)
+    private void ButterflyDie_Complete(Spine.TrackEntry trackEntry)
     {
         isButterDie = true;
         isPlayWinAni = true;
@@ -3076,10 +3076,10 @@ public class CreateGameLevel : MonoBehaviour
         var skeletonAnimation = fireAni.GetComponent<SkeletonAnimation>();
         var xh = skeletonAnimation.AnimationState.SetAnimation(0, "tc", false);
 
-        xh.Complete += CreateGameLevel_Complete3;
+        xh.Complete += FireHide_Complete;
     }
 
-    private void CreateGameLevel_Complete3(TrackEntry trackEntry)
+    private void FireHide_Complete(TrackEntry trackEntry)
     {
         fireAni.SetActive(false);
     }

@@ -632,7 +632,7 @@ public class ShadeUIManager : MonoBehaviour
             t = TopImage.GetComponent<Image>().DOFade(0f, shadeDuration);
             CircularImage.GetComponent<Image>().DOFade(0f, shadeDuration);
             fingerAni.transform.DOKill();
-            fingerAni.GetComponent<SkeletonAnimation>().AnimationState.SetAnimation(0, "tc", false).Complete += CreateGameLevel_Complete4;
+            fingerAni.GetComponent<SkeletonAnimation>().AnimationState.SetAnimation(0, "tc", false).Complete += FingerHide_Complete;
             DrawDotLine.Instance.GetComponent<LineRenderer>().DOColor(new Color2(new Color(1, 1, 1, 1), new Color(1, 1, 1, 1)),
                 new Color2(new Color(1, 1, 1, 0), new Color(1, 1, 1, 0)), shadeDuration).OnComplete(() =>
                 {
@@ -733,7 +733,7 @@ public class ShadeUIManager : MonoBehaviour
         return answer;
     }
 
-    private void CreateGameLevel_Complete4(Spine.TrackEntry trackEntry)
+    private void FingerHide_Complete(Spine.TrackEntry trackEntry)
     {
         ShowExtraWordSecond();
     }
