@@ -184,13 +184,13 @@ public class CreateGameLevel : MonoBehaviour
     private GameObject fireAni;
     private GameObject VictoryAni;
 
-    private string text;
+    private string levelKey;
     private string mapH;
     private string mapV;
     private string extraWords;
     private string hintWords;
-    private string isStarComplete;
-    private string state;
+    private string starCompleteKey;
+    private string stateKey;
 
     public bool isCurrent = false;
 
@@ -484,7 +484,7 @@ public class CreateGameLevel : MonoBehaviour
         checkWords.Clear();
         isLevelMax = false;
         isSectionMax = false;
-        text = string.Empty;
+        levelKey = string.Empty;
         mapH = string.Empty;
         mapV = string.Empty;
         extraWords = string.Empty;
@@ -603,14 +603,14 @@ public class CreateGameLevel : MonoBehaviour
         {
             isCurrent = true;
             dataInfo.State = State.solved;
-            PlayerPrefs.SetString(state, State.solved.ToString());
+            PlayerPrefs.SetString(stateKey, State.solved.ToString());
 
             GameLevel gameLevel = GetGameLevelInfo(chapterIndex, sectionIndex, levelIndex);
             if (gameLevel != null)
             {
                 gameLevel.State = State.notSolved;
-                string text = string.Format(chapterIndex < 10 && sectionIndex < 10 && levelIndex < 10 ? "{0}{1}{2}" : "{0}_{1}_{2}", chapterIndex.ToString(), sectionIndex.ToString(), levelIndex.ToString());
-                string tempState = string.Format("{0}{1}", text, "State");
+                string nextLevelKey = string.Format(chapterIndex < 10 && sectionIndex < 10 && levelIndex < 10 ? "{0}{1}{2}" : "{0}_{1}_{2}", chapterIndex.ToString(), sectionIndex.ToString(), levelIndex.ToString());
+                string tempState = string.Format("{0}{1}", nextLevelKey, "State");
                 PlayerPrefs.SetString(tempState, State.notSolved.ToString());
             }
 
@@ -1241,14 +1241,14 @@ public class CreateGameLevel : MonoBehaviour
             hintWordAni.Clear();
         }
 
-        temp = PlayerPrefs.GetString(state, State.notSolved.ToString());
+        temp = PlayerPrefs.GetString(stateKey, State.notSolved.ToString());
 
         if (temp != string.Empty)
         {
             dataInfo.State = (State)Enum.Parse(typeof(State), temp);
         }
         recordState = dataInfo.State;
-        temp = PlayerPrefs.GetString(isStarComplete, "0");
+        temp = PlayerPrefs.GetString(starCompleteKey, "0");
         dataInfo.IsStarComplete = CharToBool(temp);
     }
 
@@ -1284,13 +1284,13 @@ public class CreateGameLevel : MonoBehaviour
         var temp = MonoSingleton<GameData>.Instance.GetCurrentSectionDomain();
         levelMaxIndex = temp.lvs.Count - 1;
         SectionMaxIndex = MonoSingleton<GameData>.Instance.SectionCount - 1;
-        text = string.Format(chapterIndex < 10 && sectionIndex < 10 && levelIndex < 10 ? "{0}{1}{2}" : "{0}_{1}_{2}", chapterIndex.ToString(), sectionIndex.ToString(), levelIndex.ToString());
-        mapH = string.Format("{0}{1}", text, "H");
-        mapV = string.Format("{0}{1}", text, "V");
-        hintWords = string.Format("{0}{1}", text, "Hint");
-        extraWords = string.Format("{0}{1}", text, "Extra");
-        state = string.Format("{0}{1}", text, "State");
-        isStarComplete = string.Format("{0}{1}", text, "IsStarComplete");
+        levelKey = string.Format(chapterIndex < 10 && sectionIndex < 10 && levelIndex < 10 ? "{0}{1}{2}" : "{0}_{1}_{2}", chapterIndex.ToString(), sectionIndex.ToString(), levelIndex.ToString());
+        mapH = string.Format("{0}{1}", levelKey, "H");
+        mapV = string.Format("{0}{1}", levelKey, "V");
+        hintWords = string.Format("{0}{1}", levelKey, "Hint");
+        extraWords = string.Format("{0}{1}", levelKey, "Extra");
+        stateKey = string.Format("{0}{1}", levelKey, "State");
+        starCompleteKey = string.Format("{0}{1}", levelKey, "IsStarComplete");
     }
 
     private GameLevel GetGameLevelInfo(int chapterIndex, int sectionIndex, int levelIndex)
@@ -1801,7 +1801,7 @@ public class CreateGameLevel : MonoBehaviour
 
         FillEmptyLetter(dataInfo.WordMapStar);
         dataInfo.IsStarComplete = true;
-        PlayerPrefs.SetString(isStarComplete, "1");
+        PlayerPrefs.SetString(starCompleteKey, "1");
     }
 
     private void AnimationStarMove()
