@@ -276,7 +276,7 @@ public class CreateGameLevel : MonoBehaviour
     {
         CrosswordAreaPanel = transform.Find("CrosswordAreaImage").gameObject;
         AreaPanel = CrosswordAreaPanel.transform.Find("AreaImage").gameObject;
-        onDisable();
+        ClearLevel();
         MonoSingleton<WordsManager>.Instance.isLock = false;
         EnableAnimation();
         InitMap();
@@ -431,7 +431,7 @@ public class CreateGameLevel : MonoBehaviour
         }
     }
 
-    private void onDisable()
+    private void ClearLevel()
     {
         if (AreaPanel != null)
         {
