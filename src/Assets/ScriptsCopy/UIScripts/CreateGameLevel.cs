@@ -363,16 +363,16 @@ public class CreateGameLevel : MonoBehaviour
 
     public bool chooseState(Func<bool> func, string answer, GameObject go)
     {
-        bool flag = false;
+        bool isMatch = false;
         if (func())
         {
-            flag = go.GetComponent<Picture>().ImageName.ToUpper() == answer[selecteIndex].ToString().ToUpper();
-            if (flag)
+            isMatch = go.GetComponent<Picture>().ImageName.ToUpper() == answer[selecteIndex].ToString().ToUpper();
+            if (isMatch)
             {
                 selecteIndex += 1;
             }
         }
-        return flag;
+        return isMatch;
     }
 
     public void HintWordAniStop(int index)
@@ -775,7 +775,7 @@ public class CreateGameLevel : MonoBehaviour
             }
         }
         bool isCheck = CheckButterflySeat();
-        bool isflag = false;
+        bool isNewSeat = false;
         if (butterflySeat == -1 || isCheck)
         {
             if (butterflyVertica.Count > 0 && butterflyHorizontal.Count > 0)
@@ -790,13 +790,13 @@ public class CreateGameLevel : MonoBehaviour
             {
                 isButterflyVerOrHor = true;
             }
-            isflag = true;
+            isNewSeat = true;
         }
 
         lastbutterflySeat = butterflySeat;
         if (isButterflyVerOrHor)
         {
-            if (isflag)
+            if (isNewSeat)
             {
                 SetButterflySeat(lastbutterflySeat, butterflyVertica);
             }
@@ -807,7 +807,7 @@ public class CreateGameLevel : MonoBehaviour
         }
         else
         {
-            if (isflag)
+            if (isNewSeat)
             {
                 SetButterflySeat(lastbutterflySeat, butterflyHorizontal);
             }
@@ -2304,21 +2304,21 @@ public class CreateGameLevel : MonoBehaviour
         StringBuilder sb = new StringBuilder();
         bool isHead = true;
         int maxIndex = dataInfo.X * (dataInfo.Y - 1);
-        int maxIndex2 = 0;
+        int columnMaxIndex = 0;
         int index = 0;
-        int temp = 0;
+        int column = 0;
         while (index < dataInfo.X * dataInfo.Y)
         {
             isHead = true;
             sb = new StringBuilder();
-            if (index > maxIndex2)
+            if (index > columnMaxIndex)
             {
-                temp++;
+                column++;
                 index %= maxIndex;
             }
-            maxIndex2 = temp + dataInfo.X * (dataInfo.Y - 1);
+            columnMaxIndex = column + dataInfo.X * (dataInfo.Y - 1);
 
-            RecursionVertical(sb, isHead, maxIndex2, ref index);
+            RecursionVertical(sb, isHead, columnMaxIndex, ref index);
         }
     }
 
@@ -2506,28 +2506,28 @@ public class CreateGameLevel : MonoBehaviour
         {
             return;
         }
-        bool isCheck = true;
+        bool onlyStarsLeft = true;
         foreach (var item in hintWordSeat)
         {
             if (!dataInfo.WordMapStar.Contains(item) && !dataInfo.WordStar.Contains(item))
             {
-                isCheck = false;
+                onlyStarsLeft = false;
                 break;
             }
         }
-        if (isCheck)
+        if (onlyStarsLeft)
         {
-            bool isCheck2 = true;
+            bool onlyStarWordLeft = true;
             foreach (var item in hintWordSeat)
             {
                 if (!dataInfo.WordStar.Contains(item))
                 {
-                    isCheck2 = false;
+                    onlyStarWordLeft = false;
                     break;
                 }
             }
 
-            if (isCheck2)
+            if (onlyStarWordLeft)
             {
                 HintWord();
             }
@@ -2748,10 +2748,10 @@ public class CreateGameLevel : MonoBehaviour
                     PlayUIManager.Instance.isWinEnd = true;
                 }, 0.9f);
 
-                int DataToday = (int)(DateTime.Now - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalDays;
-                int DefiffData = PlayerPrefs.GetInt("dateTime", 0);
-                int showEffect = PlayerPrefs.GetInt("Count", 0);
-                if ((CupCount > 2) && ((DataToday - DefiffData)>= 1) && showEffect < 3)
+                int today = (int)(DateTime.Now - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalDays;
+                int lastCupDay = PlayerPrefs.GetInt("dateTime", 0);
+                int cupShowCount = PlayerPrefs.GetInt("Count", 0);
+                if ((CupCount > 2) && ((today - lastCupDay)>= 1) && cupShowCount < 3)
                 {
                     GameObject scaler = CupUIManager.Instance.Scaler;
                     UIMovement.GetInstance().UI_MyMoveIn(scaler);
@@ -2759,8 +2759,8 @@ public class CreateGameLevel : MonoBehaviour
                     int dateTime = (int)(DateTime.Now - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalDays;
                     PlayerPrefs.SetInt("dateTime", dateTime);
 
-                    showEffect++;
-                    PlayerPrefs.SetInt("Count", showEffect);
+                    cupShowCount++;
+                    PlayerPrefs.SetInt("Count", cupShowCount);
                 }
                 NextButton.GetComponent<Aux_BtnAni>().ui_in();
             }, winDuration + 0.333f + 1f);
@@ -2843,18 +2843,18 @@ public class CreateGameLevel : MonoBehaviour
     public Tween DoCreateFlyCoins(bool isDouble, Transform parent, Vector3 StartPos, Action endCall = null, int CoinCount = 25, int newSortingOrder = 3)
     {
         Tween twns = null;
-        float temp = 0f;
+        float flyDuration = 0f;
         int index = 0;
         int flyGoldCount = 10;
         if(CoinCount < flyGoldCount)
         {
             flyGoldCount = CoinCount;
         }
-        int numberA = CoinCount / flyGoldCount;
-        int numberB = CoinCount - flyGoldCount * numberA;
+        int coinsPerFly = CoinCount / flyGoldCount;
+        int coinsLeftOver = CoinCount - flyGoldCount * coinsPerFly;
         for (int i = 0; i < flyGoldCount; i++)
         {
-            temp = UnityEngine.Random.Range(0.9f, 1.1f) * flyGoldTimer;
+            flyDuration = UnityEngine.Random.Range(0.9f, 1.1f) * flyGoldTimer;
             var flyGold = GameObject.Instantiate((GameObject)ResourceManager.LoadObject(ResDir.PREFAB, "CoinImage"));
             flyGold.transform.position = StartPos;
             if (parent != null)
@@ -2876,16 +2876,16 @@ public class CreateGameLevel : MonoBehaviour
             offset.Normalize();
             path[1] = path[0] + offset * UnityEngine.Random.Range(220f, 520f);
             path[2] = path[1] + Common_Expand.rotateZ((path[3] - path[1]) * 0.5f, UnityEngine.Random.Range(-15f, 15f));
-            twns = flyGold.transform.DOPath(path, temp, PathType.CatmullRom, PathMode.Full3D, 10).SetEase(FlyGoldCurve);
+            twns = flyGold.transform.DOPath(path, flyDuration, PathType.CatmullRom, PathMode.Full3D, 10).SetEase(FlyGoldCurve);
             flyGold.transform.localEulerAngles = new Vector3(0f, 0f, UnityEngine.Random.Range(-45f, 45f));
             var round = (UnityEngine.Random.Range(0, 2) == 1) ? 1f : -1f;
             Vector3 v3 = Vector3.zero;
             v3.y = UnityEngine.Random.Range(0f, 90f) * round;
-            flyGold.transform.DORotate(v3, temp, RotateMode.LocalAxisAdd);
-            int value = numberA;
+            flyGold.transform.DORotate(v3, flyDuration, RotateMode.LocalAxisAdd);
+            int value = coinsPerFly;
             if(i == 0)
             {
-                value = numberA + numberB;
+                value = coinsPerFly + coinsLeftOver;
             }
             if (isDouble)
             {
@@ -3002,16 +3002,16 @@ public class CreateGameLevel : MonoBehaviour
         skeletonAnimation.Skeleton.SetSlotsToSetupPose();
         skeletonAnimation.AnimationState.ClearTracks();
 
-        var temp1 = skeletonAnimation.AnimationState;
-        temp1.SetAnimation(0, "guanqia_rc", false);
-        temp1.AddAnimation(0, "guanqia_xh", true, 0f);
+        var animationState = skeletonAnimation.AnimationState;
+        animationState.SetAnimation(0, "guanqia_rc", false);
+        animationState.AddAnimation(0, "guanqia_xh", true, 0f);
     }
 
     private void State_Complete(TrackEntry trackEntry)
     {
-        var SkeletonAnimation = VictoryAni.GetComponent<SkeletonAnimation>();
-        var fi1 = SkeletonAnimation.state.GetCurrent(trackEntry.trackIndex);
-        switch (fi1.ToString())
+        var skeletonAnimation = VictoryAni.GetComponent<SkeletonAnimation>();
+        var current = skeletonAnimation.state.GetCurrent(trackEntry.trackIndex);
+        switch (current.ToString())
         {
             case "guanqia_tc":
                 VictoryAni.SetActive(false);
@@ -3065,18 +3065,18 @@ public class CreateGameLevel : MonoBehaviour
         fireAni.transform.SetParent(parent.transform);
         fireAni.transform.localPosition = new Vector3(0f, 105f);
         fireAni.transform.localScale = new Vector3(1f, 1f, 1f);
-        var skeletonAnimation1 = fireAni.GetComponent<SkeletonAnimation>();
-        var temp2 = skeletonAnimation1.AnimationState;
-        temp2.SetAnimation(0, "rc", false);
-        temp2.AddAnimation(0, "xh", true, 0f);
+        var skeletonAnimation = fireAni.GetComponent<SkeletonAnimation>();
+        var animationState = skeletonAnimation.AnimationState;
+        animationState.SetAnimation(0, "rc", false);
+        animationState.AddAnimation(0, "xh", true, 0f);
     }
 
     public void FireHideAni()
     {
         var skeletonAnimation = fireAni.GetComponent<SkeletonAnimation>();
-        var xh = skeletonAnimation.AnimationState.SetAnimation(0, "tc", false);
+        var hideEntry = skeletonAnimation.AnimationState.SetAnimation(0, "tc", false);
 
-        xh.Complete += FireHide_Complete;
+        hideEntry.Complete += FireHide_Complete;
     }
 
     private void FireHide_Complete(TrackEntry trackEntry)
