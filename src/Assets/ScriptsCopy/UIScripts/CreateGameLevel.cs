@@ -295,7 +295,7 @@ public class CreateGameLevel : MonoBehaviour
         AddExtraToSelectedWords();
     }
 
-    public void SetButtonEnable(bool flag)
+    public void SetButtonEnable(bool enable)
     {
         if (bottomBorder == null)
         {
@@ -310,18 +310,18 @@ public class CreateGameLevel : MonoBehaviour
             HintButtonBackGround = bottomBorder.transform.Find("HintButtonBackGround").gameObject;
         }
 
-        CommonUIManager.Instance.EnableClick(flag);
-        ShuffleButtonBackGround.GetComponent<Button>().enabled = flag;
-        HintButtonBackGround.GetComponent<Button>().enabled = flag;
-        PlayUIManager.Instance.bottle.GetComponent<Button>().enabled = flag;
-        if (!flag)
+        CommonUIManager.Instance.EnableClick(enable);
+        ShuffleButtonBackGround.GetComponent<Button>().enabled = enable;
+        HintButtonBackGround.GetComponent<Button>().enabled = enable;
+        PlayUIManager.Instance.bottle.GetComponent<Button>().enabled = enable;
+        if (!enable)
         {
-            ShuffleButtonBackGround.GetComponent<Image>().enabled = flag;
+            ShuffleButtonBackGround.GetComponent<Image>().enabled = enable;
             HintButtonBackGround.gameObject.onGui().Clear();
         }
         else
         {
-            ShuffleButtonBackGround.GetComponent<Image>().enabled = flag;
+            ShuffleButtonBackGround.GetComponent<Image>().enabled = enable;
         }
     }
 
@@ -3272,7 +3272,7 @@ public class CreateGameLevel : MonoBehaviour
         Aux_BtnAni.grpIn("ThemeClearButton");
     }
 
-    public void onDisableAniMap(float time, bool flag, Action endCall = null)
+    public void onDisableAniMap(float time, bool callEnd, Action endCall = null)
     {
         Debug.Log("DisableAniMap!");
 
@@ -3287,7 +3287,7 @@ public class CreateGameLevel : MonoBehaviour
             {
                 index++;
                 var tween = playUIManager.onDisableAniMap(temp);
-                if (index == aniMap.Count && tween != null && flag)
+                if (index == aniMap.Count && tween != null && callEnd)
                 {
                     tween.OnComplete(() => { endCall(); });
                 }
