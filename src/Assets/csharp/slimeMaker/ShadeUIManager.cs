@@ -26,7 +26,7 @@ public class ShadeUIManager : MonoBehaviour
     /// <summary>
     /// 是否显示NG的返回值
     /// </summary> 
-    private bool isShowFlag = false;
+    private bool showVertical = false;
 
     /// <summary>
     /// 手指动画
@@ -179,14 +179,14 @@ public class ShadeUIManager : MonoBehaviour
     /// <summary>
     /// 方法说明:获取NG拦截答案
     /// </summary> 
-    /// <params name="isflag">
-    /// isflag:true 拦截某行(横向拦截)
-    /// isflag:false 拦截某列(纵向拦截)
+    /// <params name="isHorizontal">
+    /// isHorizontal:true 拦截某行(横向拦截)
+    /// isHorizontal:false 拦截某列(纵向拦截)
     /// </params>
     /// <returns>
     /// string
     /// </returns>
-    private string GetNgAnswer(bool isflag)
+    private string GetNgAnswer(bool isHorizontal)
     {
         string ngAnswer = string.Empty;
 
@@ -195,7 +195,7 @@ public class ShadeUIManager : MonoBehaviour
             return ngAnswer;
         }
 
-        if (isflag)
+        if (isHorizontal)
         {
             foreach (var i in CreateGameLevel.Instance.headWordHorizontalIndex.Keys)
             {
@@ -265,19 +265,19 @@ public class ShadeUIManager : MonoBehaviour
 
         List<string> collection = new List<string>();
         char c;
-        string ss = CreateGameLevel.Instance.dataInfo.Word;
-        for (int j = 0; j < ss.Length; j++)
+        string letters = CreateGameLevel.Instance.dataInfo.Word;
+        for (int j = 0; j < letters.Length; j++)
         {
-            c = ss[j];
+            c = letters[j];
             collection.Add(c.ToString());
         }
 
         collection.Sort();
 
-        string[] sArray = CreateGameLevel.Instance.dataInfo.ValidWords.Split('|');
+        string[] words = CreateGameLevel.Instance.dataInfo.ValidWords.Split('|');
 
         List<string> Valiwords = new List<string>();
-        foreach (var i in sArray)
+        foreach (var i in words)
         {
             Valiwords.Add(i.ToUpper());
         }
@@ -330,10 +330,10 @@ public class ShadeUIManager : MonoBehaviour
     /// </returns>
     private bool GetEwAnswer(List<string> collection, List<string> Valiwords, List<int> record, string head, ref string value)
     {
-        bool flag = false;
+        bool found = false;
 
         if (value.Length == collection.Count)
-            return flag;
+            return found;
 
         string v = value;
 
@@ -345,20 +345,20 @@ public class ShadeUIManager : MonoBehaviour
             if (GameData.Instance.WordBanks[head].ValidWords.Contains(v.ToLower()) && !Valiwords.Contains(v.ToUpper()))
             {
                 value = v;
-                flag = true;
-                return flag;
+                found = true;
+                return found;
             }
             record.Add(i);
             if (GetEwAnswer(collection, Valiwords, record, head, ref v))
             {
                 value = v;
-                flag = true;
-                return flag;
+                found = true;
+                return found;
             }
             record.Remove(i);
             v = value;
         }
-        return flag;
+        return found;
     }
 
     /// <summary>
@@ -453,12 +453,12 @@ public class ShadeUIManager : MonoBehaviour
             if (LegAnswer.Length < 1 && isHideFlag == 0) /// 代表纵向拦截
             {
                 isHideFlag++;
-                isShowFlag = true;
+                showVertical = true;
             }
             SetSwr(4);
             List<Vector3> selectWords = new List<Vector3>();
 
-            if (isShowFlag)
+            if (showVertical)
             {
                 mapIndexs.Clear();
                 foreach (var i in CreateGameLevel.Instance.headWordVerticaIndex.Keys)
@@ -503,7 +503,7 @@ public class ShadeUIManager : MonoBehaviour
                     }
                     break;
                 }
-                isShowFlag = true;
+                showVertical = true;
             }
 
             Image temp = null;
@@ -517,18 +517,18 @@ public class ShadeUIManager : MonoBehaviour
             shadeSquare.Clear();
             foreach (var i in mapIndexs)
             {
-                GameObject temp1 = Instantiate(CreateGameLevel.Instance.map[i]);
-                temp1.transform.SetParent(transform);
-                temp1.transform.localScale = Vector3.one;
-                temp = temp1.GetComponent<Image>();
-                temp1.GetComponent<Square>().word = string.Empty;
-                temp1.GetComponent<Square>().SquareBgColor = "Empty";
-                temp1.GetComponent<Square>().ExcuteThemes();
-                temp1.GetComponent<Image>().color = new Color(temp.color.r, temp.color.g, temp.color.b, 0f);
-                temp1.GetComponent<RectTransform>().sizeDelta = new Vector2(CreateGameLevel.Instance.squareWidth, CreateGameLevel.Instance.squareWidth);
-                temp1.transform.position = CreateGameLevel.Instance.map[i].transform.position;
-                temp1.GetComponent<Image>().DOFade(1f, shadeDuration);
-                shadeSquare.Add(temp1);
+                GameObject squareCopy = Instantiate(CreateGameLevel.Instance.map[i]);
+                squareCopy.transform.SetParent(transform);
+                squareCopy.transform.localScale = Vector3.one;
+                temp = squareCopy.GetComponent<Image>();
+                squareCopy.GetComponent<Square>().word = string.Empty;
+                squareCopy.GetComponent<Square>().SquareBgColor = "Empty";
+                squareCopy.GetComponent<Square>().ExcuteThemes();
+                squareCopy.GetComponent<Image>().color = new Color(temp.color.r, temp.color.g, temp.color.b, 0f);
+                squareCopy.GetComponent<RectTransform>().sizeDelta = new Vector2(CreateGameLevel.Instance.squareWidth, CreateGameLevel.Instance.squareWidth);
+                squareCopy.transform.position = CreateGameLevel.Instance.map[i].transform.position;
+                squareCopy.GetComponent<Image>().DOFade(1f, shadeDuration);
+                shadeSquare.Add(squareCopy);
             }
 
             if (null == TopImage)
@@ -784,8 +784,8 @@ public class ShadeUIManager : MonoBehaviour
             SelectedWordsRawImageBg.transform.SetParent(transform);
             SelectedWordsRawImageBg.transform.localScale = Vector3.one;
 
-            GameObject CrossWordArea = PlayUIManager.Instance.CrosswordAreaImage.transform.Find("SelectedWordsRawImageBg").gameObject;
-            SelectedWordsRawImageBg.transform.position = CrossWordArea.transform.position;
+            GameObject areaWordsBg = PlayUIManager.Instance.CrosswordAreaImage.transform.Find("SelectedWordsRawImageBg").gameObject;
+            SelectedWordsRawImageBg.transform.position = areaWordsBg.transform.position;
 
             float allSelWordsWidthByBg = 0;
             float allSelWordsWidthBySwr = 0;
@@ -954,18 +954,18 @@ public class ShadeUIManager : MonoBehaviour
 
             foreach (var i in mapIndexs)
             {
-                GameObject temp1 = Instantiate(CreateGameLevel.Instance.map[i]);
-                temp1.transform.SetParent(transform);
-                temp1.transform.localScale = Vector3.one;
-                temp = temp1.GetComponent<Image>();
-                temp1.GetComponent<Square>().word = string.Empty;
-                temp1.GetComponent<Square>().SquareBgColor = "Empty";
-                temp1.GetComponent<Square>().ExcuteThemes();
-                temp1.GetComponent<Image>().color = new Color(temp.color.r, temp.color.g, temp.color.b, 0f);
-                temp1.GetComponent<RectTransform>().sizeDelta = new Vector2(CreateGameLevel.Instance.squareWidth, CreateGameLevel.Instance.squareWidth);
-                temp1.transform.position = CreateGameLevel.Instance.map[i].transform.position;
-                temp1.GetComponent<Image>().DOFade(1f, shadeDuration);
-                shadeSquare.Add(temp1);
+                GameObject squareCopy = Instantiate(CreateGameLevel.Instance.map[i]);
+                squareCopy.transform.SetParent(transform);
+                squareCopy.transform.localScale = Vector3.one;
+                temp = squareCopy.GetComponent<Image>();
+                squareCopy.GetComponent<Square>().word = string.Empty;
+                squareCopy.GetComponent<Square>().SquareBgColor = "Empty";
+                squareCopy.GetComponent<Square>().ExcuteThemes();
+                squareCopy.GetComponent<Image>().color = new Color(temp.color.r, temp.color.g, temp.color.b, 0f);
+                squareCopy.GetComponent<RectTransform>().sizeDelta = new Vector2(CreateGameLevel.Instance.squareWidth, CreateGameLevel.Instance.squareWidth);
+                squareCopy.transform.position = CreateGameLevel.Instance.map[i].transform.position;
+                squareCopy.GetComponent<Image>().DOFade(1f, shadeDuration);
+                shadeSquare.Add(squareCopy);
             }
 
             butterflyAni = Instantiate(ResourceManager.LoadObject("Prefab", "ButterflyAnimation") as GameObject) as GameObject;
@@ -1123,21 +1123,21 @@ public class ShadeUIManager : MonoBehaviour
             shadeSquare.Clear();
             foreach (var j in CreateGameLevel.Instance.dataInfo.WordStar)
             {
-                GameObject temp1 = Instantiate(CreateGameLevel.Instance.map[j]);
-                temp1.transform.SetParent(ShadeUIManager.Instance.transform);
-                temp1.transform.localScale = Vector3.one;
-                temp = temp1.GetComponent<Image>();
-                temp1.GetComponent<Square>().isHint = false;
-                temp1.GetComponent<Square>().alpha = 0f;
-                temp1.GetComponent<Square>().bgAlpha = 0f;
-                temp1.GetComponent<Square>().SquareBg = "WordBg";
-                temp1.GetComponent<Square>().word = "Star";
-                temp1.GetComponent<Square>().SquareBgColor = "Star";
-                temp1.GetComponent<Square>().ExcuteThemes();
-                temp1.GetComponent<Image>().color = new Color(temp.color.r, temp.color.g, temp.color.b, 0f);
-                temp1.GetComponent<RectTransform>().sizeDelta = new Vector2(CreateGameLevel.Instance.squareWidth, CreateGameLevel.Instance.squareWidth);
-                temp1.transform.position = CreateGameLevel.Instance.map[j].transform.position;
-                shadeSquare.Add(temp1);
+                GameObject squareCopy = Instantiate(CreateGameLevel.Instance.map[j]);
+                squareCopy.transform.SetParent(ShadeUIManager.Instance.transform);
+                squareCopy.transform.localScale = Vector3.one;
+                temp = squareCopy.GetComponent<Image>();
+                squareCopy.GetComponent<Square>().isHint = false;
+                squareCopy.GetComponent<Square>().alpha = 0f;
+                squareCopy.GetComponent<Square>().bgAlpha = 0f;
+                squareCopy.GetComponent<Square>().SquareBg = "WordBg";
+                squareCopy.GetComponent<Square>().word = "Star";
+                squareCopy.GetComponent<Square>().SquareBgColor = "Star";
+                squareCopy.GetComponent<Square>().ExcuteThemes();
+                squareCopy.GetComponent<Image>().color = new Color(temp.color.r, temp.color.g, temp.color.b, 0f);
+                squareCopy.GetComponent<RectTransform>().sizeDelta = new Vector2(CreateGameLevel.Instance.squareWidth, CreateGameLevel.Instance.squareWidth);
+                squareCopy.transform.position = CreateGameLevel.Instance.map[j].transform.position;
+                shadeSquare.Add(squareCopy);
             }
 
             StartCoroutine(RandomDisplay(shadeSquare));
