@@ -326,24 +326,24 @@ public class PlayUIManager : MonoBehaviour
         }
 
 
-        Image[] tempAry = HintButtonBackGround.GetComponentsInChildren<Image>();
-        for (int i = 0, max = tempAry.Length; i < max; i++)
+        Image[] images = HintButtonBackGround.GetComponentsInChildren<Image>();
+        for (int i = 0, max = images.Length; i < max; i++)
         {
-            Material temp = Instantiate(Material_Shine);
-            tempAry[i].material = temp;
-            temp.SetFloat("_ProcessValue", 2);
-            temp.SetFloat("_OverLight", 0);
-            temp.DOFloat(-0.5f, "_ProcessValue", 3f)
+            Material material = Instantiate(Material_Shine);
+            images[i].material = material;
+            material.SetFloat("_ProcessValue", 2);
+            material.SetFloat("_OverLight", 0);
+            material.DOFloat(-0.5f, "_ProcessValue", 3f)
                 .OnComplete(() => {
-                    temp.SetFloat("_OverLight", 0);
+                    material.SetFloat("_OverLight", 0);
                 });
 
             Common_Expand.delayCall(this, () =>
             {
-                temp.DOFloat(1f, "_OverLight", 1)
+                material.DOFloat(1f, "_OverLight", 1)
                     .OnComplete(() =>
                     {
-                        temp.DOFloat(0f, "_OverLight", 1);
+                        material.DOFloat(0f, "_OverLight", 1);
                     });
             }, 0.5f);
         }
@@ -351,10 +351,10 @@ public class PlayUIManager : MonoBehaviour
 
     void ResetHintShine()
     {
-        Image[] tempAry = HintButtonBackGround.GetComponentsInChildren<Image>();
-        for (int i = 0, max = tempAry.Length; i < max; i++)
+        Image[] images = HintButtonBackGround.GetComponentsInChildren<Image>();
+        for (int i = 0, max = images.Length; i < max; i++)
         {
-            tempAry[i].material = null;
+            images[i].material = null;
         }
     }
 
