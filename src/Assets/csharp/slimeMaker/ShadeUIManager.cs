@@ -779,7 +779,7 @@ public class ShadeUIManager : MonoBehaviour
             HintImage.GetComponent<RectTransform>().anchoredPosition = new Vector2(-30, 809);
             HintImage.GetComponent<RectTransform>().DOAnchorPosY(472, shadeDuration).SetEase(ShowHintCurve);
 
-            SelectedWordsRawImageBg = Instantiate(ResourceManager.LoadObject("Prefab", "SelectedWordsRawImageBg") as GameObject) as GameObject;
+            SelectedWordsRawImageBg = Instantiate(ResourceManager.LoadObject("Prefab", "SelectedWordsRawImageBg") as GameObject);
             SelectedWordsRawImage = SelectedWordsRawImageBg.transform.Find("SelectedWordsRawImage").gameObject;
             SelectedWordsRawImageBg.transform.SetParent(transform);
             SelectedWordsRawImageBg.transform.localScale = Vector3.one;
@@ -968,7 +968,7 @@ public class ShadeUIManager : MonoBehaviour
                 shadeSquare.Add(squareCopy);
             }
 
-            butterflyAni = Instantiate(ResourceManager.LoadObject("Prefab", "ButterflyAnimation") as GameObject) as GameObject;
+            butterflyAni = Instantiate(ResourceManager.LoadObject("Prefab", "ButterflyAnimation") as GameObject);
             butterflyAni.transform.SetParent(transform);
             butterflyAni.GetComponent<Renderer>().sortingOrder = 4;
             float butterflyScale = CreateGameLevel.Instance.GetButterflyScale();

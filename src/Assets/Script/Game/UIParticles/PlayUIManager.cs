@@ -637,7 +637,7 @@ public class PlayUIManager : MonoBehaviour
         {
             ShuffleImage = transform.FindChild("bottomBorder").FindChild("ShuffleButtonBackGround").FindChild("ShuffleImage").gameObject;
         }
-        ShuffleImage.GetComponent<Image>().color = new Color32((byte)200, (byte)200, (byte)200, (byte)255);
+        ShuffleImage.GetComponent<Image>().color = new Color32(200, 200, 200, 255);
     }
 
     public void OnButtonUp()
@@ -646,7 +646,7 @@ public class PlayUIManager : MonoBehaviour
         {
             ShuffleImage = transform.FindChild("bottomBorder").FindChild("ShuffleButtonBackGround").FindChild("ShuffleImage").gameObject;
         }
-        ShuffleImage.GetComponent<Image>().color = new Color32((byte)255, (byte)255, (byte)255, (byte)255);
+        ShuffleImage.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
     }
 
     int hintTimes = 0;
