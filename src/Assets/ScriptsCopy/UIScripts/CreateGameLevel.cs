@@ -1420,8 +1420,7 @@ public class CreateGameLevel : MonoBehaviour
     {
         float spacing = FixedCoefficient - Ratio * x;
         float toMin = 1f;
-        float temp = spacing > toMin ? spacing : toMin;
-        return temp;
+        return spacing > toMin ? spacing : toMin;
     }
 
     public GameObject[] InitWords()
@@ -2997,8 +2996,7 @@ public class CreateGameLevel : MonoBehaviour
     {
         InitVictoryAni(parent);
         var skeletonAnimation = VictoryAni.GetComponent<SkeletonAnimation>();
-        string temp = RandomSkin();
-        skeletonAnimation.Skeleton.SetSkin(temp);
+        skeletonAnimation.Skeleton.SetSkin(RandomSkin());
         skeletonAnimation.Skeleton.SetSlotsToSetupPose();
         skeletonAnimation.AnimationState.ClearTracks();
 

@@ -729,8 +729,7 @@ public class ShadeUIManager : MonoBehaviour
 
     public string GetNgAnswer()
     {
-        string answer = Instance.isHideFlag == 0 ? Instance.LegAnswer : Instance.GelAnswer;
-        return answer;
+        return Instance.isHideFlag == 0 ? Instance.LegAnswer : Instance.GelAnswer;
     }
 
     private void FingerHide_Complete(Spine.TrackEntry trackEntry)
