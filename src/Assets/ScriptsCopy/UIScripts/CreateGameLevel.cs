@@ -2965,7 +2965,7 @@ public class CreateGameLevel : MonoBehaviour
         CrosswordAreaImage.GetComponent<RectTransform>().DOAnchorPosY(337f, 0.5f).OnComplete(() =>
         {
             PlayUIManager.Instance.gameObject.SetActive(false);
-            CrosswordAreaImage.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, -458f);
+            CrosswordAreaImage.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, CrosswordAreaImagePositionY);
             CommonUIManager.Instance.EnterStatus(CommonUIStatus.Return);
             if (isSectionMax) ChapterUIPanel.Instance.ReadyShowFinishChapter();
         });
