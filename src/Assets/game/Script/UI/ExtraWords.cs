@@ -174,18 +174,18 @@ public class ExtraWords : MonoBehaviour {
 
     void Start()
     {
-        isEnable = true;
+        hasStarted = true;
     }
 
-    private bool isEnable;
+    private bool hasStarted;
     void OnEnable()
     {
-        if (isEnable)
+        if (hasStarted)
         {
             Aux_BtnAni.grpIn("ExtraButton");
             Aux_BtnAni.grpIn("ExtraAds");
         }
-        isFlag = false;
+        isClosing = false;
 
         if (Screen.width == 1440 && Screen.height == 2960)
         {
@@ -274,9 +274,9 @@ public class ExtraWords : MonoBehaviour {
             var tween = flyGold.transform.DOPath(path, flyTimer, DG.Tweening.PathType.CatmullRom, DG.Tweening.PathMode.Full3D, 10).SetEase(FlyGoldCurve);
             flyGold.transform.localEulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(-45f, 45));
 
-            float isNegative = UnityEngine.Random.Range(0, 2) == 1 ? 1.0f : -1.0f;
+            float direction = UnityEngine.Random.Range(0, 2) == 1 ? 1.0f : -1.0f;
             Vector3 rotateTo = Vector3.zero;
-            rotateTo.y = UnityEngine.Random.Range(0f, 90) * isNegative;
+            rotateTo.y = UnityEngine.Random.Range(0f, 90) * direction;
 
             flyGold.transform.DORotate(rotateTo, flyTimer, RotateMode.LocalAxisAdd);
 
@@ -333,13 +333,13 @@ public class ExtraWords : MonoBehaviour {
         {
             isLock = true;
             PlayUIManager.Instance.bottle.PlayStayAni();
-            int _extTotalCoin = calcExtraCoin(GameData.Instance.ExtraWord.RewardCount);
+            int totalCoin = calcExtraCoin(GameData.Instance.ExtraWord.RewardCount);
             if (isAds)
             {
-                _extTotalCoin *= 2;
+                totalCoin *= 2;
             }
-            Debug.Log("是否广告：" + isAds + " -> 总金币：" + _extTotalCoin);
-            CreateLargeCoins(CoinImage, _extTotalCoin, ()=> 
+            Debug.Log("是否广告：" + isAds + " -> 总金币：" + totalCoin);
+            CreateLargeCoins(CoinImage, totalCoin, ()=> 
             {
                 isLock = false;
             });
@@ -363,8 +363,8 @@ public class ExtraWords : MonoBehaviour {
         {
             PlayUIManager.Instance.bottle.isExtraWord = false;
             isLock = true;
-            isFlag = true;
-            onDisable();
+            isClosing = true;
+            ClosePanel();
         }
     }
 
@@ -419,7 +419,7 @@ public class ExtraWords : MonoBehaviour {
         }
     }
 
-    void onDisable()
+    void ClosePanel()
     {
         CommonUIManager.Instance.coinBoxBtt.CancelShowToFront();
         CollectionBgImage.GetComponent<RectTransform>().DOAnchorPosY(748, duration).SetEase(hideCurve);
@@ -515,13 +515,13 @@ public class ExtraWords : MonoBehaviour {
 
     public int calcExtraCoin(int rewardCount)
     {
-        int _extCoin = ((rewardCount + 1) / 2 + 1) * 5;
-        if (_extCoin > 50)
-            _extCoin = 50;
-        return _extCoin;
+        int extraCoin = ((rewardCount + 1) / 2 + 1) * 5;
+        if (extraCoin > 50)
+            extraCoin = 50;
+        return extraCoin;
     }
 
-    private bool isFlag;
+    private bool isClosing;
 
     public AnimationCurve FlyGoldCurve;
 
@@ -529,12 +529,12 @@ public class ExtraWords : MonoBehaviour {
     GameObject AdsButton;
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape) && UIEventSystem.EnableInput && !isFlag && !EwUIManager.Instance.isEw)
+        if (Input.GetKeyDown(KeyCode.Escape) && UIEventSystem.EnableInput && !isClosing && !EwUIManager.Instance.isEw)
         {
             PlayUIManager.Instance.bottle.isExtraWord = false;
             isLock = true;
-            isFlag = true;
-            onDisable();
+            isClosing = true;
+            ClosePanel();
         }
 
         if (isStop)
@@ -649,9 +649,9 @@ public class FoundImage : MonoBehaviour
             CoinImage.SetActive(false);
             CoinText.SetActive(false);
             ResultText.GetComponent<Text>().text = string.Empty;
-            int gwCount = GameData.Instance.ExtraWord.ExtraWordCount;
+            int foundCount = GameData.Instance.ExtraWord.ExtraWordCount;
             int totalCount = ExtraWords.Instance.GetExCountByReward(GameData.Instance.ExtraWord.RewardCount);
-            ResultText.GetComponent<Text>().text = string.Format("{0}/{1}", gwCount, totalCount);
+            ResultText.GetComponent<Text>().text = string.Format("{0}/{1}", foundCount, totalCount);
         }
     }
 }

@@ -24,8 +24,8 @@ public class ExtraWordsList : MonoBehaviour {
         foreach (string word in CreateGameLevel.Instance.dataInfo.ExtraWords)
         {
 
-            GameObject word_final = (GameObject)ResourceManager.LoadObject("Prefab", "WordsText");
-            GameObject text = GameObject.Instantiate(word_final);
+            GameObject wordsTextPrefab = (GameObject)ResourceManager.LoadObject("Prefab", "WordsText");
+            GameObject text = GameObject.Instantiate(wordsTextPrefab);
             text.GetComponent<Text>().text = word;
 
             Transform extra_wordsImageTransform = ExtraWordsListUIManager.Instance.ExtraWordsListImage.transform.Find("WordsImage");
