@@ -20,16 +20,16 @@ public class WordDrawLine : MonoBehaviour, IPointerEnterHandler, IPointerDownHan
 		{
             if (CreateGameLevel.Instance.IsNG())
             {
-                string legStr = ShadeUIManager.Instance.isHideFlag == 0 ? ShadeUIManager.Instance.LegAnswer : ShadeUIManager.Instance.GelAnswer;
+                string guideAnswer = ShadeUIManager.Instance.isHideFlag == 0 ? ShadeUIManager.Instance.LegAnswer : ShadeUIManager.Instance.GelAnswer;
 
-                if (legStr.Length < 1)
+                if (guideAnswer.Length < 1)
                 {
                     ShadeUIManager.Instance.isHideFlag++;
                     if (ShadeUIManager.Instance.isHideFlag < 2) this.OnPointerEnter(eventData);
                     return;
                 }
 
-                if (GetComponent<Picture>().ImageName.ToUpper() != legStr[CreateGameLevel.Instance.selecteIndex].ToString().ToUpper())
+                if (GetComponent<Picture>().ImageName.ToUpper() != guideAnswer[CreateGameLevel.Instance.selecteIndex].ToString().ToUpper())
                     return;
 
                 CreateGameLevel.Instance.selecteIndex++;
@@ -38,9 +38,9 @@ public class WordDrawLine : MonoBehaviour, IPointerEnterHandler, IPointerDownHan
 
             if (CreateGameLevel.Instance.IsExtraWord())
             {
-                string ExtraWordLegStr = ShadeUIManager.Instance.ExtraWordAnswer;
-                if (ExtraWordLegStr.Length <= CreateGameLevel.Instance.selecteIndex ||
-                    GetComponent<Picture>().ImageName.ToUpper() != ExtraWordLegStr[CreateGameLevel.Instance.selecteIndex].ToString().ToUpper())
+                string extraWordAnswer = ShadeUIManager.Instance.ExtraWordAnswer;
+                if (extraWordAnswer.Length <= CreateGameLevel.Instance.selecteIndex ||
+                    GetComponent<Picture>().ImageName.ToUpper() != extraWordAnswer[CreateGameLevel.Instance.selecteIndex].ToString().ToUpper())
                     return;
 
                 CreateGameLevel.Instance.selecteIndex++;
@@ -48,8 +48,8 @@ public class WordDrawLine : MonoBehaviour, IPointerEnterHandler, IPointerDownHan
 
           
 			if(CreateGameLevel.Instance.IsStar()) {
-                string starLegStr = ShadeUIManager.Instance.StarAnswer;
-                if (GetComponent<Picture>().ImageName.ToUpper() != starLegStr[CreateGameLevel.Instance.selecteIndex].ToString().ToUpper())
+                string starAnswer = ShadeUIManager.Instance.StarAnswer;
+                if (GetComponent<Picture>().ImageName.ToUpper() != starAnswer[CreateGameLevel.Instance.selecteIndex].ToString().ToUpper())
                     return;
 
                 CreateGameLevel.Instance.selecteIndex++;
@@ -60,14 +60,14 @@ public class WordDrawLine : MonoBehaviour, IPointerEnterHandler, IPointerDownHan
 			MonoSingleton<WordsManager> .Instance.WordPosition = this.transform.position;
 			MonoSingleton<WordsManager> .Instance.SelectedWords.Add (this.gameObject);
 			MonoSingleton<WordsManager> .Instance.IsSelected = true;
-			MonoSingleton<WordsManager>.Instance.IsChangeValue = ChangeValueType.Add;
+			MonoSingleton<WordsManager>.Instance.ChangeValue = ChangeValueType.Add;
 			WordAni ();
 		} 
         else if (MonoSingleton<WordsManager>.Instance.CheckLastWord(this.gameObject) && MonoSingleton<WordsManager>.Instance.SelectedWords.Count > 1)
         {
             CreateGameLevel.Instance.selecteIndex--;
 
-			MonoSingleton<WordsManager>.Instance.IsChangeValue = ChangeValueType.Remove;
+			MonoSingleton<WordsManager>.Instance.ChangeValue = ChangeValueType.Remove;
 			MonoSingleton<WordsManager>.Instance.RemoveCurrentWord ();
             isClear = true;
             DrawLine.Instance.RemoveLastVertex();
@@ -83,16 +83,16 @@ public class WordDrawLine : MonoBehaviour, IPointerEnterHandler, IPointerDownHan
 
         if (CreateGameLevel.Instance.IsNG()) {
             Debug.Log(ShadeUIManager.Instance.LegAnswer + "/" + ShadeUIManager.Instance.GelAnswer);
-            string legStr = ShadeUIManager.Instance.isHideFlag == 0 ? ShadeUIManager.Instance.LegAnswer : ShadeUIManager.Instance.GelAnswer;
+            string guideAnswer = ShadeUIManager.Instance.isHideFlag == 0 ? ShadeUIManager.Instance.LegAnswer : ShadeUIManager.Instance.GelAnswer;
 
-            if (legStr.Length < 1)
+            if (guideAnswer.Length < 1)
             {
                 ShadeUIManager.Instance.isHideFlag++;
                 if (ShadeUIManager.Instance.isHideFlag < 2) this.OnPointerDown(eventData);
                 return;
             }
 
-            if (GetComponent<Picture>().ImageName.ToUpper()!= legStr[CreateGameLevel.Instance.selecteIndex].ToString().ToUpper())
+            if (GetComponent<Picture>().ImageName.ToUpper()!= guideAnswer[CreateGameLevel.Instance.selecteIndex].ToString().ToUpper())
                 return;
 
             CreateGameLevel.Instance.selecteIndex++;
@@ -100,17 +100,17 @@ public class WordDrawLine : MonoBehaviour, IPointerEnterHandler, IPointerDownHan
 
         if (CreateGameLevel.Instance.IsExtraWord())
         {
-            string ExtraWordLegStr = ShadeUIManager.Instance.ExtraWordAnswer;
+            string extraWordAnswer = ShadeUIManager.Instance.ExtraWordAnswer;
             if (GetComponent<Picture>().ImageName.ToUpper() !=
-                ExtraWordLegStr[CreateGameLevel.Instance.selecteIndex].ToString().ToUpper())
+                extraWordAnswer[CreateGameLevel.Instance.selecteIndex].ToString().ToUpper())
                 return;
 
             CreateGameLevel.Instance.selecteIndex++;
         }
 
         if (CreateGameLevel.Instance.IsStar()) {
-            string starLegStr = ShadeUIManager.Instance.StarAnswer;
-            if (GetComponent<Picture>().ImageName.ToUpper() != starLegStr[CreateGameLevel.Instance.selecteIndex].ToString().ToUpper())
+            string starAnswer = ShadeUIManager.Instance.StarAnswer;
+            if (GetComponent<Picture>().ImageName.ToUpper() != starAnswer[CreateGameLevel.Instance.selecteIndex].ToString().ToUpper())
                 return;
 
             CreateGameLevel.Instance.selecteIndex++;
@@ -135,7 +135,7 @@ public class WordDrawLine : MonoBehaviour, IPointerEnterHandler, IPointerDownHan
             MonoSingleton<WordsManager>.Instance.WordPosition = this.transform.position;
             MonoSingleton<WordsManager>.Instance.SelectedWords.Add(this.gameObject);
             MonoSingleton<WordsManager>.Instance.IsSelected = true;
-            MonoSingleton<WordsManager>.Instance.IsChangeValue = ChangeValueType.Add;
+            MonoSingleton<WordsManager>.Instance.ChangeValue = ChangeValueType.Add;
             WordAni();
         }
 
@@ -144,7 +144,7 @@ public class WordDrawLine : MonoBehaviour, IPointerEnterHandler, IPointerDownHan
 
     }
 
-	private void WordRest()
+	private void ResetWord()
 	{
 		GetComponent<Image> ().color = Color.white;
 		transform.DOScale (1f, 1f).OnComplete(()=>
@@ -162,14 +162,14 @@ public class WordDrawLine : MonoBehaviour, IPointerEnterHandler, IPointerDownHan
         else
             GetComponent<Image>().color = new Color32(255, 182, 95, 255);
 
-        float scale1 = 1.0f - (CreateGameLevel.Instance.dataInfo.Word.Length - 3) * 0.05f;
+        float baseScale = 1.0f - (CreateGameLevel.Instance.dataInfo.Word.Length - 3) * 0.05f;
 
-        var tmpCurve = GetComponent<Picture>().loop;
+        var loopCurve = GetComponent<Picture>().loop;
 
         transform.DOKill ();
-		transform.DOScale (scale1, 0.1f).OnComplete(()=>
+		transform.DOScale (baseScale, 0.1f).OnComplete(()=>
 		{		
-				transform.DOScale (1.2f, 0.75f).SetEase (tmpCurve);
+				transform.DOScale (1.2f, 0.75f).SetEase (loopCurve);
 		});
 	}
 

@@ -11,7 +11,7 @@ public class WordsManager : MonoSingleton<WordsManager>
     public List<GameObject> SelectedWords = new List<GameObject>();
     public Vector3 WordPosition;
     public bool IsSelected = false;
-    public ChangeValueType IsChangeValue = ChangeValueType.Add;
+    public ChangeValueType ChangeValue = ChangeValueType.Add;
     public int FailCombo = 0;
 
     /// <summary>
@@ -66,7 +66,7 @@ public class WordsManager : MonoSingleton<WordsManager>
     {
         GameObject go = SelectedWords[SelectedWords.Count - 1];
         SelectedWords.RemoveAt(SelectedWords.Count - 1);
-        WordRest(go);
+        ResetWord(go);
     }
 
     /// <summary>
@@ -84,7 +84,7 @@ public class WordsManager : MonoSingleton<WordsManager>
     {
         WordDrawLine[] words = GetWordDrawLins();
 
-        if (IsChangeValue == ChangeValueType.Add && words.Length < SelectedWords.Count)
+        if (ChangeValue == ChangeValueType.Add && words.Length < SelectedWords.Count)
         {
             GameObject word = SelectedWords[words.Length].GetComponent<WordDrawLine>().Clone(SelectedWordsRawImage.transform);
             word.GetComponent<Picture>().enabled = false;
@@ -93,7 +93,7 @@ public class WordsManager : MonoSingleton<WordsManager>
             float ratio = selWordsRawImageHeight / rect.sizeDelta.y;
             rect.sizeDelta = new Vector2(rect.sizeDelta.x * ratio, rect.sizeDelta.y * ratio);
         }
-        else if (IsChangeValue == ChangeValueType.Remove && words.Length > SelectedWords.Count)
+        else if (ChangeValue == ChangeValueType.Remove && words.Length > SelectedWords.Count)
         {
             MonoSingleton<GameObjectPool>.Instance.CollectObject(words[words.Length - 1].gameObject);
         }
@@ -171,7 +171,7 @@ public class WordsManager : MonoSingleton<WordsManager>
         CreateGameLevel.Instance.selecteIndex = 0;
         foreach (var item in SelectedWords)
         {
-            WordRest(item);
+            ResetWord(item);
         }
         SelectedWords.Clear();
 
@@ -186,7 +186,7 @@ public class WordsManager : MonoSingleton<WordsManager>
         SelectedWordsRawImageBg.GetComponent<Image>().DOFade(0f, duration);
     }
 
-    private void WordRest(GameObject go)
+    private void ResetWord(GameObject go)
     {
         go.GetComponent<WordDrawLine>().isFirst = true;
         go.GetComponent<Image>().color = Color.white;
