@@ -123,9 +123,9 @@ public class GameData : MonoSingleton<GameData>
             ExtraWord.RewardCount = 0;
         }
 
-        string ThemesState = PlayerPrefs.GetString("ThemesState", "Cheese");
+        string themesStateName = PlayerPrefs.GetString("ThemesState", "Cheese");
         Themes = new Themes();
-        Themes.ThemesState = (ThemesState)Enum.Parse(typeof(ThemesState), ThemesState);
+        Themes.ThemesState = (ThemesState)Enum.Parse(typeof(ThemesState), themesStateName);
         int solvedChapterIndex = PlayerPrefs.GetInt("SolvedChapterIndex", 0);
         string chapterName = PlayerPrefs.GetString("SolvedChapterName", "Newcomer");
         int solvedSectionIndex = PlayerPrefs.GetInt("SolvedSectionIndex", 0);
@@ -801,12 +801,12 @@ public class GameData : MonoSingleton<GameData>
     {
         if (newWord.Length < 2) return;
         string head = newWord.Substring(0, 1).ToUpper();
-        bool flag = true;
+        bool isNewHead = true;
         for (int i = 0, iMax = WordsAssets.Count; i < iMax; i++)
         {
             if (WordsAssets[i]._Head == head)
             {
-                flag = false;
+                isNewHead = false;
                 if (!WordsAssets[i]._Words.Contains(newWord.ToLower()))
                 {
                     WordsAssets[i]._Words.Add(newWord.ToLower());
@@ -814,7 +814,7 @@ public class GameData : MonoSingleton<GameData>
                 break;
             }
         }
-        if (flag)
+        if (isNewHead)
         {
             DictionaryItems item = new DictionaryItems();
             item._Head = head;
@@ -826,12 +826,12 @@ public class GameData : MonoSingleton<GameData>
     public static void Dic_AddSolvedWord(string newWord)
     {
         string head = newWord.Substring(0, 1).ToUpper();
-        bool flag = true;
+        bool isNewHead = true;
         for (int i = 0, iMax = Dic_GameDictionary._SolvedWordsAssets.Count; i < iMax; i++)
         {
             if (Dic_GameDictionary._SolvedWordsAssets[i]._Head == head)
             {
-                flag = false;
+                isNewHead = false;
                 if (!Dic_GameDictionary._SolvedWordsAssets[i]._Words.Contains(newWord.ToLower()))
                 {
                     Dic_GameDictionary._SolvedWordsAssets[i]._Words.Add(newWord.ToLower());
@@ -844,7 +844,7 @@ public class GameData : MonoSingleton<GameData>
                 break;
             }
         }
-        if (flag)
+        if (isNewHead)
         {
             DictionaryItems item = new DictionaryItems();
             item._Head = head;
