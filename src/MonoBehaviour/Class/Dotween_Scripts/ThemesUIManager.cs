@@ -175,10 +175,10 @@ public class ThemesUIManager : MonoBehaviour
         _nowThemeBtt = btt;
         btt.HighLight(true);
         ThemeManager.LoadTheme(_nowThemeBtt.ThemeType);
-        ThemesState ThemesState;
-        ThemesState = (ThemesState)_nowThemeBtt.ThemeType;
-        MonoSingleton<GameData>.Instance.Themes.ThemesState = ThemesState;
-        PlayerPrefs.SetString("ThemesState", ThemesState.ToString());
+        ThemesState selectedState;
+        selectedState = (ThemesState)_nowThemeBtt.ThemeType;
+        MonoSingleton<GameData>.Instance.Themes.ThemesState = selectedState;
+        PlayerPrefs.SetString("ThemesState", selectedState.ToString());
 
         MonoSingleton<ThemesUIGamePlay>.Instance.SwitchingThemes();
         MonoSingleton<ThemesUIGamePlay>.Instance.SwitchingAniThemes();
