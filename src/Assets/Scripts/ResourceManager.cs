@@ -35,8 +35,7 @@ public class ResourceManager {
     }
 
     public static Object[] LoadAll(string path) {
-        Object[] objs = Resources.LoadAll(path);
-        return objs;
+        return Resources.LoadAll(path);
     }
 
     public static GameObject CreateLetter(string prefabName) {
