@@ -103,7 +103,7 @@ public class Square : MonoBehaviour {
 		}
 		foreach(Sprite sprite in sprites)
 		{
-            if (SquareBg.ToString().ToUpper() == sprite.name.ToUpper())
+            if (SquareBg.ToUpper() == sprite.name.ToUpper())
             {
                 BgImage.sprite = sprite;
                 break;
