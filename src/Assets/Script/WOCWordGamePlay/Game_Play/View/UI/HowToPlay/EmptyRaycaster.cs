@@ -1,10 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class EmptyRacasty : MaskableGraphic
+public class EmptyRaycaster : MaskableGraphic
 {
 
-    protected EmptyRacasty()
+    protected EmptyRaycaster()
     {
         useLegacyMeshGeneration = false;
     }
