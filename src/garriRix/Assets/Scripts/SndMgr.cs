@@ -133,7 +133,7 @@ public class SndMgr : MonoBehaviour {
             if (null != _coBgmfade)
                 return;
 
-            randBgm();
+            playCurBgm();
             _blankTimeLeft = _bgmBlankTime;
         }
     }
@@ -161,7 +161,7 @@ public class SndMgr : MonoBehaviour {
         //立即切換BGM
         if (changeNow)
         {
-            randBgm();
+            playCurBgm();
         }
     }
 
@@ -195,7 +195,7 @@ public class SndMgr : MonoBehaviour {
         }
     }
 
-    void randBgm()
+    void playCurBgm()
     {
         var bgmClip = _bgmDict.getVal(_curBgmGrpKey, null);
         if (null == bgmClip)

@@ -34,10 +34,10 @@ public class LevelSounds : MonoSingleton<LevelSounds>
             GameObject audio = new GameObject();
             audio.transform.parent = transform;
             AudioClip ac = Resources.Load("Sounds/Audios/" + Name) as AudioClip;
-            AudioSource hehe = audio.AddComponent<AudioSource>();
-            hehe.clip = ac;
-            hehe.loop = true;
-            hehe.Play();
+            AudioSource audioSource = audio.AddComponent<AudioSource>();
+            audioSource.clip = ac;
+            audioSource.loop = true;
+            audioSource.Play();
             temp.Add(tag);
             temp.Add(audio);
             m_tagAudios.Add(temp);

@@ -10,8 +10,8 @@ public class LogoAnimation : MonoBehaviour
 
     private void Start () 
     {
-        GameObject effect_Load1 = ResourceManager.LoadObject("Prefab", "LogoAnimation") as GameObject;
-        logoAnimation = GameObject.Instantiate(effect_Load1);
+        GameObject logoPrefab = ResourceManager.LoadObject("Prefab", "LogoAnimation") as GameObject;
+        logoAnimation = GameObject.Instantiate(logoPrefab);
         logoAnimation.transform.SetParent(transform);
         logoAnimation.transform.localScale = Vector3.one;
         logoAnimation.transform.localPosition = Vector3.zero;
