@@ -66,9 +66,9 @@ public class HelpUIManager : MonoBehaviour
         }
     }
 
-    public void CloseButtonClick(bool isFlag)
+    public void CloseButtonClick(bool playSound)
     {
-        if (isFlag)
+        if (playSound)
         {
             MonoSingleton<LevelSounds>.Instance.PlayAudio("btn_click");
         }

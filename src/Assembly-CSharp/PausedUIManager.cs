@@ -35,7 +35,7 @@ public class PausedUIManager : MonoBehaviour
     GameObject SmallBellButton, ThemesButton, RateButton, CloseButton, HelpButton, GoHomeButton, AskFriendButton, QuitButton;
 
     List<GameObject> PausedButtons = new List<GameObject>();
-    bool isFlag;
+    bool isClosing;
     private GameObject _scaler;         //动画Obj
 
     //动画
@@ -141,12 +141,12 @@ public class PausedUIManager : MonoBehaviour
         SetMusicButton(MonoSingleton<SoundManger>.Instance.IsMusicOpen);
         SetAudioButton(MonoSingleton<SoundManger>.Instance.IsAudioOpen);
 
-        isFlag = false;
+        isClosing = false;
     }
 
     void Update()
     {
-        if (mode == SettingMode.startScene && UIEventSystem.EnableInput && Input.GetKeyDown(KeyCode.Escape) && !isFlag && !ThemesUIManager.Instance.isThemes) {
+        if (mode == SettingMode.startScene && UIEventSystem.EnableInput && Input.GetKeyDown(KeyCode.Escape) && !isClosing && !ThemesUIManager.Instance.isThemes) {
             OnButtonClose(false);
         }
 
@@ -184,9 +184,9 @@ public class PausedUIManager : MonoBehaviour
         PausedPanel.Instance.gameObject.SetActive(true);
     }
 
-    public void OnButtonClose(bool flag)
+    public void OnButtonClose(bool playSound)
     {
-        if (flag) {
+        if (playSound) {
             MonoSingleton<LevelSounds>.Instance.PlayAudio("btn_click");
         }
 
@@ -212,7 +212,7 @@ public class PausedUIManager : MonoBehaviour
         } else if(mode == SettingMode.startScene)
         {
             StartUIManager.Instance.isSetting = false;
-            isFlag = true;
+            isClosing = true;
         }
         
     }

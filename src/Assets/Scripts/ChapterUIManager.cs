@@ -55,18 +55,18 @@ public class ChapterUIManager : MonoBehaviour {
 		}
 	}
 
-	private bool isFlag = true;
+	private bool isMoving = true;
 	private void Initialize () {
-		isFlag = true;
+		isMoving = true;
 		GetComponent<Canvas>().worldCamera = Camera.main;
 	}
 
 	void Update () {
 		if (Input.GetKeyDown (KeyCode.Escape) && UIEventSystem.EnableInput) {
-			if (!isFlag && !Common_Expand.isTimeLock("returnButtonClick", 0.65f) && !CoinShop.Instance.gameObject.activeSelf
+			if (!isMoving && !Common_Expand.isTimeLock("returnButtonClick", 0.65f) && !CoinShop.Instance.gameObject.activeSelf
 				&& !CollectionUIManager.Instance.isCollection && !ThemeClearUIManager.Instance.isThemesClear) {
 
-				isFlag = true;
+				isMoving = true;
 				CommonUIManager.Instance.EnterStatus (CommonUIStatus.Setting);
                 AnimationCurve curve = Instance.hideCurve;
                 
@@ -83,7 +83,7 @@ public class ChapterUIManager : MonoBehaviour {
 	}
 
 	void OnEnable () {	
-		isFlag = true;
+		isMoving = true;
 		if (chapterScrollRect == null) {
 			chapterScrollRect = transform.Find ("ChapterScrollRect").gameObject;
 		}
@@ -95,7 +95,7 @@ public class ChapterUIManager : MonoBehaviour {
 	public void CsrMoveAni(float x, AnimationCurve curve) {
 		Function.delayCall (delegate {
 			chapterScrollRect.GetComponent<RectTransform> ().DOAnchorPosX (x, duration, false).SetEase (curve).OnComplete (delegate {
-				isFlag = false;
+				isMoving = false;
 			});
 		}, 0.3f);
 	}

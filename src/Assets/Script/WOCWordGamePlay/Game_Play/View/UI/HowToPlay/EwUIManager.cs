@@ -234,12 +234,12 @@ public class EwUIManager : MonoBehaviour
         }
     }
 
-    public void GoButtonClick(bool flag)
+    public void GoButtonClick(bool forward)
     {
         MonoSingleton<LevelSounds>.Instance.PlayAudio("btn_click");
         mNeedMove = true;
         mMoveSpeed = 0;
-        if (flag)
+        if (forward)
         {
             mTargetValue++;            
         }
@@ -270,9 +270,9 @@ public class EwUIManager : MonoBehaviour
         mMoveSpeed = 0;
     }
 
-    public void CloseButtonClick(bool isFlag)
+    public void CloseButtonClick(bool playSound)
     {
-        if (isFlag)
+        if (playSound)
         {
             MonoSingleton<LevelSounds>.Instance.PlayAudio("btn_click");
         }
