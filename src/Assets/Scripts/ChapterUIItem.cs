@@ -10,7 +10,7 @@ public class ChapterUIItem : MonoBehaviour {
 	public float topPadding = 153;
 	public float sectionHeight = 100;
 
-	List<ChapterUISectionBtt> _objs = new List<ChapterUISectionBtt>();
+	List<ChapterUISectionBtt> _sections = new List<ChapterUISectionBtt>();
 
 	// Use this for initialization
 	void Start () {
@@ -18,14 +18,14 @@ public class ChapterUIItem : MonoBehaviour {
 	}
 	public List<ChapterUISectionBtt> Sections {
 		get {
-			return _objs;
+			return _sections;
 		}
 	}
 	public void SetChapter(int chapterIndex) {
-		for (int i = 0; i < _objs.Count; i++) {
-			Destroy (_objs[i].gameObject);
+		for (int i = 0; i < _sections.Count; i++) {
+			Destroy (_sections[i].gameObject);
 		}
-		_objs.Clear ();
+		_sections.Clear ();
 
 		_chapterIndex = chapterIndex;
 		head.SetChapter (chapterIndex);
@@ -41,7 +41,7 @@ public class ChapterUIItem : MonoBehaviour {
 			bttObj.gameObject.SetActive (true);
 			bttObj.onClick = OnSectionOnClick;
 
-			_objs.Add (bttObj);
+			_sections.Add (bttObj);
 		}
 		y += bottomPadding;
 		RectTransform rt2 = (RectTransform)transform;
@@ -55,8 +55,8 @@ public class ChapterUIItem : MonoBehaviour {
 			onSectionSelect(_chapterIndex, btt.SectionIndex);		
 	}
 	public void Refresh() {
-		for (int i = 0; i < _objs.Count; i++) {
-			_objs [i].Refresh ();
+		for (int i = 0; i < _sections.Count; i++) {
+			_sections [i].Refresh ();
 		}
 	}
 	private int _chapterIndex;

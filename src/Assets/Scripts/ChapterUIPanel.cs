@@ -70,21 +70,21 @@ public class ChapterUIPanel : MonoBehaviour {
 		if(CreateGameLevel.Instance.isLevelMax && !CreateGameLevel.Instance.isSectionMax) {
 			chapter = MonoSingleton<GameData>.Instance.solvedLevel.ChapterIndex;
 			section = MonoSingleton<GameData>.Instance.solvedLevel.SectionIndex - 1;
-			ChapterUISectionBtt secsion = _nowChapters[chapter].Sections[section];
-			secsion.ShowHintAni ();
+			ChapterUISectionBtt finishedSection = _nowChapters[chapter].Sections[section];
+			finishedSection.ShowHintAni ();
 
-			ChapterUISectionBtt anotherSecsion = _nowChapters[chapter].Sections[MonoSingleton<GameData>.Instance.solvedLevel.SectionIndex];
-			anotherSecsion.ShowHintAni ();
+			ChapterUISectionBtt unlockedSection = _nowChapters[chapter].Sections[MonoSingleton<GameData>.Instance.solvedLevel.SectionIndex];
+			unlockedSection.ShowHintAni ();
 		}
 		else if(CreateGameLevel.Instance.isLevelMax && CreateGameLevel.Instance.isSectionMax) {
 			chapter = MonoSingleton<GameData>.Instance.solvedLevel.ChapterIndex - 1;
 			if (chapter < 0)
 				chapter = 0;
 				section = MonoSingleton<GameData>.Instance.runtimeChapters[chapter].sections.Count - 1;
-			ChapterUISectionBtt secsion = _nowChapters[chapter].Sections[section];
-			secsion.ShowHintAni ();
-			ChapterUISectionBtt anotherSecsion = _nowChapters[MonoSingleton<GameData>.Instance.solvedLevel.ChapterIndex].Sections[MonoSingleton<GameData>.Instance.solvedLevel.SectionIndex];
-			anotherSecsion.ShowHintAni ();
+			ChapterUISectionBtt finishedSection = _nowChapters[chapter].Sections[section];
+			finishedSection.ShowHintAni ();
+			ChapterUISectionBtt unlockedSection = _nowChapters[MonoSingleton<GameData>.Instance.solvedLevel.ChapterIndex].Sections[MonoSingleton<GameData>.Instance.solvedLevel.SectionIndex];
+			unlockedSection.ShowHintAni ();
 		}
 	}
 	void CreateChapters() {
@@ -95,14 +95,14 @@ public class ChapterUIPanel : MonoBehaviour {
 		float y = topPadding;
 		for (int i = 0; i < MonoSingleton<GameData>.Instance.runtimeChapters.Count; i++) {
 			RuntimeChapterDomain rcd = MonoSingleton<GameData>.Instance.runtimeChapters[i];
-			ChapterUIItem obj = Instantiate<ChapterUIItem> (chapterUIItemPre, chapterRoot);
-			obj.SetChapter (i);
-			obj.gameObject.SetActive (true);
-			obj.onSectionSelect = OnSelectSection;
-			RectTransform ct = (RectTransform)obj.transform;
+			ChapterUIItem chapterItem = Instantiate<ChapterUIItem> (chapterUIItemPre, chapterRoot);
+			chapterItem.SetChapter (i);
+			chapterItem.gameObject.SetActive (true);
+			chapterItem.onSectionSelect = OnSelectSection;
+			RectTransform ct = (RectTransform)chapterItem.transform;
 			ct.anchoredPosition = new Vector2 (0, -y);
 			y += ct.sizeDelta.y + space;
-			_nowChapters.Add (obj);
+			_nowChapters.Add (chapterItem);
 		}
 		comingSoon.anchoredPosition = new Vector2(0, -y);
 		y += comingSoon.sizeDelta.y + space + 20 + bottomPadding;

@@ -109,18 +109,18 @@ public class ChapterUISectionBtt : MonoBehaviour, IPointerClickHandler {
 		SkeletonAnimation ani = go.GetComponent<SkeletonAnimation> ();
 		ani.AnimationState.SetAnimation (0, "RC", false);
 
-		Color colorS = nameTxt.color;
-		Color colorS1 = bg.color;
+		Color startNameColor = nameTxt.color;
+		Color startBgColor = bg.color;
 
 		Refresh();
 
-		Color colorF = bg.color;
-		Color colorF1 = nameTxt.color;
+		Color endBgColor = bg.color;
+		Color endNameColor = nameTxt.color;
 
-		bg.color = colorS1;
-		nameTxt.color = colorS;
+		bg.color = startBgColor;
+		nameTxt.color = startNameColor;
 
-		bg.DOColor (colorF, 3);
-		nameTxt.DOColor(colorF1, 3);
+		bg.DOColor (endBgColor, 3);
+		nameTxt.DOColor(endNameColor, 3);
 	}
 }

@@ -245,59 +245,59 @@ public class ChapterGrid : MonoSingleton<ChapterGrid>
         return sb;
     }
 
-    private SectionName GetSectionName(int chpaterIndex,int sectionIndex)
+    private SectionName GetSectionName(int chapterIndex,int sectionIndex)
     {
-        SectionName sb = null;
+        SectionName sn = null;
         foreach (ChapterImage ci in this.GetComponentsInChildren<ChapterImage>())
         {
-            if (ci.ChapterIndex == chpaterIndex)
+            if (ci.ChapterIndex == chapterIndex)
             {
                 if (ci.isFirst)
                 {
                     break;
                 }
-                foreach(SectionName _sb in this.GetComponentsInChildren<SectionName>())
+                foreach(SectionName _sn in this.GetComponentsInChildren<SectionName>())
                 {
-                    if(_sb.SectionIndex==sectionIndex&&_sb.ChapterIndex==chpaterIndex)
+                    if(_sn.SectionIndex==sectionIndex&&_sn.ChapterIndex==chapterIndex)
                     {
-                        sb = _sb;
+                        sn = _sn;
                         break;
                     }
                 }
                 break;
             }
         }
-        return sb;
+        return sn;
     }
 
-    private SectionName GetSecName(int chpaterIndex, int sectionIndex)
+    private SectionName GetSecName(int chapterIndex, int sectionIndex)
     {
-        SectionName sb = null;
+        SectionName sn = null;
 
-        foreach (SectionName _sb in this.GetComponentsInChildren<SectionName>())
+        foreach (SectionName _sn in this.GetComponentsInChildren<SectionName>())
         {
-            if (_sb.SectionIndex == sectionIndex && _sb.ChapterIndex == chpaterIndex)
+            if (_sn.SectionIndex == sectionIndex && _sn.ChapterIndex == chapterIndex)
             {
-                sb = _sb;
+                sn = _sn;
                 break;
             }
         }
 
-        return sb;
+        return sn;
     }
 
-    private ChapterHeadImage GetChapterHeadImage(int chpaterIndex)
+    private ChapterHeadImage GetChapterHeadImage(int chapterIndex)
     {
-        ChapterHeadImage chapterIamge = null;
+        ChapterHeadImage chapterHeadImage = null;
         foreach (ChapterImage ci in this.GetComponentsInChildren<ChapterImage>())
         {
-            if (ci.ChapterIndex == chpaterIndex)
+            if (ci.ChapterIndex == chapterIndex)
             {
-                chapterIamge = ci.GetComponentInChildren<ChapterHeadImage>();
+                chapterHeadImage = ci.GetComponentInChildren<ChapterHeadImage>();
                 break;
             }
         }
-        return chapterIamge;
+        return chapterHeadImage;
     }
 
     private void InitChapterClearImage()

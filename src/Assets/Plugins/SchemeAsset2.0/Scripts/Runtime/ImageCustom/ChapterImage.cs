@@ -98,35 +98,35 @@ public class ChapterImage : MonoBehaviour
         for (int i = 0; i < SectionCount; i++)
         {
             GameObject go = ((GameObject) ResourceManager.LoadObject("Prefab", "SectionName"));
-            GameObject SectionName = (GameObject) MonoBehaviour.Instantiate(go);
-            SectionName.GetComponent<SectionName>().ChapterIndex = ChapterIndex;
-            SectionName.GetComponent<SectionName>().SectionIndex = i;
-            SectionName.transform.SetParent(transform.parent);
-            SectionName.transform.localScale = Vector3.one;
+            GameObject sectionNameObj = (GameObject) MonoBehaviour.Instantiate(go);
+            sectionNameObj.GetComponent<SectionName>().ChapterIndex = ChapterIndex;
+            sectionNameObj.GetComponent<SectionName>().SectionIndex = i;
+            sectionNameObj.transform.SetParent(transform.parent);
+            sectionNameObj.transform.localScale = Vector3.one;
         
             State state = GetNoSolvedState(ChapterIndex, i);
-            SetSectionNameColor(state, SectionName);
-            SectionName.GetComponent<Text>().raycastTarget = false;
+            SetSectionNameColor(state, sectionNameObj);
+            sectionNameObj.GetComponent<Text>().raycastTarget = false;
         
-            SectionName.GetComponent<RectTransform>().anchoredPosition = new Vector2(0,SectionNameTops[i]);
-            SectionName.GetComponent<Text>().text = sectionNames[i];
+            sectionNameObj.GetComponent<RectTransform>().anchoredPosition = new Vector2(0,SectionNameTops[i]);
+            sectionNameObj.GetComponent<Text>().text = sectionNames[i];
         
-            SetSectionNameColor(i,SectionName,3f);
+            SetSectionNameColor(i,sectionNameObj,3f);
         }
        
     }
-    private void SetSectionNameColor(int index, GameObject SectionName,float delayTimer)
+    private void SetSectionNameColor(int index, GameObject sectionNameObj,float delayTimer)
     {
         
         if (ChapterIndex < MonoSingleton<GameData>.Instance.solvedLevel.ChapterIndex)
         {
-            SectionName.GetComponent<Text>().color=new Color32(28,161,67,255);
+            sectionNameObj.GetComponent<Text>().color=new Color32(28,161,67,255);
         }
         else if (ChapterIndex == MonoSingleton<GameData>.Instance.solvedLevel.ChapterIndex)
         {
             if (index < MonoSingleton<GameData>.Instance.solvedLevel.SectionIndex)
             {
-                SectionName.GetComponent<Text>().color=new Color32(28,161,67,255);
+                sectionNameObj.GetComponent<Text>().color=new Color32(28,161,67,255);
             }
             else if (index == MonoSingleton<GameData>.Instance.solvedLevel.SectionIndex)
             {
@@ -134,26 +134,26 @@ public class ChapterImage : MonoBehaviour
                 {
                     if (CreateGameLevel.Instance.isLevelMax)
                     {
-                        SectionName.GetComponent<Text>().DOColor(new Color32(28, 161, 67, 255), delayTimer);
+                        sectionNameObj.GetComponent<Text>().DOColor(new Color32(28, 161, 67, 255), delayTimer);
                     }
                     else
                     {
-                        SectionName.GetComponent<Text>().color = new Color32(28, 161, 67, 255);
+                        sectionNameObj.GetComponent<Text>().color = new Color32(28, 161, 67, 255);
                     }
                 }
                 else
                 {
-                    SectionName.GetComponent<Text>().color = new Color32(153,144,121,255);
+                    sectionNameObj.GetComponent<Text>().color = new Color32(153,144,121,255);
                 }
             }
             else
             {
-                SectionName.GetComponent<Text>().color = new Color32(153,144,121,255);
+                sectionNameObj.GetComponent<Text>().color = new Color32(153,144,121,255);
             }
         }
         else
         {
-            SectionName.GetComponent<Text>().color = new Color32(153,144,121,255);
+            sectionNameObj.GetComponent<Text>().color = new Color32(153,144,121,255);
         }
     }
 
