@@ -68,9 +68,8 @@ public class ChapterUIManager : MonoBehaviour {
 
 				isMoving = true;
 				CommonUIManager.Instance.EnterStatus (CommonUIStatus.Setting);
-                AnimationCurve curve = Instance.hideCurve;
                 
-                Instance.CsrMoveAnimation(865, curve);
+                Instance.CsrMoveAnimation(865, Instance.hideCurve);
 
 				CommonUIManager.Instance.titleText.SetMode (TitleMode.None);
 				Function.delayCall (delegate {

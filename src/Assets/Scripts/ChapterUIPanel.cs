@@ -94,7 +94,6 @@ public class ChapterUIPanel : MonoBehaviour {
 		_nowChapters.Clear ();
 		float y = topPadding;
 		for (int i = 0; i < MonoSingleton<GameData>.Instance.runtimeChapters.Count; i++) {
-			RuntimeChapterDomain rcd = MonoSingleton<GameData>.Instance.runtimeChapters[i];
 			ChapterUIItem chapterItem = Instantiate<ChapterUIItem> (chapterUIItemPre, chapterRoot);
 			chapterItem.SetChapter (i);
 			chapterItem.gameObject.SetActive (true);

@@ -10,7 +10,7 @@ public class DictionaryButton : MonoBehaviour
     public void OnButtonClick()
     {
         LevelSounds.Instance.PlayAudio("btn_click");
-        GameObject o = Instantiate(DictionaryPrefab, transform.position, transform.rotation);
+        Instantiate(DictionaryPrefab, transform.position, transform.rotation);
     }
 
     /// <summary>

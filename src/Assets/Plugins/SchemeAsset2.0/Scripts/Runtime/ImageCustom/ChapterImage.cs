@@ -98,7 +98,7 @@ public class ChapterImage : MonoBehaviour
         for (int i = 0; i < SectionCount; i++)
         {
             GameObject go = ((GameObject) ResourceManager.LoadObject("Prefab", "SectionName"));
-            GameObject sectionNameObj = (GameObject) MonoBehaviour.Instantiate(go);
+            GameObject sectionNameObj = MonoBehaviour.Instantiate(go);
             sectionNameObj.GetComponent<SectionName>().ChapterIndex = ChapterIndex;
             sectionNameObj.GetComponent<SectionName>().SectionIndex = i;
             sectionNameObj.transform.SetParent(transform.parent);
@@ -228,7 +228,7 @@ public class ChapterImage : MonoBehaviour
 
         for (int i = 0; i < chapter.Sections.Count; i++)
         {
-            GameObject buttonObj = (GameObject)  Instantiate(buttonPrefab);
+            GameObject buttonObj = Instantiate(buttonPrefab);
             buttonObj.transform.SetParent(this.transform);
             buttonObj.transform.localScale = Vector3.one;
           
