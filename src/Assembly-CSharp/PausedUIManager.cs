@@ -222,7 +222,7 @@ public class PausedUIManager : MonoBehaviour
         CommonUIManager.Instance.titleText.SetMode(TitleMode.Section);
     }
 
-    private void SetTiltleEmpty()
+    private void SetTitleEmpty()
     {
         CommonUIManager.Instance.titleText.SetMode(TitleMode.None);
     }
@@ -337,7 +337,7 @@ public class PausedUIManager : MonoBehaviour
 
         Glb<SndMgr>.Inst.changeBgm("map", true, false, false);
         
-        SetTiltleEmpty();
+        SetTitleEmpty();
 
         CommonUIManager.Instance.setBtt.SettingMode = SettingMode.startScene;
 

@@ -56,7 +56,7 @@ public class ChapterGrid : MonoSingleton<ChapterGrid>
         if (isFirst)
         {
             SetChapterGridHeight();
-            SetChapterImagePostion();
+            SetChapterImagePosition();
             ScrollHeight = this.GetComponent<RectTransform>().sizeDelta.y - heightOffset;
             SetScrollBarValue(isFlag);
             isFirst = false;
@@ -96,7 +96,7 @@ public class ChapterGrid : MonoSingleton<ChapterGrid>
         }
     }
 
-    private void SetChapterImagePostion()
+    private void SetChapterImagePosition()
     {
         float height = 0.0f;
         foreach (ChapterImage ci in this.GetComponentsInChildren<ChapterImage>())
@@ -108,7 +108,7 @@ public class ChapterGrid : MonoSingleton<ChapterGrid>
         }
     }
 
-    private void SetChapterClearImagePostion()
+    private void SetChapterClearImagePosition()
     {
         float offset = -134.0f;
         for (int i = 0; i < this.transform.GetComponentsInChildren<ChapterImage>().Length; i++)
