@@ -24,12 +24,10 @@ public class DailyReward : MonoBehaviour
 	{
 		get
 		{
-			bool flag = DailyReward._instance == null;
-			if (flag)
+			if (DailyReward._instance == null)
 			{
 				DailyReward._instance = UnityEngine.Object.FindObjectOfType<DailyReward>();
-				bool flag2 = DailyReward._instance == null;
-				if (flag2)
+				if (DailyReward._instance == null)
 				{
 					DailyReward._instance = UnityEngine.Object.Instantiate<DailyReward>(ResourceManager.LoadMono<DailyReward>("Prefab/Canvas", "DailyRewardCanvas"));
 					DailyReward._instance.gameObject.SetActive(false);
@@ -40,15 +38,13 @@ public class DailyReward : MonoBehaviour
 	}
 	public static IEnumerator AsyPreLoad()
 	{
-		bool flag = DailyReward._instance == null;
-		if (flag)
+		if (DailyReward._instance == null)
 		{
 			bool wait = true;
 			string path = "Prefab/Canvas/DailyRewardCanvas";
 			AsynResourceLoader.Instance.Load<DailyReward>(path, delegate(DailyReward obj)
 			{
-				bool flag2 = DailyReward._instance == null;
-				if (flag2)
+				if (DailyReward._instance == null)
 				{
 					DailyReward._instance = UnityEngine.Object.Instantiate<DailyReward>(obj);
 					DailyReward._instance.gameObject.SetActive(false);
@@ -64,8 +60,7 @@ public class DailyReward : MonoBehaviour
 	}
 	private void Awake()
 	{
-		bool flag = DailyReward._instance == null;
-		if (flag)
+		if (DailyReward._instance == null)
 		{
 			DailyReward._instance = this;
 			this.Initialize();
@@ -75,8 +70,7 @@ public class DailyReward : MonoBehaviour
 	{
 		get
 		{
-			bool flag = this.scaler == null;
-			if (flag)
+			if (this.scaler == null)
 			{
 				this.scaler = base.transform.Find("Scaler").gameObject;
 			}
@@ -105,11 +99,9 @@ public class DailyReward : MonoBehaviour
 		this.ClaimButton.SetActive(false);
 		this.buttons.Add(this.CloseButton);
 		this.buttons.Add(this.ClaimButton);
-		bool flag = SDKManager.GetInstance().HasVideo();
-		if (flag)
+		if (SDKManager.GetInstance().HasVideo())
 		{
-			bool flag2 = SDKInfo.Inst._doubleAdsState == DoubleAdsState.Open || SDKInfo.Inst._doubleAdsState == DoubleAdsState.Lag;
-			if (flag2)
+			if (SDKInfo.Inst._doubleAdsState == DoubleAdsState.Open || SDKInfo.Inst._doubleAdsState == DoubleAdsState.Lag)
 			{
 				this.ClaimButton.GetComponent<RectTransform>().anchoredPosition = new Vector2(-135f, -459f);
 				this.AdsButton.SetActive(false);
@@ -139,8 +131,7 @@ public class DailyReward : MonoBehaviour
 	}
 	private void Update()
 	{
-		bool flag = Input.GetKeyDown(KeyCode.Escape) && UIEventSystem.EnableInput;
-		if (flag)
+		if (Input.GetKeyDown(KeyCode.Escape) && UIEventSystem.EnableInput)
 		{
 			this.CloseButtonClick(false);
 		}
@@ -159,13 +150,11 @@ public class DailyReward : MonoBehaviour
 	}
 	public void CloseButtonClick(bool isAds = false)
 	{
-		bool flag = this.isLock;
-		if (!flag)
+		if (!this.isLock)
 		{
 			this.isLock = true;
 			MonoSingleton<LevelSounds>.Instance.PlayAudio("btn_click");
-			bool flag2 = isAds;
-			if (flag2)
+			if (isAds)
 			{
 				GameData.isAdsCalled = false;
 				SDKManager.GetInstance().ShowAds_Video(delegate()
@@ -195,8 +184,7 @@ public class DailyReward : MonoBehaviour
 	}
 	private void AdsCallBack(bool isAds)
 	{
-		bool isAdsCalled = GameData.isAdsCalled;
-		if (!isAdsCalled)
+		if (!GameData.isAdsCalled)
 		{
 			GameData.isAdsCalled = true;
 			base.StartCoroutine(this.CloseWindows(isAds));
@@ -214,8 +202,7 @@ public class DailyReward : MonoBehaviour
 		for (int i = 0; i < count; i++)
 		{
 			this.flyGold(0, isAds);
-			bool isGoldDouble = GameData.isGoldDouble;
-			if (isGoldDouble)
+			if (GameData.isGoldDouble)
 			{
 				this.flyGold(1, isAds);
 			}
@@ -245,8 +232,7 @@ public class DailyReward : MonoBehaviour
 			Common_Expand.delayCall(this, delegate
 			{
 				this.flyCount--;
-				bool flag = this.flyCount == 0;
-				if (flag)
+				if (this.flyCount == 0)
 				{
 					this.isLock = false;
 					CommonUIManager.Instance.coinBoxBtt.CancelShowToFront();

@@ -10,8 +10,7 @@ public static class DateUtil
 	public static DateTime ParseDateTimeOrNow(string text)
 	{
 		DateTime result;
-		bool flag = DateTime.TryParseExact(text, DATE_FORMAT, CultureInfo.InvariantCulture, DateTimeStyles.None, out result);
-		if (flag)
+		if (DateTime.TryParseExact(text, DATE_FORMAT, CultureInfo.InvariantCulture, DateTimeStyles.None, out result))
 		{
 			return result;
 		}

@@ -10,8 +10,7 @@ public class ScrollWordDao
 		ScrollWordDataEntity scrollWordDataEntity = null;
 		try
 		{
-			bool flag = PlayerPrefs.HasKey("_scroll_word_data");
-			if (flag)
+			if (PlayerPrefs.HasKey("_scroll_word_data"))
 			{
 				string json = PlayerPrefs.GetString("_scroll_word_data");
 				scrollWordDataEntity = JsonUtil.DeserializeObject<ScrollWordDataEntity>(json);
@@ -32,8 +31,7 @@ public class ScrollWordDao
 		HashSet<string> hashSet = null;
 		try
 		{
-			bool flag = PlayerPrefs.HasKey("_scroll_used_words");
-			if (flag)
+			if (PlayerPrefs.HasKey("_scroll_used_words"))
 			{
 				string json = PlayerPrefs.GetString("_scroll_used_words");
 				List<string> collection = JsonUtil.DeserializeObject<List<string>>(json);
@@ -43,8 +41,7 @@ public class ScrollWordDao
 		catch
 		{
 		}
-		bool flag2 = hashSet == null;
-		if (flag2)
+		if (hashSet == null)
 		{
 			hashSet = new HashSet<string>();
 		}
@@ -64,20 +61,16 @@ public class ScrollWordDao
 		DateTime now = DateTime.Now;
 		DateTime dt = DateUtil.ParseDateTimeOrNow(ScrollWordData.Data.lastRefreshDate);
 		TimeSpan timeSpan = now - dt;
-		bool flag = timeSpan.TotalHours > (double)ScrollWordConfig.Instance.refreshInterval;
-		if (flag)
+		if (timeSpan.TotalHours > (double)ScrollWordConfig.Instance.refreshInterval)
 		{
 			ScrollWordData.Data.nowCount = ScrollWordConfig.Instance.countPerRefresh - 1;
 			ScrollWordData.Data.lastRefreshDate = DateUtil.FormateDateTime(now);
 		}
 		else
 		{
-			bool flag2 = timeSpan.TotalSeconds > 0.0 && ScrollWordData.Data.nowCount > 0;
-			if (flag2)
+			if (timeSpan.TotalSeconds > 0.0 && ScrollWordData.Data.nowCount > 0)
 			{
-				ScrollWordDataEntity data = ScrollWordData.Data;
-				int num = data.nowCount;
-				data.nowCount = num - 1;
+				ScrollWordData.Data.nowCount--;
 			}
 		}
 	}

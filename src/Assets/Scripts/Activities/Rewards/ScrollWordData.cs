@@ -6,12 +6,10 @@ public class ScrollWordData
 	{
 		get
 		{
-			bool flag = ScrollWordData._data == null;
-			if (flag)
+			if (ScrollWordData._data == null)
 			{
 				ScrollWordData._data = ScrollWordDao.LoadData();
-				bool flag2 = ScrollWordData._data == null;
-				if (flag2)
+				if (ScrollWordData._data == null)
 				{
 					ScrollWordData._data = new ScrollWordDataEntity();
 					ScrollWordData._data.lastRefreshDate = DateUtil.FormateDateTime(DateTime.Now);

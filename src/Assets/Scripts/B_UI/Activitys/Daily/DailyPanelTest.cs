@@ -7,8 +7,7 @@ public class DailyPanelTest : MonoBehaviour
 	}
 	private void Update()
 	{
-		bool flag = this.debug;
-		if (flag)
+		if (this.debug)
 		{
 			this.debug = false;
 			DailyReward.Instance.Show(true);

@@ -10,8 +10,7 @@ public class EventTest : MonoBehaviour
 	}
 	private void Update()
 	{
-		bool flag = this._eSystem != null;
-		if (flag)
+		if (this._eSystem != null)
 		{
 			this._eSystem.enabled = !this.ban;
 		}

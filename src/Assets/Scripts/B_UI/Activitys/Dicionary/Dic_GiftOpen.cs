@@ -11,8 +11,7 @@ public class Dic_GiftOpen : MonoBehaviour
 	private SkeletonAnimation _finger;
 	private void Start()
 	{
-		bool flag = !GameData.Dic_IsFirstGift || Common_Expand.isTimeLock("Dic_IsFirstGift", 0.5f);
-		if (flag)
+		if (!GameData.Dic_IsFirstGift || Common_Expand.isTimeLock("Dic_IsFirstGift", 0.5f))
 		{
 			this._finger.gameObject.SetActive(false);
 		}
@@ -26,8 +25,7 @@ public class Dic_GiftOpen : MonoBehaviour
 		this._finger.state.SetAnimation(0, "tc", false);
 		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.Prefab_openGift, Vector2.zero, Quaternion.identity);
 		gameObject.GetComponent<SpineRewardManager>().initReward(SpinReward.Gold_Dic, true);
-		bool isFirstGift = GameData.Dic_IsFirstGift;
-		if (isFirstGift)
+		if (GameData.Dic_IsFirstGift)
 		{
 			GameData.Dic_IsFirstGift = false;
 		}

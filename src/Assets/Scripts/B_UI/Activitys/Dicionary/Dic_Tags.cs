@@ -40,15 +40,13 @@ public class Dic_Tags : MonoBehaviour
 			base.gameObject.SetActive(true);
 			this._rectTag.DOAnchorPosX(-180f, 0.3f, false).SetEase(Ease.InSine).OnComplete(delegate
 			{
-				bool flag = head == GameData.Dic_HeadNull;
-				if (flag)
+				if (head == GameData.Dic_HeadNull)
 				{
 					base.gameObject.SetActive(false);
 				}
 				else
 				{
-					bool flag2 = head == GameData.Dic_CurrentTagHead;
-					if (flag2)
+					if (head == GameData.Dic_CurrentTagHead)
 					{
 						this._isActive = true;
 					}
@@ -68,8 +66,7 @@ public class Dic_Tags : MonoBehaviour
 	}
 	public void changeState(bool isActive)
 	{
-		bool flag = isActive != this._isActive;
-		if (flag)
+		if (isActive != this._isActive)
 		{
 			this._isActive = isActive;
 			int num = this._isActive ? 1 : 0;

@@ -14,10 +14,9 @@ public class Dic_Word : MonoBehaviour
 	protected Color _colorSolved;
 	public void SetWord(Dic_WordType wordType, string word)
 	{
-		Dic_WordType dic_WordType = wordType;
-		if (dic_WordType != Dic_WordType.Lock)
+		if (wordType != Dic_WordType.Lock)
 		{
-			if (dic_WordType != Dic_WordType.New)
+			if (wordType != Dic_WordType.New)
 			{
 				this._textWord.color = this._colorSolved;
 			}
