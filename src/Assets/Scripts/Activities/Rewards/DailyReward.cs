@@ -224,7 +224,7 @@ public class DailyReward : MonoBehaviour
 		Vector3[] waypoint = new Vector3[]
 		{
 			coin.transform.position,
-			new Vector3((float)(114 + index * 300), (float)(269 + index * 100), 0f),
+			new Vector3(114 + index * 300, 269 + index * 100, 0f),
 			coinBoxButtonPosition
 		};
 		coin.transform.DOPath(waypoint, 0.8f, PathType.CatmullRom, PathMode.Full3D, 10, null).OnComplete(delegate

@@ -61,7 +61,7 @@ public class ScrollWordDao
 		DateTime now = DateTime.Now;
 		DateTime dt = DateUtil.ParseDateTimeOrNow(ScrollWordData.Data.lastRefreshDate);
 		TimeSpan timeSpan = now - dt;
-		if (timeSpan.TotalHours > (double)ScrollWordConfig.Instance.refreshInterval)
+		if (timeSpan.TotalHours > ScrollWordConfig.Instance.refreshInterval)
 		{
 			ScrollWordData.Data.nowCount = ScrollWordConfig.Instance.countPerRefresh - 1;
 			ScrollWordData.Data.lastRefreshDate = DateUtil.FormateDateTime(now);

@@ -22,7 +22,7 @@ public class CoinBoxButton : ABaseBttController
         var value = GameData.Instance.GetGoldValue();
         coinText.text = value + string.Empty;
         if (coinAdvance.activeSelf)
-            ((MonoBehaviour)this).StartCoroutine("CountDownDoubleCoin");
+            StartCoroutine("CountDownDoubleCoin");
     }
 
     void OnDisable()
@@ -109,8 +109,8 @@ public class CoinBoxButton : ABaseBttController
         if (!coinAdvance.activeInHierarchy)
         {
             coinAdvance.SetActive(true);
-            ((MonoBehaviour)this).StopCoroutine("CountDownDoubleCoin");
-            ((MonoBehaviour)this).StartCoroutine("CountDownDoubleCoin");
+            StopCoroutine("CountDownDoubleCoin");
+            StartCoroutine("CountDownDoubleCoin");
         }
     }
 

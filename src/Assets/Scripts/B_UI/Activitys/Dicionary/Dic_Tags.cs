@@ -19,7 +19,7 @@ public class Dic_Tags : MonoBehaviour
 	{
 		this._isActive = isActive;
 		int num = this._isActive ? 1 : 0;
-		base.transform.localScale = Vector3.one * (1f + 0.3f * (float)num);
+		base.transform.localScale = Vector3.one * (1f + 0.3f * num);
 		this._textHead.text = head;
 		this._textHead.color = this._colorText[num];
 		this._imageTag.color = this._colorTag[num];
@@ -55,7 +55,7 @@ public class Dic_Tags : MonoBehaviour
 						this._isActive = false;
 					}
 					int num = this._isActive ? 1 : 0;
-					base.transform.localScale = Vector3.one * (1f + 0.3f * (float)num);
+					base.transform.localScale = Vector3.one * (1f + 0.3f * num);
 					this._textHead.text = head;
 					this._textHead.color = this._colorText[num];
 					this._imageTag.color = this._colorTag[num];
@@ -70,7 +70,7 @@ public class Dic_Tags : MonoBehaviour
 		{
 			this._isActive = isActive;
 			int num = this._isActive ? 1 : 0;
-			base.transform.DOScale(Vector3.one * (1f + 0.3f * (float)num), 0.5f).SetEase(Ease.InOutBack);
+			base.transform.DOScale(Vector3.one * (1f + 0.3f * num), 0.5f).SetEase(Ease.InOutBack);
 			this._textHead.DOColor(this._colorText[num], 0.5f);
 			this._imageTag.DOColor(this._colorTag[num], 0.5f);
 		}
