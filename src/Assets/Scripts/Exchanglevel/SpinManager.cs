@@ -207,7 +207,7 @@ public class SpinManager : MonoBehaviour {
 
     public int GetReward()
     {
-        int index = 6;
+        int index = (int)SpinReward.Empty;
         List<int> ProbabilityList = new List<int>();
         ProbabilityList.Add(SDKInfo.Inst._spinRate.HintX2);
         ProbabilityList.Add(SDKInfo.Inst._spinRate.GoldX160);

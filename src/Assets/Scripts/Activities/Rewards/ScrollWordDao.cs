@@ -10,9 +10,9 @@ public class ScrollWordDao
 		ScrollWordDataEntity scrollWordDataEntity = null;
 		try
 		{
-			if (PlayerPrefs.HasKey("_scroll_word_data"))
+			if (PlayerPrefs.HasKey(DATA_KEY))
 			{
-				string json = PlayerPrefs.GetString("_scroll_word_data");
+				string json = PlayerPrefs.GetString(DATA_KEY);
 				scrollWordDataEntity = JsonUtil.DeserializeObject<ScrollWordDataEntity>(json);
 			}
 		}
@@ -24,16 +24,16 @@ public class ScrollWordDao
 	public static void SaveData()
 	{
 		string value = JsonUtil.SerializeObject(ScrollWordData.Data);
-		PlayerPrefs.SetString("_scroll_word_data", value);
+		PlayerPrefs.SetString(DATA_KEY, value);
 	}
 	public static HashSet<string> LoadUsedWords()
 	{
 		HashSet<string> hashSet = null;
 		try
 		{
-			if (PlayerPrefs.HasKey("_scroll_used_words"))
+			if (PlayerPrefs.HasKey(SCROLL_USED_WORDS))
 			{
-				string json = PlayerPrefs.GetString("_scroll_used_words");
+				string json = PlayerPrefs.GetString(SCROLL_USED_WORDS);
 				List<string> collection = JsonUtil.DeserializeObject<List<string>>(json);
 				hashSet = new HashSet<string>(collection);
 			}
@@ -50,11 +50,11 @@ public class ScrollWordDao
 	public static void SaveUsedWords(HashSet<string> words)
 	{
 		string value = JsonUtil.SerializeObject(words);
-		PlayerPrefs.SetString("_scroll_used_words", value);
+		PlayerPrefs.SetString(SCROLL_USED_WORDS, value);
 	}
 	public static void ClearUsedWords()
 	{
-		PlayerPrefs.DeleteKey("_scroll_used_words");
+		PlayerPrefs.DeleteKey(SCROLL_USED_WORDS);
 	}
 	public static void FinishPlayOne()
 	{
