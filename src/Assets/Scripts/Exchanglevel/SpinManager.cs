@@ -218,7 +218,7 @@ public class SpinManager : MonoBehaviour {
         ProbabilityList.Add(SDKInfo.Inst._spinRate.Empty);
         ProbabilityList.Add(SDKInfo.Inst._spinRate.GoldX80);
         int ProbabilitySum = 0;                                                      //和
-        int ProbabilityIndex = 0;                                               //临时和
+        int ProbabilityRunningSum = 0;                                          //临时和
         for (int i = 0,Length = ProbabilityList.Count; i< Length; i++)
         {
             ProbabilitySum += ProbabilityList[i];
@@ -226,8 +226,8 @@ public class SpinManager : MonoBehaviour {
         int RandomValue = UnityEngine.Random.Range(0, ProbabilitySum);
         for (int i = 0, Length = ProbabilityList.Count; i < Length; i++)
         {
-            ProbabilityIndex += ProbabilityList[i];
-            if (RandomValue<ProbabilityIndex)
+            ProbabilityRunningSum += ProbabilityList[i];
+            if (RandomValue<ProbabilityRunningSum)
             {
                 index = i;
                 break;

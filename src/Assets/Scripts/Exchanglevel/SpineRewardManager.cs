@@ -179,7 +179,7 @@ public class SpineRewardManager : MonoBehaviour {
         {
             return;
         }
-        bool isCloseImmedicately = false;
+        bool isDouble = false;
         int Coefficient = 1;
         switch (index)
         {
@@ -204,16 +204,16 @@ public class SpineRewardManager : MonoBehaviour {
         switch (_reward)
         {
             case SpinReward.GoldX20:
-                CreateGameLevel.Instance.CreateFlyCoins(isCloseImmedicately,CommonUIManager.Instance.transform,  ImageRewards.transform.position, default, 20);
+                CreateGameLevel.Instance.CreateFlyCoins(isDouble,CommonUIManager.Instance.transform,  ImageRewards.transform.position, default, 20);
                 break;
             case SpinReward.GoldX40:
-                CreateGameLevel.Instance.CreateFlyCoins(isCloseImmedicately, CommonUIManager.Instance.transform, ImageRewards.transform.position, default, 40);
+                CreateGameLevel.Instance.CreateFlyCoins(isDouble, CommonUIManager.Instance.transform, ImageRewards.transform.position, default, 40);
                 break;
             case SpinReward.GoldX80:
-                CreateGameLevel.Instance.CreateFlyCoins(isCloseImmedicately, CommonUIManager.Instance.transform, ImageRewards.transform.position, default, 80);
+                CreateGameLevel.Instance.CreateFlyCoins(isDouble, CommonUIManager.Instance.transform, ImageRewards.transform.position, default, 80);
                 break;
             case SpinReward.GoldX160:
-                CreateGameLevel.Instance.CreateFlyCoins(isCloseImmedicately, CommonUIManager.Instance.transform, ImageRewards.transform.position, default, 160);
+                CreateGameLevel.Instance.CreateFlyCoins(isDouble, CommonUIManager.Instance.transform, ImageRewards.transform.position, default, 160);
                 break;
             case SpinReward.HintX1:
                 GameData.FreeHintTimes += Coefficient;
@@ -224,7 +224,7 @@ public class SpineRewardManager : MonoBehaviour {
             case SpinReward.Sale:
                 break;
             case SpinReward.Gold_Dic:
-                CreateGameLevel.Instance.CreateFlyCoins(isCloseImmedicately, CommonUIManager.Instance.transform, ImageRewards.transform.position,default, GameData.Dic_CurrentGiftGold);
+                CreateGameLevel.Instance.CreateFlyCoins(isDouble, CommonUIManager.Instance.transform, ImageRewards.transform.position,default, GameData.Dic_CurrentGiftGold);
                 break;
             default:
                 break;

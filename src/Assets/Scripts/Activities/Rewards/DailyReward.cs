@@ -119,13 +119,13 @@ public class DailyReward : MonoBehaviour
 			this.AdsButton.SetActive(false);
 		}
 		base.StartCoroutine(this.RandomShowButton());
-		int num = MonoSingleton<GameData>.Instance.runningDays % 7;
+		int dayIndex = MonoSingleton<GameData>.Instance.runningDays % 7;
 		PlayerPrefs.SetInt("runningDays", MonoSingleton<GameData>.Instance.runningDays);
-		DailyRewardDomain dailyRewardDomain = GameInitConfig.Instance.dailyRewards[num];
+		DailyRewardDomain dailyRewardDomain = GameInitConfig.Instance.dailyRewards[dayIndex];
 		this.CoinNum = dailyRewardDomain.gold;
 		this.adsMul = dailyRewardDomain.adsMul;
 		this.CoinText.text = "+" + this.CoinNum;
-		this.CoinImage.sprite = this.dayBtts[num].coinImage.sprite;
+		this.CoinImage.sprite = this.dayBtts[dayIndex].coinImage.sprite;
 		this.CoinImage.SetNativeSize();
 		this.adsBttMulTxt.text = "x" + dailyRewardDomain.adsMul;
 	}
@@ -217,10 +217,10 @@ public class DailyReward : MonoBehaviour
 		coin.transform.SetParent(this.Scaler.transform.parent);
 		coin.transform.position = this.CoinImage.transform.position;
 		Vector3 coinBoxButtonPosition = CommonUIManager.Instance.coinBoxBtt.GetCoinBoxButtonPosition();
-		Transform tr = PoolMaster.GetInstance().SpawnItem(PoolType.PSFire, coin.transform.position, Quaternion.identity);
-		PoolMaster.GetInstance().SetFollowTarget(tr, coin.transform);
-		tr.localScale = Vector3.one;
-		tr.GetComponent<Renderer>().sortingOrder = 4;
+		Transform fire = PoolMaster.GetInstance().SpawnItem(PoolType.PSFire, coin.transform.position, Quaternion.identity);
+		PoolMaster.GetInstance().SetFollowTarget(fire, coin.transform);
+		fire.localScale = Vector3.one;
+		fire.GetComponent<Renderer>().sortingOrder = 4;
 		Vector3[] waypoint = new Vector3[]
 		{
 			coin.transform.position,
@@ -238,8 +238,8 @@ public class DailyReward : MonoBehaviour
 					CommonUIManager.Instance.coinBoxBtt.CancelShowToFront();
 				}
 			}, 1f);
-			int num = ((!isAds) ? this.CoinNum : (this.adsMul * this.CoinNum)) / 5;
-			MonoSingleton<GameData>.Instance.AddGold(num);
+			int gold = ((!isAds) ? this.CoinNum : (this.adsMul * this.CoinNum)) / 5;
+			MonoSingleton<GameData>.Instance.AddGold(gold);
 			UnityEngine.Object.Destroy(coin);
 		});
 	}

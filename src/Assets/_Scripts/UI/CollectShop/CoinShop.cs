@@ -7,7 +7,7 @@ public class CoinShop : MonoBehaviour
 {
     private static CoinShop _instance;
     private bool isUnlockButton = false;
-    private bool isFlag = false;
+    private bool isClosing = false;
     public GameObject Scaler;
 
     public RectTransform scrollContent;
@@ -98,7 +98,7 @@ public class CoinShop : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape) && UIEventSystem.EnableInput && !isFlag)
+        if (Input.GetKeyDown(KeyCode.Escape) && UIEventSystem.EnableInput && !isClosing)
         {
             OnButtonClose(false);
         }
@@ -115,13 +115,13 @@ public class CoinShop : MonoBehaviour
         }
     }
 
-    void OnButtonClose(bool flag)
+    void OnButtonClose(bool isClick)
     {
-        if (flag)
+        if (isClick)
             LevelSounds.Instance.PlayAudio("btn_click");
         UIMovement.GetInstance().UI_MyMoveOut(Scaler);
         Aux_BtnAni.grpOut("CoinButton", null);
-        isFlag = true;
+        isClosing = true;
     }
 
     void OnEnable()
@@ -148,7 +148,7 @@ public class CoinShop : MonoBehaviour
         }
         StartCoroutine(RandomShowButton(coinButtons));
 
-        isFlag = false;
+        isClosing = false;
 
         refreshAds();
     }

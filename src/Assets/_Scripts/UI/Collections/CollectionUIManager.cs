@@ -11,7 +11,7 @@ public class CollectionUIManager : MonoBehaviour
     public GameObject root;
     public Text resultTxt;
 
-    private bool isFlag = false;
+    private bool isClosing = false;
 
     public bool isCollection = false;
 
@@ -100,9 +100,9 @@ public class CollectionUIManager : MonoBehaviour
             go.transform.SetParent(content.transform);
             go.transform.localScale = Vector3.one;
             var collection = go.GetComponent<CollectionImage>();
-            var m = i % 3;
-            var n = i / 3;
-            collection.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(-192 + m * 207, 282 - n * 198);
+            var column = i % 3;
+            var row = i / 3;
+            collection.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(-192 + column * 207, 282 - row * 198);
             collection.ChapterIndex = i;
             collection.ExcuteThemes();
         }
@@ -110,12 +110,12 @@ public class CollectionUIManager : MonoBehaviour
         for (int i = 0; i < GameData.Instance.runtimeChapters.Count; i++)
         {
             //计算是第几行第几列
-            var m = i % 3;
-            var n = i / 3;
+            var column = i % 3;
+            var row = i / 3;
             var go = Instantiate(scrollTxt);
             go.transform.SetParent(content.transform);
             go.transform.localScale = Vector3.one;
-            go.GetComponent<RectTransform>().anchoredPosition = new Vector2(-206 + m * 208, -181 - n * 199);
+            go.GetComponent<RectTransform>().anchoredPosition = new Vector2(-206 + column * 208, -181 - row * 199);
             go.GetComponent<Text>().text = GameData.Instance.runtimeChapters[i].chapter.ChapterName;
             if (i < GameData.Instance.solvedLevel.ChapterIndex)
             {
@@ -134,23 +134,23 @@ public class CollectionUIManager : MonoBehaviour
         var found = GameData.Instance.solvedLevel.ChapterIndex;
         resultTxt.text = string.Empty;
         resultTxt.text = string.Format("{0}/{1}", found, total);
-        isFlag = false;
+        isClosing = false;
     }
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape) && UIEventSystem.EnableInput && !isFlag)
+        if (Input.GetKeyDown(KeyCode.Escape) && UIEventSystem.EnableInput && !isClosing)
         {
             OnCloseButton(false);
         }
     }
 
-    public void OnCloseButton(bool flag)
+    public void OnCloseButton(bool isClick)
     {
-        if (flag)
+        if (isClick)
             LevelSounds.Instance.PlayAudio("btn_click");
         UIMovement.GetInstance().UI_MyMoveOut(root);
-        isFlag = true;
+        isClosing = true;
         Instance.isCollection = false;
         Aux_BtnAni.grpOut("CollectionButton", null);
     }

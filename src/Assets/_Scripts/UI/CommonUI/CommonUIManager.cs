@@ -178,10 +178,10 @@ public class CommonUIManager : MonoBehaviour
         goldInTitle.transform.SetParent(location.transform.parent.parent.parent);
         goldInTitle.transform.position = location.transform.position;
 
-        var rapid = PoolMaster.GetInstance().SpawnItem(PoolType.PSFire, goldInTitle.transform.position, Quaternion.identity);
-        PoolMaster.GetInstance().SetFollowTarget(rapid, goldInTitle.transform);
-        rapid.localScale = Vector3.one;
-        rapid.GetComponent<Renderer>().sortingOrder = 4;
+        var fire = PoolMaster.GetInstance().SpawnItem(PoolType.PSFire, goldInTitle.transform.position, Quaternion.identity);
+        PoolMaster.GetInstance().SetFollowTarget(fire, goldInTitle.transform);
+        fire.localScale = Vector3.one;
+        fire.GetComponent<Renderer>().sortingOrder = 4;
 
         var prizePosition = CommonUIManager.Instance.coinBoxBtt.coinText.gameObject;
 

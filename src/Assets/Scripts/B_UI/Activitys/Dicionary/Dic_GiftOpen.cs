@@ -23,8 +23,8 @@ public class Dic_GiftOpen : MonoBehaviour
 	public void OnClick()
 	{
 		this._finger.state.SetAnimation(0, "tc", false);
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.Prefab_openGift, Vector2.zero, Quaternion.identity);
-		gameObject.GetComponent<SpineRewardManager>().initReward(SpinReward.Gold_Dic, true);
+		GameObject openGift = UnityEngine.Object.Instantiate<GameObject>(this.Prefab_openGift, Vector2.zero, Quaternion.identity);
+		openGift.GetComponent<SpineRewardManager>().initReward(SpinReward.Gold_Dic, true);
 		if (GameData.Dic_IsFirstGift)
 		{
 			GameData.Dic_IsFirstGift = false;

@@ -18,11 +18,11 @@ public class Dic_Tags : MonoBehaviour
 	public void InitTag(string head, bool isActive, float moveInTime)
 	{
 		this._isActive = isActive;
-		int num = this._isActive ? 1 : 0;
-		base.transform.localScale = Vector3.one * (1f + 0.3f * num);
+		int stateIndex = this._isActive ? 1 : 0;
+		base.transform.localScale = Vector3.one * (1f + 0.3f * stateIndex);
 		this._textHead.text = head;
-		this._textHead.color = this._colorText[num];
-		this._imageTag.color = this._colorTag[num];
+		this._textHead.color = this._colorText[stateIndex];
+		this._imageTag.color = this._colorTag[stateIndex];
 		this._rectTag.anchoredPosition = new Vector2(-180f, this._rectTag.anchoredPosition.y);
 		Common_Expand.delayCall(this, delegate
 		{
@@ -54,11 +54,11 @@ public class Dic_Tags : MonoBehaviour
 					{
 						this._isActive = false;
 					}
-					int num = this._isActive ? 1 : 0;
-					base.transform.localScale = Vector3.one * (1f + 0.3f * num);
+					int stateIndex = this._isActive ? 1 : 0;
+					base.transform.localScale = Vector3.one * (1f + 0.3f * stateIndex);
 					this._textHead.text = head;
-					this._textHead.color = this._colorText[num];
-					this._imageTag.color = this._colorTag[num];
+					this._textHead.color = this._colorText[stateIndex];
+					this._imageTag.color = this._colorTag[stateIndex];
 					this.MoveIn();
 				}
 			});
@@ -69,10 +69,10 @@ public class Dic_Tags : MonoBehaviour
 		if (isActive != this._isActive)
 		{
 			this._isActive = isActive;
-			int num = this._isActive ? 1 : 0;
-			base.transform.DOScale(Vector3.one * (1f + 0.3f * num), 0.5f).SetEase(Ease.InOutBack);
-			this._textHead.DOColor(this._colorText[num], 0.5f);
-			this._imageTag.DOColor(this._colorTag[num], 0.5f);
+			int stateIndex = this._isActive ? 1 : 0;
+			base.transform.DOScale(Vector3.one * (1f + 0.3f * stateIndex), 0.5f).SetEase(Ease.InOutBack);
+			this._textHead.DOColor(this._colorText[stateIndex], 0.5f);
+			this._imageTag.DOColor(this._colorTag[stateIndex], 0.5f);
 		}
 	}
 }
