@@ -24,12 +24,10 @@ public class DailyReward : MonoBehaviour
 	{
 		get
 		{
-			bool flag = DailyReward._instance == null;
-			if (flag)
+			if (DailyReward._instance == null)
 			{
 				DailyReward._instance = UnityEngine.Object.FindObjectOfType<DailyReward>();
-				bool flag2 = DailyReward._instance == null;
-				if (flag2)
+				if (DailyReward._instance == null)
 				{
 					DailyReward._instance = UnityEngine.Object.Instantiate<DailyReward>(ResourceManager.LoadMono<DailyReward>("Prefab/Canvas", "DailyRewardCanvas"));
 					DailyReward._instance.gameObject.SetActive(false);
@@ -40,15 +38,13 @@ public class DailyReward : MonoBehaviour
 	}
 	public static IEnumerator AsyPreLoad()
 	{
-		bool flag = DailyReward._instance == null;
-		if (flag)
+		if (DailyReward._instance == null)
 		{
 			bool wait = true;
 			string path = "Prefab/Canvas/DailyRewardCanvas";
 			AsynResourceLoader.Instance.Load<DailyReward>(path, delegate(DailyReward obj)
 			{
-				bool flag2 = DailyReward._instance == null;
-				if (flag2)
+				if (DailyReward._instance == null)
 				{
 					DailyReward._instance = UnityEngine.Object.Instantiate<DailyReward>(obj);
 					DailyReward._instance.gameObject.SetActive(false);
@@ -64,8 +60,7 @@ public class DailyReward : MonoBehaviour
 	}
 	private void Awake()
 	{
-		bool flag = DailyReward._instance == null;
-		if (flag)
+		if (DailyReward._instance == null)
 		{
 			DailyReward._instance = this;
 			this.Initialize();
@@ -75,8 +70,7 @@ public class DailyReward : MonoBehaviour
 	{
 		get
 		{
-			bool flag = this.scaler == null;
-			if (flag)
+			if (this.scaler == null)
 			{
 				this.scaler = base.transform.Find("Scaler").gameObject;
 			}
@@ -105,11 +99,9 @@ public class DailyReward : MonoBehaviour
 		this.ClaimButton.SetActive(false);
 		this.buttons.Add(this.CloseButton);
 		this.buttons.Add(this.ClaimButton);
-		bool flag = SDKManager.GetInstance().HasVideo();
-		if (flag)
+		if (SDKManager.GetInstance().HasVideo())
 		{
-			bool flag2 = SDKInfo.Inst._doubleAdsState == DoubleAdsState.Open || SDKInfo.Inst._doubleAdsState == DoubleAdsState.Lag;
-			if (flag2)
+			if (SDKInfo.Inst._doubleAdsState == DoubleAdsState.Open || SDKInfo.Inst._doubleAdsState == DoubleAdsState.Lag)
 			{
 				this.ClaimButton.GetComponent<RectTransform>().anchoredPosition = new Vector2(-135f, -459f);
 				this.AdsButton.SetActive(false);
@@ -127,20 +119,19 @@ public class DailyReward : MonoBehaviour
 			this.AdsButton.SetActive(false);
 		}
 		base.StartCoroutine(this.RandomShowButton());
-		int num = MonoSingleton<GameData>.Instance.runningDays % 7;
+		int dayIndex = MonoSingleton<GameData>.Instance.runningDays % 7;
 		PlayerPrefs.SetInt("runningDays", MonoSingleton<GameData>.Instance.runningDays);
-		DailyRewardDomain dailyRewardDomain = GameInitConfig.Instance.dailyRewards[num];
+		DailyRewardDomain dailyRewardDomain = GameInitConfig.Instance.dailyRewards[dayIndex];
 		this.CoinNum = dailyRewardDomain.gold;
 		this.adsMul = dailyRewardDomain.adsMul;
 		this.CoinText.text = "+" + this.CoinNum;
-		this.CoinImage.sprite = this.dayBtts[num].coinImage.sprite;
+		this.CoinImage.sprite = this.dayBtts[dayIndex].coinImage.sprite;
 		this.CoinImage.SetNativeSize();
 		this.adsBttMulTxt.text = "x" + dailyRewardDomain.adsMul;
 	}
 	private void Update()
 	{
-		bool flag = Input.GetKeyDown(KeyCode.Escape) && UIEventSystem.EnableInput;
-		if (flag)
+		if (Input.GetKeyDown(KeyCode.Escape) && UIEventSystem.EnableInput)
 		{
 			this.CloseButtonClick(false);
 		}
@@ -159,13 +150,11 @@ public class DailyReward : MonoBehaviour
 	}
 	public void CloseButtonClick(bool isAds = false)
 	{
-		bool flag = this.isLock;
-		if (!flag)
+		if (!this.isLock)
 		{
 			this.isLock = true;
 			MonoSingleton<LevelSounds>.Instance.PlayAudio("btn_click");
-			bool flag2 = isAds;
-			if (flag2)
+			if (isAds)
 			{
 				GameData.isAdsCalled = false;
 				SDKManager.GetInstance().ShowAds_Video(delegate()
@@ -195,8 +184,7 @@ public class DailyReward : MonoBehaviour
 	}
 	private void AdsCallBack(bool isAds)
 	{
-		bool isAdsCalled = GameData.isAdsCalled;
-		if (!isAdsCalled)
+		if (!GameData.isAdsCalled)
 		{
 			GameData.isAdsCalled = true;
 			base.StartCoroutine(this.CloseWindows(isAds));
@@ -214,8 +202,7 @@ public class DailyReward : MonoBehaviour
 		for (int i = 0; i < count; i++)
 		{
 			this.flyGold(0, isAds);
-			bool isGoldDouble = GameData.isGoldDouble;
-			if (isGoldDouble)
+			if (GameData.isGoldDouble)
 			{
 				this.flyGold(1, isAds);
 			}
@@ -230,14 +217,14 @@ public class DailyReward : MonoBehaviour
 		coin.transform.SetParent(this.Scaler.transform.parent);
 		coin.transform.position = this.CoinImage.transform.position;
 		Vector3 coinBoxButtonPosition = CommonUIManager.Instance.coinBoxBtt.GetCoinBoxButtonPosition();
-		Transform tr = PoolMaster.GetInstance().SpawnItem(PoolType.PSFire, coin.transform.position, Quaternion.identity);
-		PoolMaster.GetInstance().SetFollowTarget(tr, coin.transform);
-		tr.localScale = Vector3.one;
-		tr.GetComponent<Renderer>().sortingOrder = 4;
+		Transform fire = PoolMaster.GetInstance().SpawnItem(PoolType.PSFire, coin.transform.position, Quaternion.identity);
+		PoolMaster.GetInstance().SetFollowTarget(fire, coin.transform);
+		fire.localScale = Vector3.one;
+		fire.GetComponent<Renderer>().sortingOrder = 4;
 		Vector3[] waypoint = new Vector3[]
 		{
 			coin.transform.position,
-			new Vector3((float)(114 + index * 300), (float)(269 + index * 100), 0f),
+			new Vector3(114 + index * 300, 269 + index * 100, 0f),
 			coinBoxButtonPosition
 		};
 		coin.transform.DOPath(waypoint, 0.8f, PathType.CatmullRom, PathMode.Full3D, 10, null).OnComplete(delegate
@@ -245,15 +232,14 @@ public class DailyReward : MonoBehaviour
 			Common_Expand.delayCall(this, delegate
 			{
 				this.flyCount--;
-				bool flag = this.flyCount == 0;
-				if (flag)
+				if (this.flyCount == 0)
 				{
 					this.isLock = false;
 					CommonUIManager.Instance.coinBoxBtt.CancelShowToFront();
 				}
 			}, 1f);
-			int num = ((!isAds) ? this.CoinNum : (this.adsMul * this.CoinNum)) / 5;
-			MonoSingleton<GameData>.Instance.AddGold(num);
+			int gold = ((!isAds) ? this.CoinNum : (this.adsMul * this.CoinNum)) / 5;
+			MonoSingleton<GameData>.Instance.AddGold(gold);
 			UnityEngine.Object.Destroy(coin);
 		});
 	}

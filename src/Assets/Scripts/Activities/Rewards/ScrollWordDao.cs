@@ -10,10 +10,9 @@ public class ScrollWordDao
 		ScrollWordDataEntity scrollWordDataEntity = null;
 		try
 		{
-			bool flag = PlayerPrefs.HasKey("_scroll_word_data");
-			if (flag)
+			if (PlayerPrefs.HasKey(DATA_KEY))
 			{
-				string json = PlayerPrefs.GetString("_scroll_word_data");
+				string json = PlayerPrefs.GetString(DATA_KEY);
 				scrollWordDataEntity = JsonUtil.DeserializeObject<ScrollWordDataEntity>(json);
 			}
 		}
@@ -25,17 +24,16 @@ public class ScrollWordDao
 	public static void SaveData()
 	{
 		string value = JsonUtil.SerializeObject(ScrollWordData.Data);
-		PlayerPrefs.SetString("_scroll_word_data", value);
+		PlayerPrefs.SetString(DATA_KEY, value);
 	}
 	public static HashSet<string> LoadUsedWords()
 	{
 		HashSet<string> hashSet = null;
 		try
 		{
-			bool flag = PlayerPrefs.HasKey("_scroll_used_words");
-			if (flag)
+			if (PlayerPrefs.HasKey(SCROLL_USED_WORDS))
 			{
-				string json = PlayerPrefs.GetString("_scroll_used_words");
+				string json = PlayerPrefs.GetString(SCROLL_USED_WORDS);
 				List<string> collection = JsonUtil.DeserializeObject<List<string>>(json);
 				hashSet = new HashSet<string>(collection);
 			}
@@ -43,8 +41,7 @@ public class ScrollWordDao
 		catch
 		{
 		}
-		bool flag2 = hashSet == null;
-		if (flag2)
+		if (hashSet == null)
 		{
 			hashSet = new HashSet<string>();
 		}
@@ -53,31 +50,27 @@ public class ScrollWordDao
 	public static void SaveUsedWords(HashSet<string> words)
 	{
 		string value = JsonUtil.SerializeObject(words);
-		PlayerPrefs.SetString("_scroll_used_words", value);
+		PlayerPrefs.SetString(SCROLL_USED_WORDS, value);
 	}
 	public static void ClearUsedWords()
 	{
-		PlayerPrefs.DeleteKey("_scroll_used_words");
+		PlayerPrefs.DeleteKey(SCROLL_USED_WORDS);
 	}
 	public static void FinishPlayOne()
 	{
 		DateTime now = DateTime.Now;
 		DateTime dt = DateUtil.ParseDateTimeOrNow(ScrollWordData.Data.lastRefreshDate);
 		TimeSpan timeSpan = now - dt;
-		bool flag = timeSpan.TotalHours > (double)ScrollWordConfig.Instance.refreshInterval;
-		if (flag)
+		if (timeSpan.TotalHours > ScrollWordConfig.Instance.refreshInterval)
 		{
 			ScrollWordData.Data.nowCount = ScrollWordConfig.Instance.countPerRefresh - 1;
 			ScrollWordData.Data.lastRefreshDate = DateUtil.FormateDateTime(now);
 		}
 		else
 		{
-			bool flag2 = timeSpan.TotalSeconds > 0.0 && ScrollWordData.Data.nowCount > 0;
-			if (flag2)
+			if (timeSpan.TotalSeconds > 0.0 && ScrollWordData.Data.nowCount > 0)
 			{
-				ScrollWordDataEntity data = ScrollWordData.Data;
-				int num = data.nowCount;
-				data.nowCount = num - 1;
+				ScrollWordData.Data.nowCount--;
 			}
 		}
 	}

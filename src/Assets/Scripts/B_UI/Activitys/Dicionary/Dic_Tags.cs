@@ -18,11 +18,11 @@ public class Dic_Tags : MonoBehaviour
 	public void InitTag(string head, bool isActive, float moveInTime)
 	{
 		this._isActive = isActive;
-		int num = this._isActive ? 1 : 0;
-		base.transform.localScale = Vector3.one * (1f + 0.3f * (float)num);
+		int stateIndex = this._isActive ? 1 : 0;
+		base.transform.localScale = Vector3.one * (1f + 0.3f * stateIndex);
 		this._textHead.text = head;
-		this._textHead.color = this._colorText[num];
-		this._imageTag.color = this._colorTag[num];
+		this._textHead.color = this._colorText[stateIndex];
+		this._imageTag.color = this._colorTag[stateIndex];
 		this._rectTag.anchoredPosition = new Vector2(-180f, this._rectTag.anchoredPosition.y);
 		Common_Expand.delayCall(this, delegate
 		{
@@ -40,15 +40,13 @@ public class Dic_Tags : MonoBehaviour
 			base.gameObject.SetActive(true);
 			this._rectTag.DOAnchorPosX(-180f, 0.3f, false).SetEase(Ease.InSine).OnComplete(delegate
 			{
-				bool flag = head == GameData.Dic_HeadNull;
-				if (flag)
+				if (head == GameData.Dic_HeadNull)
 				{
 					base.gameObject.SetActive(false);
 				}
 				else
 				{
-					bool flag2 = head == GameData.Dic_CurrentTagHead;
-					if (flag2)
+					if (head == GameData.Dic_CurrentTagHead)
 					{
 						this._isActive = true;
 					}
@@ -56,11 +54,11 @@ public class Dic_Tags : MonoBehaviour
 					{
 						this._isActive = false;
 					}
-					int num = this._isActive ? 1 : 0;
-					base.transform.localScale = Vector3.one * (1f + 0.3f * (float)num);
+					int stateIndex = this._isActive ? 1 : 0;
+					base.transform.localScale = Vector3.one * (1f + 0.3f * stateIndex);
 					this._textHead.text = head;
-					this._textHead.color = this._colorText[num];
-					this._imageTag.color = this._colorTag[num];
+					this._textHead.color = this._colorText[stateIndex];
+					this._imageTag.color = this._colorTag[stateIndex];
 					this.MoveIn();
 				}
 			});
@@ -68,14 +66,13 @@ public class Dic_Tags : MonoBehaviour
 	}
 	public void changeState(bool isActive)
 	{
-		bool flag = isActive != this._isActive;
-		if (flag)
+		if (isActive != this._isActive)
 		{
 			this._isActive = isActive;
-			int num = this._isActive ? 1 : 0;
-			base.transform.DOScale(Vector3.one * (1f + 0.3f * (float)num), 0.5f).SetEase(Ease.InOutBack);
-			this._textHead.DOColor(this._colorText[num], 0.5f);
-			this._imageTag.DOColor(this._colorTag[num], 0.5f);
+			int stateIndex = this._isActive ? 1 : 0;
+			base.transform.DOScale(Vector3.one * (1f + 0.3f * stateIndex), 0.5f).SetEase(Ease.InOutBack);
+			this._textHead.DOColor(this._colorText[stateIndex], 0.5f);
+			this._imageTag.DOColor(this._colorTag[stateIndex], 0.5f);
 		}
 	}
 }
