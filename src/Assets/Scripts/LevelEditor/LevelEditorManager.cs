@@ -171,7 +171,7 @@ public class LevelEditorManager : MonoBehaviour
         {
             for (int i = m_Cells.Count; i < cellCount; i++)
             {
-                GameObject cell = GameObject.Instantiate(Prefab_Cell, GridCellGroup.transform) as GameObject;
+                GameObject cell = GameObject.Instantiate(Prefab_Cell, GridCellGroup.transform);
                 cell.transform.localScale = Vector3.one;
                 cell.name = i.ToString();
                 WordCell word = cell.GetComponent<WordCell>();

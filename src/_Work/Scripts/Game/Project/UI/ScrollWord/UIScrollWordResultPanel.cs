@@ -382,7 +382,7 @@ public class UIScrollWordResultPanel : MonoBehaviour {
         for (int i = 0; i < flyGoldCount; ++i) {
             colorValue = UnityEngine.Random.Range(0.9f, 1.1f) * FlyTime;
 
-            GameObject flyGold = UnityEngine.Object.Instantiate(goldPrefab) as GameObject;
+            GameObject flyGold = UnityEngine.Object.Instantiate(goldPrefab);
             flyGold.transform.position = StartPos;
             if (parent != null) {
                 flyGold.transform.SetParent(parent);
