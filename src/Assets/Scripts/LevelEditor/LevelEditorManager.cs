@@ -174,8 +174,7 @@ public class LevelEditorManager : MonoBehaviour
                 GameObject cell = GameObject.Instantiate(Prefab_Cell, GridCellGroup.transform);
                 cell.transform.localScale = Vector3.one;
                 cell.name = i.ToString();
-                WordCell word = cell.GetComponent<WordCell>();
-                m_Cells.Add(word);
+                m_Cells.Add(cell.GetComponent<WordCell>());
             }
         }
         //格子数超过 删除格子

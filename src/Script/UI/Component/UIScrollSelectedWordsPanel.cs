@@ -77,7 +77,6 @@ public class UIScrollSelectedWordsPanel : MonoBehaviour
 
         //计算位置
         var rootSizeDelta = this.contentRoot.sizeDelta;
-        var pos = Vector2.zero;
         var tf = (RectTransform)cword.transform;
         var wordSizeDetla = tf.sizeDelta;
         if(wordSizeDetla.x + _nowAnchorPos.x > rootSizeDelta.x)
@@ -121,7 +120,6 @@ public class UIScrollSelectedWordsPanel : MonoBehaviour
         var contentBestY = Mathf.Abs(_nowAnchorPos.y) - lineHeight;
         contentBestY = contentBestY < 0 ? 0 : contentBestY;
         var contentPos = contentRoot.anchoredPosition;
-        var offset = contentBestY - contentPos.y;
         if(contentPos.y != contentBestY)
         {
             //检查单词是否已经在显示范围外 ，在范围外进行释放回池

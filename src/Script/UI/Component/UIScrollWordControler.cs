@@ -95,8 +95,7 @@ public class UIScrollWordControler
             var nowWord = string.Empty;
             for(int i = 0;i < _allSelectAbcs.Count;i++)
             {
-                var tempAbc = _allSelectAbcs[i];
-                nowWord += tempAbc.Abc;
+                nowWord += _allSelectAbcs[i].Abc;
             }
             if (panel.WordCreator.ContainsWord(nowWord))
             {

@@ -292,9 +292,7 @@ public class UIScrollWordPanel : MonoBehaviour
         }
         lineWord.gameObject.SetActive(true);
         var rootHeight = this.contentRoot.sizeDelta.y;
-        var wordHeight = rootHeight;
-        var targetPos = new Vector2(randWidth, -wordHeight);
-        rectTf.anchoredPosition = targetPos;
+        rectTf.anchoredPosition = new Vector2(randWidth, -rootHeight);
     }
 
     private void OnLineRelease(UIScrollLineWord line) 
