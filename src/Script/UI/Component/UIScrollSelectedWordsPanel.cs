@@ -78,14 +78,14 @@ public class UIScrollSelectedWordsPanel : MonoBehaviour
         //计算位置
         var rootSizeDelta = this.contentRoot.sizeDelta;
         var tf = (RectTransform)cword.transform;
-        var wordSizeDetla = tf.sizeDelta;
-        if(wordSizeDetla.x + _nowAnchorPos.x > rootSizeDelta.x)
+        var wordSizeDelta = tf.sizeDelta;
+        if(wordSizeDelta.x + _nowAnchorPos.x > rootSizeDelta.x)
         {
             this._nowAnchorPos.x = 0;
             this._nowAnchorPos.y -= lineHeight;
         }
         tf.anchoredPosition = _nowAnchorPos;
-        _nowAnchorPos.x += wordSizeDetla.x;
+        _nowAnchorPos.x += wordSizeDelta.x;
         //决定滚动的最佳位置
         var contentBestY = Mathf.Abs(_nowAnchorPos.y) - lineHeight;
         contentBestY = contentBestY < 0 ? 0 : contentBestY;

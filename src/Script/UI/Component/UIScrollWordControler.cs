@@ -282,9 +282,9 @@ public class UIScrollWordControler
 
     void CreatePSBlast(GameObject parent)
     {
-        Transform leef = PoolMaster.GetInstance().SpawnItem(PoolType.PSBlast, parent.transform.position, Quaternion.identity);
-        leef.transform.localScale = Vector3.one;
-        leef.GetComponent<Renderer>().sortingOrder = 4;
+        Transform blast = PoolMaster.GetInstance().SpawnItem(PoolType.PSBlast, parent.transform.position, Quaternion.identity);
+        blast.transform.localScale = Vector3.one;
+        blast.GetComponent<Renderer>().sortingOrder = 4;
     }
 
     void PlayAudio()

@@ -88,7 +88,7 @@ public class UIScrollWordPanel : MonoBehaviour
     private bool _paused;
     private Canvas _canvas;
     private bool _readyExit; //此状态表示正在等待播放消失动画
-    private float _totlaScrollY;
+    private float _totalScrollY;
     private float _nowTotalTime;
     private bool _hasInit;
 
@@ -224,7 +224,7 @@ public class UIScrollWordPanel : MonoBehaviour
         _paused = false;
         this.scroll = true;
         this.autoCreate = true;
-        this._totlaScrollY = lineHeight;
+        this._totalScrollY = lineHeight;
         _nowTotalTime = 0;
     }
 
@@ -376,10 +376,10 @@ public class UIScrollWordPanel : MonoBehaviour
                         if(turnTime <= 0 || _nowTotalTime < turnTime)
                         {
                             var deltaY = scrollSpeed * Time.deltaTime;
-                            _totlaScrollY += deltaY;
-                            if(_totlaScrollY > lineHeight)
+                            _totalScrollY += deltaY;
+                            if(_totalScrollY > lineHeight)
                             {
-                                _totlaScrollY = 0;
+                                _totalScrollY = 0;
                                 this.RandCreateLine();
                             }
                         }

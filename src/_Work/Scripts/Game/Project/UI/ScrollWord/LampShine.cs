@@ -34,15 +34,15 @@ public class LampShine : MonoBehaviour {
     System.Collections.IEnumerator shine() {
         yield return new WaitForSeconds(Random.Range(0, 0.5f));
         while (Time.time < _endTime) {
-            float m_time = _curve.Evaluate(Time.time - _startTime) * _maxTime;
-            if (m_time < _minTime)
-                m_time = _minTime;
-            else if (m_time > _maxTime)
-                m_time = _maxTime;
+            float fadeTime = _curve.Evaluate(Time.time - _startTime) * _maxTime;
+            if (fadeTime < _minTime)
+                fadeTime = _minTime;
+            else if (fadeTime > _maxTime)
+                fadeTime = _maxTime;
 
-            _light.DOFade(1, m_time).SetEase(_shineCurve);
+            _light.DOFade(1, fadeTime).SetEase(_shineCurve);
 
-            yield return new WaitForSeconds(m_time + Random.Range(0, 1f));
+            yield return new WaitForSeconds(fadeTime + Random.Range(0, 1f));
         }
     }
 }

@@ -366,7 +366,7 @@ public class UIScrollWordResultPanel : MonoBehaviour {
         float FlyTime = 0.8f;
         GameObject goldPrefab = (GameObject)ResourceManager.LoadObject("Prefab", "CoinImage");
         Tween goldTween = null;
-        float colorValue;
+        float flyDuration;
         int index = 0;
 
         //动画数量
@@ -377,10 +377,10 @@ public class UIScrollWordResultPanel : MonoBehaviour {
         if (flyGoldCount > 0)
             singleGoldNum = CoinCount / flyGoldCount;
         //多余的金币数
-        int surpleGoldNum = CoinCount - flyGoldCount * singleGoldNum;
+        int surplusGoldNum = CoinCount - flyGoldCount * singleGoldNum;
 
         for (int i = 0; i < flyGoldCount; ++i) {
-            colorValue = UnityEngine.Random.Range(0.9f, 1.1f) * FlyTime;
+            flyDuration = UnityEngine.Random.Range(0.9f, 1.1f) * FlyTime;
 
             GameObject flyGold = UnityEngine.Object.Instantiate(goldPrefab);
             flyGold.transform.position = StartPos;
@@ -405,18 +405,18 @@ public class UIScrollWordResultPanel : MonoBehaviour {
             path[1] = path[0] + dirV3 * UnityEngine.Random.Range(220f, 520f);
             path[2] = path[1] + Common_Expand.rotateZ((path[3] - path[1]) * 0.5f, UnityEngine.Random.Range(-15f, 15f));
 
-            goldTween = flyGold.transform.DOPath(path, colorValue, PathType.CatmullRom, PathMode.Full3D, 10).SetEase(goldFlyCurve);
+            goldTween = flyGold.transform.DOPath(path, flyDuration, PathType.CatmullRom, PathMode.Full3D, 10).SetEase(goldFlyCurve);
             flyGold.transform.localEulerAngles = new Vector3(0, 0, UnityEngine.Random.Range(-45f, 45f));
 
             //金币的层级状态
             float sign = UnityEngine.Random.Range(0, 2) == 1 ? 1 : -1;
             Vector3 v3 = Vector3.zero;
             v3.y = UnityEngine.Random.Range(0f, 90f) * sign;
-            flyGold.transform.DORotate(v3, colorValue, RotateMode.LocalAxisAdd);
+            flyGold.transform.DORotate(v3, flyDuration, RotateMode.LocalAxisAdd);
 
             int singleValue = singleGoldNum;
             if (i == 0)
-                singleValue = singleGoldNum + surpleGoldNum;
+                singleValue = singleGoldNum + surplusGoldNum;
             goldTween.OnComplete(() => {
                 UnityEngine.Object.Destroy(flyGold.gameObject);
                 MonoSingleton<GameData>.Instance.AddGold(singleValue);
