@@ -89,15 +89,15 @@ public class LevelEditorManager : MonoBehaviour
         word = dataInfo.Word;
         Text_Word.text = word;
 
-        string[] temp = dataInfo.ValidWords.Split('|');
+        string[] words = dataInfo.ValidWords.Split('|');
         this.validWords = string.Empty;
-        for (int i = 0, max = temp.Length; i < max; i++)
+        for (int i = 0, max = words.Length; i < max; i++)
         {
             if (i > 0)
             {
                 this.validWords += " ";
             }
-            this.validWords += temp[i];
+            this.validWords += words[i];
         }
         Text_ValidWords.text = validWords;
 
@@ -157,10 +157,10 @@ public class LevelEditorManager : MonoBehaviour
     void refreshCells()
     {
         Size_Cell = (MaxY - 5) / Scale_Row - 5;
-        int Value_Col = (MaxX - 5) / Scale_Col - 5;
-        if (Size_Cell > Value_Col)
+        int colCellSize = (MaxX - 5) / Scale_Col - 5;
+        if (Size_Cell > colCellSize)
         {
-            Size_Cell = Value_Col;
+            Size_Cell = colCellSize;
         }
         GridCellGroup.cellSize = Vector2.one * Size_Cell;
         GridCellGroup.GetComponent<RectTransform>().sizeDelta = new Vector2((Size_Cell + 5) * Scale_Col + 15, (Size_Cell + 5) * Scale_Row + 15);
@@ -206,8 +206,8 @@ public class LevelEditorManager : MonoBehaviour
             m_Cells[i].SetCell(letter, type);
         }
 
-        int max2 = dataInfo.WordStar.Count;
-        for (int i = 0; i < max2; i++)
+        int starCount = dataInfo.WordStar.Count;
+        for (int i = 0; i < starCount; i++)
         {
             if (m_Cells.Count > dataInfo.WordStar[i])
             {
@@ -215,8 +215,8 @@ public class LevelEditorManager : MonoBehaviour
             }
         }
 
-        max2 = dataInfo.WordMapStar.Count;
-        for (int i = 0; i < max2; i++)
+        starCount = dataInfo.WordMapStar.Count;
+        for (int i = 0; i < starCount; i++)
         {
             if (m_Cells.Count > dataInfo.WordMapStar[i])
             {
@@ -237,22 +237,22 @@ public class LevelEditorManager : MonoBehaviour
 
     string CombinePass(int index)
     {
-        string temp = string.Empty;
+        string padded = string.Empty;
         for (int i = 3, max = index.ToString().Length; i > max; i--)
         {
-            temp += "0";
+            padded += "0";
         }
-        temp += index.ToString();
-        return temp;
+        padded += index.ToString();
+        return padded;
     }
 
     void ParseCustomPass()
     {
-        int temp = PlayerPrefs.GetInt(EDIT_LEVEL_PASS_KEY, 0101002);
-        Count_Level = temp % 1000;
-        temp = temp / 1000;
-        Count_Section = temp % 100;
-        Count_Chapter = temp / 100;
+        int pass = PlayerPrefs.GetInt(EDIT_LEVEL_PASS_KEY, 0101002);
+        Count_Level = pass % 1000;
+        pass = pass / 1000;
+        Count_Section = pass % 100;
+        Count_Chapter = pass / 100;
         chapter = "Chapter" + CombinePass(Count_Chapter);
         section = "Section" + CombinePass(Count_Section);
         level = "Level" + CombinePass(Count_Level);
@@ -349,16 +349,16 @@ public class LevelEditorManager : MonoBehaviour
         string Validword = string.Empty;
 
         //横列
-        List<string> temp = new List<string>();
+        List<string> words = new List<string>();
         for (int y = 0; y < Scale_Row; y++)
         {
             for (int x = 0; x < Scale_Col; x++)
             {
                 if (m_Cells[y * Scale_Col + x].GetLetter().Equals(string.Empty))//遇上空格就终止（空格的下一个是新词）
                 {
-                    if (Validword.Length > 1 && !temp.Contains(Validword))
+                    if (Validword.Length > 1 && !words.Contains(Validword))
                     {
-                        temp.Add(Validword);
+                        words.Add(Validword);
                     }
                     Validword = string.Empty;
                     continue;
@@ -367,9 +367,9 @@ public class LevelEditorManager : MonoBehaviour
 
                 if (Scale_Col - x == 1)
                 {
-                    if (Validword.Length > 1 && !temp.Contains(Validword))
+                    if (Validword.Length > 1 && !words.Contains(Validword))
                     {
-                        temp.Add(Validword);
+                        words.Add(Validword);
                     }
                     Validword = string.Empty;
                     continue;
@@ -383,9 +383,9 @@ public class LevelEditorManager : MonoBehaviour
             {
                 if (m_Cells[x + y * Scale_Col].GetLetter().Equals(string.Empty))//遇上空格就终止（空格的下一个是新词）
                 {
-                    if (Validword.Length > 1 && !temp.Contains(Validword))
+                    if (Validword.Length > 1 && !words.Contains(Validword))
                     {
-                        temp.Add(Validword);
+                        words.Add(Validword);
                     }
                     Validword = string.Empty;
                     continue;
@@ -394,9 +394,9 @@ public class LevelEditorManager : MonoBehaviour
 
                 if (Scale_Row - y == 1)
                 {
-                    if (Validword.Length > 1 && !temp.Contains(Validword))
+                    if (Validword.Length > 1 && !words.Contains(Validword))
                     {
-                        temp.Add(Validword);
+                        words.Add(Validword);
                     }
                     Validword = string.Empty;
                     continue;
@@ -404,16 +404,16 @@ public class LevelEditorManager : MonoBehaviour
             }
         }
 
-        for (int i = 0, max = temp.Count; i < max; i++)
+        for (int i = 0, max = words.Count; i < max; i++)
         {
             //如果到最后了 就不加| 否则 加一个| 方便做区分
             if (max - i > 1)
             {
-                data.ValidWords += temp[i] + "|";
+                data.ValidWords += words[i] + "|";
             }
             else
             {
-                data.ValidWords += temp[i];
+                data.ValidWords += words[i];
             }
         }
 
@@ -428,10 +428,10 @@ public class LevelEditorManager : MonoBehaviour
         GameLevel data = dataInfo;
         data.ValidWords = string.Empty;
         string Validword = string.Empty;
-        string validword = string.Empty;
+        string keyWord = string.Empty;
 
         //横列
-        List<string> temp = new List<string>();
+        List<string> words = new List<string>();
         for (int y = 0; y < Scale_Row; y++)
         {
             for (int x = 0; x < Scale_Col; x++)
@@ -440,13 +440,13 @@ public class LevelEditorManager : MonoBehaviour
                 {
                     if (Validword.Length > 1)
                     {
-                        if (!temp.Contains(Validword))
+                        if (!words.Contains(Validword))
                         {
-                            temp.Add(Validword);
+                            words.Add(Validword);
                         }
-                        if (Validword.Length > validword.Length)
+                        if (Validword.Length > keyWord.Length)
                         {
-                            validword = Validword;
+                            keyWord = Validword;
                         }
                     }
                     Validword = string.Empty;
@@ -456,13 +456,13 @@ public class LevelEditorManager : MonoBehaviour
 
                 if (Scale_Col - x == 1)
                 {
-                    if (Validword.Length > 1 && !temp.Contains(Validword))
+                    if (Validword.Length > 1 && !words.Contains(Validword))
                     {
-                        temp.Add(Validword);
+                        words.Add(Validword);
                     }
-                    if (Validword.Length > validword.Length)
+                    if (Validword.Length > keyWord.Length)
                     {
-                        validword = Validword;
+                        keyWord = Validword;
                     }
                     Validword = string.Empty;
                     continue;
@@ -478,13 +478,13 @@ public class LevelEditorManager : MonoBehaviour
                 {
                     if (Validword.Length > 1)
                     {
-                        if (!temp.Contains(Validword))
+                        if (!words.Contains(Validword))
                         {
-                            temp.Add(Validword);
+                            words.Add(Validword);
                         }
-                        if (Validword.Length > validword.Length)
+                        if (Validword.Length > keyWord.Length)
                         {
-                            validword = Validword;
+                            keyWord = Validword;
                         }
                     }
                     Validword = string.Empty;
@@ -494,13 +494,13 @@ public class LevelEditorManager : MonoBehaviour
 
                 if (Scale_Row - y == 1)
                 {
-                    if (Validword.Length > 1 && !temp.Contains(Validword))
+                    if (Validword.Length > 1 && !words.Contains(Validword))
                     {
-                        temp.Add(Validword);
+                        words.Add(Validword);
                     }
-                    if (Validword.Length > validword.Length)
+                    if (Validword.Length > keyWord.Length)
                     {
-                        validword = Validword;
+                        keyWord = Validword;
                     }
                     Validword = string.Empty;
                     continue;
@@ -508,19 +508,19 @@ public class LevelEditorManager : MonoBehaviour
             }
         }
 
-        for (int i = 0, max = temp.Count; i < max; i++)
+        for (int i = 0, max = words.Count; i < max; i++)
         {
             //如果到最后了 就不加| 否则 加一个| 方便做区分
             if (max - i > 1)
             {
-                data.ValidWords += temp[i] + "|";
+                data.ValidWords += words[i] + "|";
             }
             else
             {
-                data.ValidWords += temp[i];
+                data.ValidWords += words[i];
             }
         }
-        data.Word = validword;
+        data.Word = keyWord;
         RefreshWords();
     }
 
@@ -532,7 +532,7 @@ public class LevelEditorManager : MonoBehaviour
         ReFreshValidWords();
         GameLevel data = dataInfo;
         string Validword = string.Empty;
-        string validword = string.Empty;
+        string keyWord = string.Empty;
 
         //横列
         for (int y = 0; y < Scale_Row; y++)
@@ -544,9 +544,9 @@ public class LevelEditorManager : MonoBehaviour
                     if (Validword.Length > 1)
                     {
 
-                        if (Validword.Length > validword.Length)
+                        if (Validword.Length > keyWord.Length)
                         {
-                            validword = Validword;
+                            keyWord = Validword;
                         }
                     }
                     Validword = string.Empty;
@@ -556,9 +556,9 @@ public class LevelEditorManager : MonoBehaviour
 
                 if (Scale_Col - x == 1)
                 {
-                    if (Validword.Length > validword.Length)
+                    if (Validword.Length > keyWord.Length)
                     {
-                        validword = Validword;
+                        keyWord = Validword;
                     }
                     Validword = string.Empty;
                     continue;
@@ -575,9 +575,9 @@ public class LevelEditorManager : MonoBehaviour
                     if (Validword.Length > 1)
                     {
 
-                        if (Validword.Length > validword.Length)
+                        if (Validword.Length > keyWord.Length)
                         {
-                            validword = Validword;
+                            keyWord = Validword;
                         }
                     }
                     Validword = string.Empty;
@@ -587,9 +587,9 @@ public class LevelEditorManager : MonoBehaviour
 
                 if (Scale_Row - y == 1)
                 {
-                    if (Validword.Length > validword.Length)
+                    if (Validword.Length > keyWord.Length)
                     {
-                        validword = Validword;
+                        keyWord = Validword;
                     }
                     Validword = string.Empty;
                     continue;
@@ -597,18 +597,18 @@ public class LevelEditorManager : MonoBehaviour
             }
         }
 
-        char[] temp_char = validword.ToCharArray();
-        for (int i = 0, max = temp_char.Length; i < max; i++)
+        char[] letters = keyWord.ToCharArray();
+        for (int i = 0, max = letters.Length; i < max; i++)
         {
-            char temp = temp_char[i];
-            int randomIndex = UnityEngine.Random.Range(0, temp_char.Length);
-            temp_char[i] = temp_char[randomIndex];
-            temp_char[randomIndex] = temp;
+            char temp = letters[i];
+            int randomIndex = UnityEngine.Random.Range(0, letters.Length);
+            letters[i] = letters[randomIndex];
+            letters[randomIndex] = temp;
         }
 
-        validword = new string(temp_char);
-        Debug.Log(validword);
-        data.Word = validword;
+        keyWord = new string(letters);
+        Debug.Log(keyWord);
+        data.Word = keyWord;
         RefreshWords();
     }
 
