@@ -297,38 +297,38 @@ public class LevelEditorManager : MonoBehaviour
 
     public void Button_SaveLevel()
     {
-        GameLevel level = new GameLevel();
-        level.IsButterfly = Toggle_ButterFly.isOn;
-        level.X = Scale_Col;
-        level.Y = Scale_Row;
+        GameLevel editedLevel = new GameLevel();
+        editedLevel.IsButterfly = Toggle_ButterFly.isOn;
+        editedLevel.X = Scale_Col;
+        editedLevel.Y = Scale_Row;
         int max = m_Cells.Count;
         Debug.Log(m_Cells.Count + "/" + max);
         for (int i = 0; i < max; i++)
         {
-            level.Map.Add(m_Cells[i].GetLetter());
+            editedLevel.Map.Add(m_Cells[i].GetLetter());
             switch (m_Cells[i].GetSquareType())
             {
                 case SquareType.Word_Star:
-                    level.WordStar.Add(i);
-                    level.IsStar = true;
+                    editedLevel.WordStar.Add(i);
+                    editedLevel.IsStar = true;
                     break;
                 case SquareType.Word_Star_Hint:
-                    level.WordMapStar.Add(i);
+                    editedLevel.WordMapStar.Add(i);
                     break;
             }
         }
 
         ReFreshValidWords();
-        level.ValidWords = this.dataInfo.ValidWords;
-        level.Word = this.dataInfo.Word;
+        editedLevel.ValidWords = this.dataInfo.ValidWords;
+        editedLevel.Word = this.dataInfo.Word;
 
         if (!GameData_LevelEditor.m_Levels.ContainsKey(this.chapter + this.section + this.level))
         {
-            GameData_LevelEditor.m_Levels.Add(this.chapter + this.section + this.level, level);
+            GameData_LevelEditor.m_Levels.Add(this.chapter + this.section + this.level, editedLevel);
         }
         else
         {
-            GameData_LevelEditor.m_Levels[this.chapter + this.section + this.level] = level;
+            GameData_LevelEditor.m_Levels[this.chapter + this.section + this.level] = editedLevel;
         }
 
         LoadLevel();
