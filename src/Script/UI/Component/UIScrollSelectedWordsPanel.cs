@@ -77,16 +77,15 @@ public class UIScrollSelectedWordsPanel : MonoBehaviour
 
         //计算位置
         var rootSizeDelta = this.contentRoot.sizeDelta;
-        var pos = Vector2.zero;
         var tf = (RectTransform)cword.transform;
-        var wordSizeDetla = tf.sizeDelta;
-        if(wordSizeDetla.x + _nowAnchorPos.x > rootSizeDelta.x)
+        var wordSizeDelta = tf.sizeDelta;
+        if(wordSizeDelta.x + _nowAnchorPos.x > rootSizeDelta.x)
         {
             this._nowAnchorPos.x = 0;
             this._nowAnchorPos.y -= lineHeight;
         }
         tf.anchoredPosition = _nowAnchorPos;
-        _nowAnchorPos.x += wordSizeDetla.x;
+        _nowAnchorPos.x += wordSizeDelta.x;
         //决定滚动的最佳位置
         var contentBestY = Mathf.Abs(_nowAnchorPos.y) - lineHeight;
         contentBestY = contentBestY < 0 ? 0 : contentBestY;
@@ -121,7 +120,6 @@ public class UIScrollSelectedWordsPanel : MonoBehaviour
         var contentBestY = Mathf.Abs(_nowAnchorPos.y) - lineHeight;
         contentBestY = contentBestY < 0 ? 0 : contentBestY;
         var contentPos = contentRoot.anchoredPosition;
-        var offset = contentBestY - contentPos.y;
         if(contentPos.y != contentBestY)
         {
             //检查单词是否已经在显示范围外 ，在范围外进行释放回池

@@ -95,8 +95,7 @@ public class UIScrollWordControler
             var nowWord = string.Empty;
             for(int i = 0;i < _allSelectAbcs.Count;i++)
             {
-                var tempAbc = _allSelectAbcs[i];
-                nowWord += tempAbc.Abc;
+                nowWord += _allSelectAbcs[i].Abc;
             }
             if (panel.WordCreator.ContainsWord(nowWord))
             {
@@ -283,9 +282,9 @@ public class UIScrollWordControler
 
     void CreatePSBlast(GameObject parent)
     {
-        Transform leef = PoolMaster.GetInstance().SpawnItem(PoolType.PSBlast, parent.transform.position, Quaternion.identity);
-        leef.transform.localScale = Vector3.one;
-        leef.GetComponent<Renderer>().sortingOrder = 4;
+        Transform blast = PoolMaster.GetInstance().SpawnItem(PoolType.PSBlast, parent.transform.position, Quaternion.identity);
+        blast.transform.localScale = Vector3.one;
+        blast.GetComponent<Renderer>().sortingOrder = 4;
     }
 
     void PlayAudio()
