@@ -20,14 +20,14 @@ public class ChapterUIItemHead : MonoBehaviour {
 	public AnimationCurve clearAniCurve;
 
 	[Header("solved：完成后颜色，not：未完成颜色")]
-	public Color collectBgSolvedColor = new Color32 (0b10110001, 0b11110101, 26, 255);
-	public Color collectBgNotColor = new Color32 (0b11011010, 0b11000101, 150, 255);
+	public Color collectBgSolvedColor = new Color32 (177, 245, 26, 255);
+	public Color collectBgNotColor = new Color32 (218, 197, 150, 255);
 	public Color collectImgSolvedColor = Color.white;
-	public Color collectImgNotColor = new Color32 (0, 0, 0, 0b01111111);
-	public Color collectTxtBgSolvedColor = new Color32 (28, 0b10100001, 67, 255);
-	public Color collectTxtBgNotColor = new Color32 (0b10011001, 0b10001110, 0b01110001, 255);
-	public Color collectTxtSolvedColor = new Color32 (0b11111011, 0b11111110, 32, 255);
-	public Color collectTxtNotColor = new Color32 (0b11010111, 0b11001000, 0b10100001, 255);
+	public Color collectImgNotColor = new Color32 (0, 0, 0, 127);
+	public Color collectTxtBgSolvedColor = new Color32 (28, 161, 67, 255);
+	public Color collectTxtBgNotColor = new Color32 (153, 142, 113, 255);
+	public Color collectTxtSolvedColor = new Color32 (251, 254, 32, 255);
+	public Color collectTxtNotColor = new Color32 (215, 200, 161, 255);
 
 	private int _chapterIndex = -1;
 	public int ChapterIndex {

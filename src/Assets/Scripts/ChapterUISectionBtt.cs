@@ -16,10 +16,10 @@ public class ChapterUISectionBtt : MonoBehaviour, IPointerClickHandler {
 	public Sprite lockFlag;
 	public Sprite noSovledFlag;
 
-	public Color bgLockedColor = new Color32 (0b10111111, 0b10110100, 0b10010111, 255);
-	public Color bgSovledColor = new Color32 (0b10011100, 0b11001010, 53, 255);
-	public Color nameTxtSolvedColor = new Color32 (28, 0b10100001, 67, 255);
-	public Color nameTxtNotSolvedColor = new Color32 (0b10011001, 0b10010000, 0b01111001, 255);
+	public Color bgLockedColor = new Color32 (191, 180, 151, 255);
+	public Color bgSovledColor = new Color32 (156, 202, 53, 255);
+	public Color nameTxtSolvedColor = new Color32 (28, 161, 67, 255);
+	public Color nameTxtNotSolvedColor = new Color32 (153, 144, 121, 255);
 
 	private int _chapterIndex = -1;
 	public int ChapterIndex {
